@@ -1,0 +1,184 @@
+namespace DalriRia.ViewModels.GameTables
+{
+	using System;
+	using System.Collections.Concurrent;
+	using System.Linq;
+	using System.Net;
+	using System.Threading.Tasks;
+	using DalriRia.Models;
+	using DalriRia.UtilityClasses;
+
+	/// <summary>
+	/// Class For Game Tables View Model
+	/// </summary>
+	public partial class GameTablesViewModel : Table
+	{
+		#region Methods
+		/// <summary>
+		/// Async Network State Change
+		/// </summary>
+		/// <param name="NetworkCount"></param>
+		/// <returns></returns>
+		private Task ObjAsyncSocketClient_OnNetworkStateChange(int NetworkCount)
+		{
+			try
+			{
+				UpdateGameTableAllCommands?.Invoke(new Views.GameTables.CmdEventArgs(0, "NETWORKCOUNT", new string[] { Convert.ToString(NetworkCount) }));
+			}
+			catch (Exception ex)
+			{
+				ModCommon.TraceLog("Error GameLobby-ObjAsyncSocketClient_OnNetworkStateChange :" + ex.Message.ToString());
+			}
+
+			return Task.CompletedTask;
+		}
+
+		/// <summary>
+		/// Close Socket Connection
+		/// </summary>
+		public void CloseSocketConnection()
+		{
+			this.isCloseApplication = true;
+			try
+			{
+				if (objAsyncSocketClient != null)
+				{
+					objAsyncSocketClient.ObjSocket.Disconnect(false);
+					objAsyncSocketClient.ObjSocket.Close();
+					objAsyncSocketClient.ObjSocket = null;
+					objAsyncSocketClient.Connected = false;
+					objAsyncSocketClient.OnCommandReceived -= async (obj) => await ObjAsyncSocketClient_CommandReceivedAsync(obj);
+					objAsyncSocketClient.OnDisconnected -= ObjAsyncSocketClient_Disconnected;
+					objAsyncSocketClient.OnConnected -= ObjAsyncSocketClient_OnConnected;
+					objAsyncSocketClient = null;
+				}
+				this.TokenSource.Cancel();
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		/// <summary>
+		/// Object Async Socket Client On Connected
+		/// </summary>
+		/// <param name="obj"></param>
+		private void ObjAsyncSocketClient_OnConnected(bool obj)
+		{
+			objAsyncSocketClient.OnCommandReceived += async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
+			objAsyncSocketClient.OnDisconnected += ObjAsyncSocketClient_Disconnected;
+			objAsyncSocketClient.OnConnected += ObjAsyncSocketClient_OnConnected;
+		}
+
+		/// <summary>
+		/// Object Async Socket Client Disconnected
+		/// </summary>
+		/// <param name="obj"></param>
+		private void ObjAsyncSocketClient_Disconnected(System.Net.Sockets.SocketAsyncEventArgs obj)
+		{
+		}
+
+		/// <summary>
+		/// clear Table On Disconnection
+		/// </summary>
+		private void clearTableOnDisconnection()
+		{
+			try
+			{
+
+				ObjAsyncSocketClient_CommandReceivedAsync("CLEARTABLE\n");
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		/// <summary>
+		/// Socket ReConnect For StandUp
+		/// </summary>
+		/// <returns></returns>
+		private Task SocketReconnectForStandUp()
+		{
+			try
+			{
+				if (objAsyncSocketClient != null)
+				{
+					if (objAsyncSocketClient.ObjSocket != null)
+					{
+						objAsyncSocketClient.ObjSocket.Disconnect(false);
+						objAsyncSocketClient.ObjSocket.Close();
+						objAsyncSocketClient.ObjSocket = null;
+					}
+					objAsyncSocketClient.Connected = false;
+					objAsyncSocketClient.OnCommandReceived -= async (Newobj) => await ObjAsyncSocketClient_CommandReceivedAsync(Newobj);
+					objAsyncSocketClient.OnDisconnected -= ObjAsyncSocketClient_Disconnected;
+					objAsyncSocketClient.OnConnected -= ObjAsyncSocketClient_OnConnected;
+				}
+
+				string[] str;
+				if (!IsTourney)
+				{
+					str = ModCommon.GetServerIPPort((GameType)Convert.ToInt32(GameID));
+				}
+				else
+				{
+					str = new string[] { TourneyIP, TourneyPORT };
+				}
+
+
+				objAsyncSocketClient = new AsyncSocketClient(IPAddress.Parse(str[0]), Convert.ToInt32(str[1]), true);
+				if (objAsyncSocketClient.Connected)
+				{
+					objAsyncSocketClient.OnCommandReceived += async (obj) => await ObjAsyncSocketClient_CommandReceivedAsync(obj);
+					objAsyncSocketClient.OnDisconnected += ObjAsyncSocketClient_Disconnected;
+					objAsyncSocketClient.OnConnected += ObjAsyncSocketClient_OnConnected;
+					Task.Delay(3000);
+					if (GameID == "1" || GameID == "13" || GameID == "2" || GameID == "14" || GameID == "3" || GameID == "6" || GameID == "18" || GameID == "19" || GameID == "20" || GameID == "21" || GameID == "23" || GameID == "24" || GameID == "25" || GameID == "26")
+					{
+						objAsyncSocketClient.SendCommand.Execute(string.Format("JOINTBL\t{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}\n", App.objMainUserViewModel.UserEmail, GameID, tableid, MoneyType, StakeType, Maxplayers, ModCommon.MyIPAddress, App.objMainUserViewModel.UserId));
+					}
+					else
+					{
+						objAsyncSocketClient.SendCommand.Execute(string.Format("JOINTBL\t{0}\t{1}\t{2}\t{3}\t{4}\t{5}\n", App.objMainUserViewModel.UserEmail, TourneyID, tableid, TourneyIP, ModCommon.MyIPAddress, App.objMainUserViewModel.UserId));
+					}
+
+					isStandup = false;
+				}
+				return Task.CompletedTask;
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Object Async Socket Client Command Received Async 
+		/// </summary>
+		/// <param name="strcmd"></param>
+		public async Task ObjAsyncSocketClient_CommandReceivedAsync(string strcmd)
+		{
+			if (strcmd.Contains("\n"))
+			{
+				try
+				{
+					strcmd = strcmd.Replace("\r", "");
+
+					foreach (string s in strcmd.Split('\n').ToList().ToList())
+					{
+						if (!string.IsNullOrWhiteSpace(s))
+						{
+							MessageQueue.Enqueue(s);
+						}
+					}
+					await ProcessAllCommands();
+				}
+				catch (Exception)
+				{
+				}
+			}
+		}
+		#endregion
+
+	}
+}

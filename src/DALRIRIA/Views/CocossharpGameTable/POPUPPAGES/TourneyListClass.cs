@@ -1,0 +1,8 @@
+namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
+{
+    public class TourneyListClass
+    {
+        public string HeaderName { get; set; }
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,222 @@
+using System;
+using System.Runtime.CompilerServices;
+using Rg.Plugins.Popup.Services;
+using DLToolkit.Forms.Controls;
+using DalriRia.RestAPIs;
+using DalriRia.UtilityClasses;
+using DalriRia.Views.AlertMessages;
+using DalriRia.Views.MasterViews;
+using DalriRia.Views.Tourney;
+using DalriRia.Views.Menu;
+using DalriRia.NativeControls;
+using Newtonsoft.Json;
+using Xamarin.Essentials;
+using DalriRia.Views.IPhone;
+using RoundedBoxView.Forms.Plugin.Abstractions;
+using DalriRia.Resources;
+using Xamarin.Forms;
+#region Purpose :This file is used to binding TourneyLobby Data 
+#endregion
+namespace DalriRia.Views.Lobby
+{
+    public partial class NewTourneyLobby : ContentPage, IDisposable
+    {
+        private IValueConverter FindConverter(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return (IValueConverter)value;
+            return (IValueConverter)Application.Current.Resources[key];
+        }
+
+        private static void SetBiDiSize(BindableObject view, double width, double height)
+        {
+            view.SetValue(BiDi.WidthProperty, width);
+            view.SetValue(BiDi.HeightProperty, height);
+        }
+
+        private static void AddBadge(StackLayout stack, ImageSource source, string visiblePath, IValueConverter converter = null)
+        {
+            var badge = new Image
+            {
+                Source = source,
+                HorizontalOptions = LayoutOptions.Start,
+                VerticalOptions = LayoutOptions.Center
+            };
+            badge.SetBinding(VisualElement.IsVisibleProperty, new Binding(visiblePath, converter: converter));
+            SetBiDiSize(badge, 36d, 36d);
+            stack.Children.Add(badge);
+        }
+
+        private View LoadTourneyTemplate()
+        {
+            var grid = new Grid
+            {
+                Padding = new Thickness(0d),
+                RowSpacing = 1d,
+                ColumnSpacing = 0d
+            };
+            grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.TTblTopSpace });
+            grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.TTblImageRow });
+            grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.TTblNameRow });
+            grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.TTblCommonRow });
+            grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.TTblCommonRow });
+            grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.TTblViewStatusRow });
+            grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.TTblCommonRow });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(3) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(3) });
+
+            var background = new RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView
+            {
+                BackgroundColor = Color.FromHex("#131313"),
+                CornerRadius = 0d,
+                BorderColor = Color.FromHex("#181617"),
+                BorderThickness = 1,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            Grid.SetRow(background, 1);
+            Grid.SetRowSpan(background, 6);
+            Grid.SetColumn(background, 1);
+            Grid.SetColumnSpan(background, 2);
+            grid.Children.Add(background);
+
+            var headerImage = new Image
+            {
+                Aspect = Aspect.Fill,
+                HeightRequest = 75d,
+                WidthRequest = 245d,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            headerImage.SetBinding(Image.SourceProperty, new Binding("HeaderImageURL", converter: FindConverter("SetTourneyHeaderImage")));
+            Grid.SetRow(headerImage, 1);
+            Grid.SetColumn(headerImage, 1);
+            Grid.SetColumnSpan(headerImage, 2);
+            grid.Children.Add(headerImage);
+
+            var nameLabel = new Label
+            {
+                HorizontalTextAlignment = TextAlignment.Start,
+                VerticalTextAlignment = TextAlignment.Center,
+                FontSize = App.DefaultFontSize25
+            };
+            nameLabel.SetBinding(Label.TextColorProperty, new Binding("ColorCode", converter: FindConverter("TourneyNameColor")));
+            nameLabel.SetBinding(Label.TextProperty, new Binding("TourName"));
+            nameLabel.SetValue(BiDi.MarginProperty, new Thickness(10d, 0d, 0d, 0d));
+            Grid.SetRow(nameLabel, 2);
+            Grid.SetColumn(nameLabel, 1);
+            Grid.SetColumnSpan(nameLabel, 2);
+            grid.Children.Add(nameLabel);
+
+            var clockImage = new Image
+            {
+                Source = AnimationCLS.Image_Clock,
+                HorizontalOptions = LayoutOptions.Start,
+                VerticalOptions = LayoutOptions.Center
+            };
+            clockImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSTT", converter: FindConverter("StartTimeVisibility")));
+            SetBiDiSize(clockImage, 36d, 36d);
+            clockImage.SetValue(BiDi.MarginProperty, new Thickness(9d, 0d, -9d, 0d));
+            Grid.SetRow(clockImage, 3);
+            Grid.SetColumn(clockImage, 1);
+            grid.Children.Add(clockImage);
+
+            var startTimeLabel = new Label
+            {
+                HorizontalOptions = LayoutOptions.Start,
+                VerticalOptions = LayoutOptions.Center,
+                TextColor = Color.White,
+                FontSize = App.DefaultFontSize12
+            };
+            startTimeLabel.SetValue(BiDi.MarginProperty, new Thickness(50d, 0d, 0d, 0d));
+            startTimeLabel.SetBinding(Label.TextProperty, new Binding("StartAndTime", converter: FindConverter("UTCTimeConverter")));
+            startTimeLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSTT", converter: FindConverter("StartTimeVisibility")));
+            Grid.SetRow(startTimeLabel, 3);
+            Grid.SetColumn(startTimeLabel, 1);
+            Grid.SetColumnSpan(startTimeLabel, 2);
+            grid.Children.Add(startTimeLabel);
+
+            var playersImage = new Image
+            {
+                Source = AnimationCLS.Image_User1,
+                HorizontalOptions = LayoutOptions.Start,
+                VerticalOptions = LayoutOptions.Center
+            };
+            SetBiDiSize(playersImage, 36d, 36d);
+            playersImage.SetValue(BiDi.MarginProperty, new Thickness(9d, 0d, -9d, 0d));
+            Grid.SetRow(playersImage, 4);
+            Grid.SetColumn(playersImage, 1);
+            grid.Children.Add(playersImage);
+
+            var playersLabel = new Label
+            {
+                HorizontalOptions = LayoutOptions.Start,
+                VerticalOptions = LayoutOptions.Center,
+                TextColor = Color.White,
+                FontSize = App.DefaultFontSize12
+            };
+            playersLabel.SetBinding(Label.TextProperty, new Binding("Players"));
+            playersLabel.SetValue(BiDi.MarginProperty, new Thickness(50d, 2d, 0d, 0d));
+            Grid.SetRow(playersLabel, 4);
+            Grid.SetColumn(playersLabel, 1);
+            grid.Children.Add(playersLabel);
+
+            var badges = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Spacing = 3d,
+                HorizontalOptions = LayoutOptions.Start
+            };
+            badges.SetValue(BiDi.MarginProperty, new Thickness(9d, 0d, 0d, 4d));
+            Grid.SetRow(badges, 5);
+            Grid.SetColumn(badges, 1);
+
+            var sngImage = new Image
+            {
+                Source = AnimationCLS.Image_SNG,
+                VerticalOptions = LayoutOptions.Center
+            };
+            SetBiDiSize(sngImage, 130d, 43d);
+            sngImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSTT"));
+            badges.Children.Add(sngImage);
+
+            var gameTypeImage = new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Start
+            };
+            gameTypeImage.SetBinding(Image.SourceProperty, new Binding("ShowGameType"));
+            SetBiDiSize(gameTypeImage, 130d, 43d);
+            badges.Children.Add(gameTypeImage);
+
+            AddBadge(badges, AnimationCLS.Image_TourneyR, "ReBuys", FindConverter("AssignRImage"));
+            AddBadge(badges, AnimationCLS.Image_TourneyA, "AddOns", FindConverter("AssignRImage"));
+            AddBadge(badges, AnimationCLS.Image_Fast, "IsFast");
+            AddBadge(badges, AnimationCLS.Image_Turbo, "IsTourbo");
+            AddBadge(badges, AnimationCLS.Image_Private, "IsPassword");
+            AddBadge(badges, AnimationCLS.Image_Reentry, "IsReEntry");
+            AddBadge(badges, AnimationCLS.Image_LateReg, "IsLateReg");
+            AddBadge(badges, AnimationCLS.Image_Bounty, "IsBounty");
+            AddBadge(badges, AnimationCLS.Image_DoubleUp, "IsDoubleUp");
+            grid.Children.Add(badges);
+
+            var statusLabel = new Label
+            {
+                TextColor = Color.White,
+                HorizontalTextAlignment = TextAlignment.Start,
+                VerticalTextAlignment = TextAlignment.Start,
+                FontSize = App.DefaultFontSize14
+            };
+            statusLabel.SetBinding(Label.TextProperty, new Binding("Status", converter: FindConverter("HebrewTextConverter")));
+            statusLabel.SetValue(BiDi.MarginProperty, new Thickness(9d, -7d, 0d, 7d));
+            Grid.SetRow(statusLabel, 6);
+            Grid.SetColumn(statusLabel, 1);
+            Grid.SetColumnSpan(statusLabel, 2);
+            grid.Children.Add(statusLabel);
+
+            return grid;
+        }
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+
+
+
+using DalriRia.UtilityClasses;
+
+using DalriRia.Views.GameTables;
+
+namespace DalriRia.Views.Lobby
+{
+    public class MainTabPage : TabbedPage
+    {
+        public MainTabPage()
+        {
+            ModCommon.ImplemultiTable = new ObjInvokeGameTable();
+            this.Children.Add(new MainLobby());
+            this.Children.Add(new MultiGameTable(ModCommon.ImplemultiTable));
+            this.CurrentPage = this.Children[0];
+
+            MessagingCenter.Subscribe<App, bool>(Application.Current, "ShowTableGameTable", (sender, TableInfo) =>
+                 {
+                     OpenTableFromActive(TableInfo);
+                 });
+        }
+
+        void OpenTableFromActive(bool isGameTable)
+        {
+            try
+            {
+                if (isGameTable)
+                {
+                    this.CurrentPage = this.Children[1];
+                }
+                else
+                {
+                    this.CurrentPage = this.Children[0];
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainLobby-OpenTableFromActive " + ex.Message);
+            }
+        }
+    }
+}
