@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+
+namespace DalriRia.Views.GameTables
+{
+    public class MultiGameTable : ContentPage
+    {
+        readonly ObjInvokeGameTable objInvokeGameTable;
+
+        public MultiGameTable(ObjInvokeGameTable objInvokeGameTable)
+        {
+            this.objInvokeGameTable = objInvokeGameTable;
+            Title = "Tables";
+        }
+    }
+}

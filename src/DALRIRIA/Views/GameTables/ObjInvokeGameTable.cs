@@ -1,0 +1,6 @@
+namespace DalriRia.Views.GameTables
+{
+    public class ObjInvokeGameTable
+    {
+    }
+}

@@ -1,0 +1,230 @@
+// Stand-in for the phone's screen and touch (no device here): the text device shows the page on top as text and takes typed commands.
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Rg.Plugins.Popup.Services;
+
+namespace Xamarin.Forms.Platform
+{
+    public class TextDevice
+    {
+        static readonly List<string> toasts = new List<string>();
+        Application app;
+        bool quit;
+
+        /// <summary>Shows a toast on the next screen.</summary>
+        public static void Toast(string message)
+        {
+            lock (toasts)
+                toasts.Add(message);
+        }
+
+        public void LoadApplication(Application application)
+        {
+            app = application;
+            app.SendStart();
+            Settle();
+        }
+
+        public Page TopPage => (Page)PopupNavigation.Instance.PopupStack.LastOrDefault() ?? app.NavigationProxy.TopPage;
+
+        /// <summary>Lets queued work and due timers run for the given time.</summary>
+        public void Wait(double seconds) => Device.MainLoop.Pump(TimeSpan.FromSeconds(seconds));
+
+        /// <summary>Lets queued work and timers run until the condition holds or the time is up.</summary>
+        public bool WaitFor(Func<bool> condition, double seconds = 5)
+        {
+            Device.MainLoop.Pump(TimeSpan.FromSeconds(seconds), condition);
+            return condition();
+        }
+
+        void Settle() => Wait(0.2);
+
+        /// <summary>Reads commands from input until quit or end of input, writing each screen to output.</summary>
+        public void Run(TextReader input, TextWriter output)
+        {
+            var lines = new BlockingCollection<string>();
+            var reader = new Thread(() =>
+            {
+                string line;
+                while ((line = input.ReadLine()) != null)
+                    lines.Add(line);
+                lines.CompleteAdding();
+            }) { IsBackground = true };
+            reader.Start();
+            output.WriteLine(Show());
+            output.WriteLine("commands: show | tap <name or text> | type <name> <text> | pick <name> <item> | back | wait [seconds] | quit");
+            while (!quit)
+            {
+                Device.MainLoop.Pump(TimeSpan.FromMilliseconds(200), () => lines.Count > 0 || lines.IsCompleted);
+                if (lines.TryTake(out var command))
+                    output.WriteLine(Execute(command));
+                else if (lines.IsCompleted)
+                    break;
+            }
+        }
+
+        /// <summary>Carries out one typed command and returns what the screen shows after it.</summary>
+        public string Execute(string command)
+        {
+            var parts = command.Trim().Split(new[] { ' ' }, 2);
+            var verb = parts[0].ToLowerInvariant();
+            var rest = parts.Length > 1 ? parts[1].Trim() : "";
+            string error = null;
+            try
+            {
+                switch (verb)
+                {
+                    case "":
+                    case "show":
+                        break;
+                    case "tap":
+                        error = Tap(rest);
+                        break;
+                    case "type":
+                    case "pick":
+                        var args = rest.Split(new[] { ' ' }, 2);
+                        var element = Find(args[0]);
+                        if (element == null)
+                            error = "nothing named '" + args[0] + "' on the screen";
+                        else if (verb == "type")
+                            element.GetType().GetProperty("Text").SetValue(element, args.Length > 1 ? args[1] : "");
+                        else
+                            error = Pick(element, args.Length > 1 ? args[1] : "");
+                        break;
+                    case "back":
+                        Back();
+                        break;
+                    case "wait":
+                        Wait(rest.Length > 0 ? double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) : 1);
+                        break;
+                    case "quit":
+                        quit = true;
+                        return "bye";
+                    default:
+                        error = "unknown command '" + verb + "'";
+                        break;
+                }
+                Settle();
+            }
+            catch (Exception ex)
+            {
+                error = ex.GetType().Name + ": " + ex.Message;
+            }
+            return (error != null ? "! " + error + "\n" : "") + Show();
+        }
+
+        string Tap(string target)
+        {
+            var tabbed = Visible(TopPage).OfType<TabbedPage>().FirstOrDefault(t => t.Children.Any(c => c.Title == target));
+            if (tabbed != null)
+            {
+                tabbed.CurrentPage = tabbed.Children.First(c => c.Title == target);
+                return null;
+            }
+            var element = Find(target);
+            if (element == null)
+                return "nothing named '" + target + "' on the screen";
+            for (Element e = element; e != null; e = e.Parent)
+                if (e is VisualElement v && v.IsEnabled && v.OnDeviceTap())
+                    return null;
+            return "'" + target + "' does not answer a tap";
+        }
+
+        static string Pick(Element element, string item)
+        {
+            var items = (element.GetType().GetProperty("ItemsSource")?.GetValue(element) ?? element.GetType().GetProperty("Items")?.GetValue(element)) as IEnumerable;
+            int index = items == null ? -1 : items.Cast<object>().Select(o => o?.ToString()).ToList().IndexOf(item);
+            if (index < 0)
+                return "no item '" + item + "'";
+            element.GetType().GetProperty("SelectedIndex").SetValue(element, index);
+            return null;
+        }
+
+        void Back()
+        {
+            var top = TopPage;
+            if (top.SendBackButtonPressed())
+                return;
+            if (PopupNavigation.Instance.PopupStack.Contains(top))
+                PopupNavigation.Instance.RemovePageAsync((Rg.Plugins.Popup.Pages.PopupPage)top);
+            else if (app.NavigationProxy.ModalStack.Contains(top))
+                app.NavigationProxy.PopModalAsync();
+            else
+                app.NavigationProxy.PopAsync();
+        }
+
+        static IEnumerable<Element> Visible(Element element)
+        {
+            if (element is VisualElement v && !v.IsVisible)
+                yield break;
+            yield return element;
+            foreach (var child in element.VisualChildren)
+                foreach (var e in Visible(child))
+                    yield return e;
+        }
+
+        Element Find(string target)
+        {
+            var visible = Visible(TopPage).ToList();
+            return visible.FirstOrDefault(e => e.StyleId == target)
+                ?? visible.FirstOrDefault(e => string.Equals(TextOf(e), target, StringComparison.OrdinalIgnoreCase));
+        }
+
+        static string TextOf(Element e) => e.GetType().GetProperty("Text")?.GetValue(e)?.ToString();
+
+        /// <summary>The page on top as an indented list of its visible elements.</summary>
+        public string Show()
+        {
+            var text = new StringBuilder();
+            var top = TopPage;
+            if (top == null)
+                return "(no page)";
+            Render(top, 0, text);
+            lock (toasts)
+            {
+                foreach (var toast in toasts)
+                    text.AppendLine("[toast] " + toast);
+                toasts.Clear();
+            }
+            return text.ToString().TrimEnd();
+        }
+
+        static void Render(Element element, int depth, StringBuilder text)
+        {
+            if (element is VisualElement v && !v.IsVisible)
+                return;
+            if (element is Layout && element.StyleId == null)
+            {
+                foreach (var child in element.VisualChildren)
+                    Render(child, depth, text);
+                return;
+            }
+            var line = new StringBuilder(new string(' ', depth * 2)).Append(element.GetType().Name);
+            if (element.StyleId != null)
+                line.Append(" #").Append(element.StyleId);
+            if (element is Page page && page.Title != null)
+                line.Append(" title=\"").Append(page.Title).Append('"');
+            if (element is TabbedPage tabs)
+                line.Append(" tabs: ").Append(string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
+            var shown = TextOf(element);
+            if (!string.IsNullOrEmpty(shown))
+                line.Append(" \"").Append(shown).Append('"');
+            var placeholder = element.GetType().GetProperty("Placeholder")?.GetValue(element) as string;
+            if (!string.IsNullOrEmpty(placeholder) && string.IsNullOrEmpty(shown))
+                line.Append(" (").Append(placeholder).Append(')');
+            if (element is Image image && image.Source != null)
+                line.Append(" [").Append(image.Source).Append(']');
+            if (element is VisualElement ve && !ve.IsEnabled)
+                line.Append(" (disabled)");
+            text.AppendLine(line.ToString());
+            foreach (var child in element.VisualChildren)
+                Render(child, depth + 1, text);
+        }
+    }
+}
