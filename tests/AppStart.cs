@@ -1,7 +1,11 @@
-using System.Linq;
+using System;
+using System.IO;
 using DalriRia;
+using DalriRia.StandIns;
+using DalriRia.UtilityClasses;
 using DalriRia.Views.GameTables;
 using DalriRia.Views.Lobby;
+using Plugin.Settings;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform;
 using Xunit;
@@ -10,17 +14,38 @@ using Xunit;
 
 namespace DalriRia.Tests
 {
-    /// <summary>Starts the program as the host does: Forms.Init, LoadApplication(new App()) on the text device.</summary>
-    public abstract class AppTest
+    /// <summary>
+    /// Starts the program as the host does (Forms.Init, LoadApplication(new App()) on the text device), with fresh
+    /// settings pointing at the game server stand-in, started once in-process on free loopback ports.
+    /// </summary>
+    public abstract class AppTest : IDisposable
     {
+        protected static readonly GameServer Server = StartServer();
         protected readonly TextDevice Device = new TextDevice();
         protected readonly App App;
 
-        protected AppTest()
+        static GameServer StartServer()
         {
+            var server = new GameServer();
+            server.Start();
+            return server;
+        }
+
+        protected AppTest(bool serverRunning = true)
+        {
+            CrossSettings.Current = new JsonFileSettings(Path.Combine(Path.GetTempPath(), "dalriria-tests", Guid.NewGuid() + ".json"));
+            SettingsImplementationChanges.BaseURL = serverRunning ? "http://127.0.0.1:" + Server.HttpPort : "http://127.0.0.1:1";
+            SettingsImplementationChanges.LobbyServerPort = Server.TcpPort;
             Forms.Init();
             App = new App();
             Device.LoadApplication(App);
+            if (serverRunning)
+                Assert.True(Device.WaitFor(() => App.objMainUserViewModel.objAsyncSocketClient != null), "sign-in did not finish");
+        }
+
+        public virtual void Dispose()
+        {
+            App.objMainUserViewModel.CloseSocketConnection();
         }
     }
 

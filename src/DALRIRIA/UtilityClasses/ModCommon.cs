@@ -7,6 +7,10 @@ namespace DalriRia.UtilityClasses
     {
         public static ObjInvokeGameTable ImplemultiTable { get; set; }
 
+        public static bool IsPlayMoneyUser { get; set; }
+
+        public static string BaseURL => SettingsImplementationChanges.BaseURL;
+
         public static void TraceLog(string message)
         {
             Console.Error.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + message);

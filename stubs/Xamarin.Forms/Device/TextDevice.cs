@@ -33,6 +33,9 @@ namespace Xamarin.Forms.Platform
 
         public Page TopPage => (Page)PopupNavigation.Instance.PopupStack.LastOrDefault() ?? app.NavigationProxy.TopPage;
 
+        /// <summary>Ends Run after the command in hand, as closing the app on the phone does.</summary>
+        public void Quit() => quit = true;
+
         /// <summary>Lets queued work and due timers run for the given time.</summary>
         public void Wait(double seconds) => Device.MainLoop.Pump(TimeSpan.FromSeconds(seconds));
 
@@ -104,8 +107,8 @@ namespace Xamarin.Forms.Platform
                         Wait(rest.Length > 0 ? double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) : 1);
                         break;
                     case "quit":
-                        quit = true;
-                        return "bye";
+                        Quit();
+                        break;
                     default:
                         error = "unknown command '" + verb + "'";
                         break;
@@ -116,7 +119,7 @@ namespace Xamarin.Forms.Platform
             {
                 error = ex.GetType().Name + ": " + ex.Message;
             }
-            return (error != null ? "! " + error + "\n" : "") + Show();
+            return quit ? "bye" : (error != null ? "! " + error + "\n" : "") + Show();
         }
 
         string Tap(string target)
