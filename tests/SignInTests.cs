@@ -50,8 +50,9 @@ namespace DalriRia.Tests
         [Fact]
         public void SendLogoutSignsOutOnTheServer()
         {
-            App.objMainUserViewModel.SendLogout().Wait();
+            var logout = App.objMainUserViewModel.SendLogout();
 
+            Assert.True(Device.WaitFor(() => logout.IsCompleted));
             Assert.False((bool)Server.FindPlayer("Dalia")["LoggedIn"]);
         }
     }
