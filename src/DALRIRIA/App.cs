@@ -1,4 +1,6 @@
+using System.Globalization;
 using Xamarin.Forms;
+using DalriRia.LanguageHelpers;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels;
 using DalriRia.Views.Lobby;
@@ -9,8 +11,64 @@ namespace DalriRia
     {
         public static MainUserViewModel objMainUserViewModel;
 
+        public static TranslateExtension translateExtension = new TranslateExtension();
+
+        public static CultureInfo CustCultureInfo = CultureInfo.InvariantCulture;
+
+        /// <summary>
+        /// The screen in pixels and its density; sizes in code are pixels of the design, shown in dp
+        /// </summary>
+        public static double DisplayScreenWidth = Device.ScreenWidth * 2;
+        public static double DisplayScreenHeight = Device.ScreenHeight * 2;
+        public static double DSF = 2;
+        public static double DisplayScaleX = 1;
+        public static double DisplayScaleY = 1;
+        public static double BarHeight = 0;
+        public static double ScreenWidth = Device.ScreenWidth;
+
+        public static double DefaultFontSize8 = 8;
+        public static double DefaultFontSize10 = 10;
+        public static double DefaultFontSize11 = 11;
+        public static double DefaultFontSize12 = 12;
+        public static double DefaultFontSize13 = 13;
+        public static double DefaultFontSize14 = 14;
+        public static double DefaultFontSize15 = 15;
+        public static double DefaultFontSize16 = 16;
+        public static double DefaultFontSize17 = 17;
+        public static double DefaultFontSize18 = 18;
+        public static double DefaultFontSize19 = 19;
+        public static double DefaultFontSize20 = 20;
+        public static double DefaultFontSize22 = 22;
+        public static double DefaultFontSize25 = 25;
+
+        public static bool IsHandHistoryOpen;
+        public static bool IsHandVisualizeOpen;
+
+        public static FlowDirection FlowDirection => Localization.Current.FlowDirection;
+
+        public static double ConvertHeightPixelsToDp(float pixels)
+        {
+            return pixels / DSF;
+        }
+
+        public static double ConvertWidthPixelsToDp(float pixels)
+        {
+            return pixels / DSF;
+        }
+
         public App()
         {
+            Resources = new ResourceDictionary
+            {
+                { "CommonLabelColor", new Style(typeof(Label)) { Setters = { new Setter { Property = Label.TextColorProperty, Value = Color.White } } } },
+                { "SubmitButtonStyle", new Style(typeof(Label)) { Setters = { new Setter { Property = Label.TextColorProperty, Value = Color.White } } } },
+                { "CommonEntryPlaceholder", new Style(typeof(Entry)) { Setters = { new Setter { Property = Entry.PlaceholderColorProperty, Value = Color.Gray }, new Setter { Property = Entry.TextColorProperty, Value = Color.White } } } },
+                { "CommonPopupStyle", new Style(typeof(RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView)) { Setters = { new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#191919") }, new Setter { Property = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView.BorderColorProperty, Value = Color.FromHex("#303030") } } } },
+                { "CashierCommonPopupStyle", new Style(typeof(RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView)) { Setters = { new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#191919") }, new Setter { Property = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView.BorderColorProperty, Value = Color.FromHex("#303030") } } } },
+                { "CurrencyConverter", new CurrencyConverter() },
+                { "DSFValueConvert", new DSFValueConverter() },
+                { "BigNumberToKMBConverter", new BigNumberToKMBConverter() },
+            };
             objMainUserViewModel = new MainUserViewModel();
             MainPage = new MainTabPage();
         }

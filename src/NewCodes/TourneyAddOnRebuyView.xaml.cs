@@ -4,7 +4,7 @@ using DalriRia.Models;
 using DalriRia.UtilityClasses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static DalriRia.Views.CocossharpGameTable.POPUPPAGES;
+using DalriRia.Views.CocossharpGameTable.POPUPPAGES;
 
 namespace DalriRia.Views.GameTables.SubViews
 {

@@ -1,19 +1,107 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using DalriRia.Views.GameTables;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
 
 namespace DalriRia.UtilityClasses
 {
     public static class ModCommon
     {
+        private static readonly Random random = new Random();
+
         public static ObjInvokeGameTable ImplemultiTable { get; set; }
 
         public static bool IsPlayMoneyUser { get; set; }
 
+        public static bool IsGameTableOpen { get; set; }
+
+        public static bool IsIOSApproved { get; set; }
+
         public static string BaseURL => SettingsImplementationChanges.BaseURL;
+
+        public static string UpdateURL => BaseURL + "/app/download";
+
+        public static string IOSDownloadLink => BaseURL + "/app/download/ios";
+
+        public static string CurrentVersion => typeof(ModCommon).Assembly.GetName().Version.ToString(3);
+
+        public static string CurrentDevice => Device.RuntimePlatform;
+
+        /// <summary>
+        /// The device's own address, as the game server is told it
+        /// </summary>
+        public static string MyIPAddress
+        {
+            get
+            {
+                try
+                {
+                    return Dns.GetHostAddresses(Dns.GetHostName()).FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork)?.ToString() ?? IPAddress.Loopback.ToString();
+                }
+                catch (Exception ex)
+                {
+                    TraceLog("Error ModCommon-MyIPAddress " + ex.Message);
+                    return IPAddress.Loopback.ToString();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The open tables, by table id ("Tournamentid-tableid" for tournament tables)
+        /// </summary>
+        public static Dictionary<string, object> ActiveGameList { get; } = new Dictionary<string, object>();
+
+        public static int MaxTableOpenCount { get; set; } = 4;
 
         public static void TraceLog(string message)
         {
             Console.Error.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + message);
+        }
+
+        public static async Task ClosePopupPage()
+        {
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+            {
+                await PopupNavigation.Instance.PopAsync();
+            }
+        }
+
+        /// <summary>
+        /// The lobby shows its table-loading page
+        /// </summary>
+        public static Task ShowGamePageLoading()
+        {
+            MessagingCenter.Send((App)Application.Current, "AddGameLoadingPage");
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Signing out: the pages stop listening to the app's messages
+        /// </summary>
+        public static void UnsubscribeMessage()
+        {
+            foreach (string message in new[] { "LoadValuesAfterLogin", "SetMenuOptionTabActive", "ActiveTableList", "ActiveTableListAndCount", "AddGameLoadingPage", "RemoveGameLoadingPage",
+                "SETCASHGAMEPAGE", "SETTURNIESPAGE", "OpenCashierPage" })
+            {
+                MessagingCenter.Unsubscribe<App>(Application.Current, message);
+            }
+            MessagingCenter.Unsubscribe<App, bool>(Application.Current, "ShowTableGameTable");
+            MessagingCenter.Unsubscribe<App, string>(Application.Current, "CloseTableFromActiveList");
+            MessagingCenter.Unsubscribe<App, string>(Application.Current, "RemoveTourneyWatcherTables");
+        }
+
+        public static string GetRandomString()
+        {
+            const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
+            lock (random)
+            {
+                return new string(Enumerable.Range(0, 8).Select(i => chars[random.Next(chars.Length)]).ToArray());
+            }
         }
     }
 }

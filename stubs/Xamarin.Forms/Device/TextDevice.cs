@@ -216,13 +216,16 @@ namespace Xamarin.Forms.Platform
             if (element is TabbedPage tabs)
                 line.Append(" tabs: ").Append(string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
             var shown = TextOf(element);
+            if (element is Entry entry && entry.IsPassword && shown != null)
+                shown = new string('*', shown.Length);
             if (!string.IsNullOrEmpty(shown))
                 line.Append(" \"").Append(shown).Append('"');
             var placeholder = element.GetType().GetProperty("Placeholder")?.GetValue(element) as string;
             if (!string.IsNullOrEmpty(placeholder) && string.IsNullOrEmpty(shown))
                 line.Append(" (").Append(placeholder).Append(')');
-            if (element is Image image && image.Source != null)
-                line.Append(" [").Append(image.Source).Append(']');
+            var source = (object)(element as Image)?.Source ?? (element as WebView)?.Source;
+            if (source != null)
+                line.Append(" [").Append(source).Append(']');
             if (element is VisualElement ve && !ve.IsEnabled)
                 line.Append(" (disabled)");
             text.AppendLine(line.ToString());

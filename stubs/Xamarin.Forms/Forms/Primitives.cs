@@ -155,6 +155,13 @@ namespace Xamarin.Forms
         public static readonly LayoutOptions FillAndExpand = new LayoutOptions(LayoutAlignment.Fill, true);
     }
 
+    public enum FlowDirection
+    {
+        MatchParent,
+        LeftToRight,
+        RightToLeft
+    }
+
     public enum StackOrientation
     {
         Vertical,
@@ -280,5 +287,39 @@ namespace Xamarin.Forms.Internals
                 return op.Invoke(null, new[] { value });
             return value;
         }
+    }
+}
+
+namespace Xamarin.Forms
+{
+    public abstract class TypeConverter
+    {
+        public abstract object ConvertFromInvariantString(string value);
+    }
+
+    public sealed class GridLengthTypeConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value) => GridLength.Parse(value);
+    }
+
+    public sealed class ImageSourceConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value) => (ImageSource)value;
+    }
+
+    public sealed class ColorTypeConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value) => Color.Parse(value);
+    }
+
+    public sealed class FontAttributesConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value) => Enum.Parse(typeof(FontAttributes), value, true);
+    }
+
+    public static class BindableObjectExtensions
+    {
+        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, string stringFormat = null)
+            => self.SetBinding(targetProperty, new Binding(path, mode, converter, stringFormat: stringFormat));
     }
 }

@@ -31,6 +31,7 @@ namespace Xamarin.Forms
         public static readonly BindableProperty TranslationYProperty = Bp.Create<VisualElement, double>("TranslationY");
         public static readonly BindableProperty RotationProperty = Bp.Create<VisualElement, double>("Rotation");
         public static readonly BindableProperty InputTransparentProperty = Bp.Create<VisualElement, bool>("InputTransparent");
+        public static readonly BindableProperty FlowDirectionProperty = Bp.Create<VisualElement, FlowDirection>("FlowDirection");
         public static readonly BindableProperty StyleProperty = Bp.Create<VisualElement, Style>("Style", null, (b, o, n) => ((Style)n)?.Apply(b));
         internal ResourceDictionary ResourcesIfAny;
         IList<TriggerBase> triggers;
@@ -47,6 +48,7 @@ namespace Xamarin.Forms
         public double Rotation { get => (double)GetValue(RotationProperty); set => SetValue(RotationProperty, value); }
         public bool InputTransparent { get => (bool)GetValue(InputTransparentProperty); set => SetValue(InputTransparentProperty, value); }
         public Style Style { get => (Style)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
+        public FlowDirection FlowDirection { get => (FlowDirection)GetValue(FlowDirectionProperty); set => SetValue(FlowDirectionProperty, value); }
 
         /// <summary>No layout pass: the size is the request, else the device's screen.</summary>
         public double Width => WidthRequest >= 0 ? WidthRequest : Device.ScreenWidth;
@@ -77,6 +79,9 @@ namespace Xamarin.Forms
         }
 
         public bool Focus() => true;
+
+        /// <summary>No keyboard focus moves on the text device.</summary>
+        public event EventHandler<FocusEventArgs> Unfocused { add { } remove { } }
 
         /// <summary>A tap from the text device: returns true when something handled it.</summary>
         internal virtual bool OnDeviceTap() => false;

@@ -3275,6 +3275,714 @@ namespace DalriRia.Droid {
                 return ResourceManager.GetString("VIP", resourceCulture);
             }
         }
+        
+        internal static string All {
+            get {
+                return ResourceManager.GetString("All", resourceCulture);
+            }
+        }
+        
+        internal static string AllAccessTypes {
+            get {
+                return ResourceManager.GetString("AllAccessTypes", resourceCulture);
+            }
+        }
+        
+        internal static string AMOUNT {
+            get {
+                return ResourceManager.GetString("AMOUNT", resourceCulture);
+            }
+        }
+        
+        internal static string CAN_I_HELP_YOU {
+            get {
+                return ResourceManager.GetString("CAN_I_HELP_YOU", resourceCulture);
+            }
+        }
+        
+        internal static string CHIPS_BUY {
+            get {
+                return ResourceManager.GetString("CHIPS_BUY", resourceCulture);
+            }
+        }
+        
+        internal static string CHIPS_EXCHANGE {
+            get {
+                return ResourceManager.GetString("CHIPS_EXCHANGE", resourceCulture);
+            }
+        }
+        
+        internal static string CHIPS_RETURN {
+            get {
+                return ResourceManager.GetString("CHIPS_RETURN", resourceCulture);
+            }
+        }
+        
+        internal static string CHIPS_RETURN_TABLE_MANAGE_PAGE {
+            get {
+                return ResourceManager.GetString("CHIPS_RETURN_TABLE_MANAGE_PAGE", resourceCulture);
+            }
+        }
+        
+        internal static string CHIP_BUY {
+            get {
+                return ResourceManager.GetString("CHIP_BUY", resourceCulture);
+            }
+        }
+        
+        internal static string CHIP_EXCHANGE {
+            get {
+                return ResourceManager.GetString("CHIP_EXCHANGE", resourceCulture);
+            }
+        }
+        
+        internal static string CHIP_EXCHANGE_TABLE_MANAGE_PAGE {
+            get {
+                return ResourceManager.GetString("CHIP_EXCHANGE_TABLE_MANAGE_PAGE", resourceCulture);
+            }
+        }
+        
+        internal static string DATE {
+            get {
+                return ResourceManager.GetString("DATE", resourceCulture);
+            }
+        }
+        
+        internal static string DEPOSIT {
+            get {
+                return ResourceManager.GetString("DEPOSIT", resourceCulture);
+            }
+        }
+        
+        internal static string DEPOSIT_MANAGE {
+            get {
+                return ResourceManager.GetString("DEPOSIT_MANAGE", resourceCulture);
+            }
+        }
+        
+        internal static string Fri {
+            get {
+                return ResourceManager.GetString("Fri", resourceCulture);
+            }
+        }
+        
+        internal static string lbl1Pot {
+            get {
+                return ResourceManager.GetString("lbl1Pot", resourceCulture);
+            }
+        }
+        
+        internal static string lbl2Pot {
+            get {
+                return ResourceManager.GetString("lbl2Pot", resourceCulture);
+            }
+        }
+        
+        internal static string lbl3Pot {
+            get {
+                return ResourceManager.GetString("lbl3Pot", resourceCulture);
+            }
+        }
+        
+        internal static string lblAll {
+            get {
+                return ResourceManager.GetString("lblAll", resourceCulture);
+            }
+        }
+        
+        internal static string lblAllow {
+            get {
+                return ResourceManager.GetString("lblAllow", resourceCulture);
+            }
+        }
+        
+        internal static string lblBigBlind {
+            get {
+                return ResourceManager.GetString("lblBigBlind", resourceCulture);
+            }
+        }
+        
+        internal static string lblBigO {
+            get {
+                return ResourceManager.GetString("lblBigO", resourceCulture);
+            }
+        }
+        
+        internal static string lblBlinds {
+            get {
+                return ResourceManager.GetString("lblBlinds", resourceCulture);
+            }
+        }
+        
+        internal static string lblCards {
+            get {
+                return ResourceManager.GetString("lblCards", resourceCulture);
+            }
+        }
+        
+        internal static string lblDalriRia {
+            get {
+                return ResourceManager.GetString("lblDalriRia", resourceCulture);
+            }
+        }
+        
+        internal static string lblDashboardCashier {
+            get {
+                return ResourceManager.GetString("lblDashboardCashier", resourceCulture);
+            }
+        }
+        
+        internal static string lblDisable {
+            get {
+                return ResourceManager.GetString("lblDisable", resourceCulture);
+            }
+        }
+        
+        internal static string lblDontAllow {
+            get {
+                return ResourceManager.GetString("lblDontAllow", resourceCulture);
+            }
+        }
+        
+        internal static string lblDragDownViewChang {
+            get {
+                return ResourceManager.GetString("lblDragDownViewChang", resourceCulture);
+            }
+        }
+        
+        internal static string lblGamePassProtected {
+            get {
+                return ResourceManager.GetString("lblGamePassProtected", resourceCulture);
+            }
+        }
+        
+        internal static string lblGlobalTournamentMTT {
+            get {
+                return ResourceManager.GetString("lblGlobalTournamentMTT", resourceCulture);
+            }
+        }
+        
+        internal static string lblGlobalTournamentSNG {
+            get {
+                return ResourceManager.GetString("lblGlobalTournamentSNG", resourceCulture);
+            }
+        }
+        
+        internal static string lblHand {
+            get {
+                return ResourceManager.GetString("lblHand", resourceCulture);
+            }
+        }
+        
+        internal static string lblHandReplayer {
+            get {
+                return ResourceManager.GetString("lblHandReplayer", resourceCulture);
+            }
+        }
+        
+        internal static string lblIamback {
+            get {
+                return ResourceManager.GetString("lblIamback", resourceCulture);
+            }
+        }
+        
+        internal static string lblJoinWaitList {
+            get {
+                return ResourceManager.GetString("lblJoinWaitList", resourceCulture);
+            }
+        }
+        
+        internal static string lblLarge {
+            get {
+                return ResourceManager.GetString("lblLarge", resourceCulture);
+            }
+        }
+        
+        internal static string lblLocPerRequired {
+            get {
+                return ResourceManager.GetString("lblLocPerRequired", resourceCulture);
+            }
+        }
+        
+        internal static string lblLost {
+            get {
+                return ResourceManager.GetString("lblLost", resourceCulture);
+            }
+        }
+        
+        internal static string lblMin {
+            get {
+                return ResourceManager.GetString("lblMin", resourceCulture);
+            }
+        }
+        
+        internal static string lblMuck {
+            get {
+                return ResourceManager.GetString("lblMuck", resourceCulture);
+            }
+        }
+        
+        internal static string lblNoTicketFound {
+            get {
+                return ResourceManager.GetString("lblNoTicketFound", resourceCulture);
+            }
+        }
+        
+        internal static string lblOfPot {
+            get {
+                return ResourceManager.GetString("lblOfPot", resourceCulture);
+            }
+        }
+        
+        internal static string lblOmahaHiLo {
+            get {
+                return ResourceManager.GetString("lblOmahaHiLo", resourceCulture);
+            }
+        }
+        
+        internal static string lblOpenSetting {
+            get {
+                return ResourceManager.GetString("lblOpenSetting", resourceCulture);
+            }
+        }
+        
+        internal static string lblPermissionDenied {
+            get {
+                return ResourceManager.GetString("lblPermissionDenied", resourceCulture);
+            }
+        }
+        
+        internal static string lblPostBB {
+            get {
+                return ResourceManager.GetString("lblPostBB", resourceCulture);
+            }
+        }
+        
+        internal static string lblPostBigBlind {
+            get {
+                return ResourceManager.GetString("lblPostBigBlind", resourceCulture);
+            }
+        }
+        
+        internal static string lblPostBlind {
+            get {
+                return ResourceManager.GetString("lblPostBlind", resourceCulture);
+            }
+        }
+        
+        internal static string lblPostMissedBlind {
+            get {
+                return ResourceManager.GetString("lblPostMissedBlind", resourceCulture);
+            }
+        }
+        
+        internal static string lblPostSB {
+            get {
+                return ResourceManager.GetString("lblPostSB", resourceCulture);
+            }
+        }
+        
+        internal static string lblPostSmallBlind {
+            get {
+                return ResourceManager.GetString("lblPostSmallBlind", resourceCulture);
+            }
+        }
+        
+        internal static string lblPot {
+            get {
+                return ResourceManager.GetString("lblPot", resourceCulture);
+            }
+        }
+        
+        internal static string lblRedeemCashier {
+            get {
+                return ResourceManager.GetString("lblRedeemCashier", resourceCulture);
+            }
+        }
+        
+        internal static string lblRegistered {
+            get {
+                return ResourceManager.GetString("lblRegistered", resourceCulture);
+            }
+        }
+        
+        internal static string lblSaveDocReject {
+            get {
+                return ResourceManager.GetString("lblSaveDocReject", resourceCulture);
+            }
+        }
+        
+        internal static string lblSaveNotValid {
+            get {
+                return ResourceManager.GetString("lblSaveNotValid", resourceCulture);
+            }
+        }
+        
+        internal static string lblSaveVerified {
+            get {
+                return ResourceManager.GetString("lblSaveVerified", resourceCulture);
+            }
+        }
+        
+        internal static string lblSearch {
+            get {
+                return ResourceManager.GetString("lblSearch", resourceCulture);
+            }
+        }
+        
+        internal static string lblShow {
+            get {
+                return ResourceManager.GetString("lblShow", resourceCulture);
+            }
+        }
+        
+        internal static string lblSitBack {
+            get {
+                return ResourceManager.GetString("lblSitBack", resourceCulture);
+            }
+        }
+        
+        internal static string lblSitOut {
+            get {
+                return ResourceManager.GetString("lblSitOut", resourceCulture);
+            }
+        }
+        
+        internal static string lblSmall {
+            get {
+                return ResourceManager.GetString("lblSmall", resourceCulture);
+            }
+        }
+        
+        internal static string lblStandup {
+            get {
+                return ResourceManager.GetString("lblStandup", resourceCulture);
+            }
+        }
+        
+        internal static string lblTexasHoldem {
+            get {
+                return ResourceManager.GetString("lblTexasHoldem", resourceCulture);
+            }
+        }
+        
+        internal static string lblTo {
+            get {
+                return ResourceManager.GetString("lblTo", resourceCulture);
+            }
+        }
+        
+        internal static string lblTurnOnLocationSer {
+            get {
+                return ResourceManager.GetString("lblTurnOnLocationSer", resourceCulture);
+            }
+        }
+        
+        internal static string lblUnJoin {
+            get {
+                return ResourceManager.GetString("lblUnJoin", resourceCulture);
+            }
+        }
+        
+        internal static string lblUpdate {
+            get {
+                return ResourceManager.GetString("lblUpdate", resourceCulture);
+            }
+        }
+        
+        internal static string lblWinners {
+            get {
+                return ResourceManager.GetString("lblWinners", resourceCulture);
+            }
+        }
+        
+        internal static string lblWithdrawCashier {
+            get {
+                return ResourceManager.GetString("lblWithdrawCashier", resourceCulture);
+            }
+        }
+        
+        internal static string lblWon {
+            get {
+                return ResourceManager.GetString("lblWon", resourceCulture);
+            }
+        }
+        
+        internal static string lblWRIT {
+            get {
+                return ResourceManager.GetString("lblWRIT", resourceCulture);
+            }
+        }
+        
+        internal static string MANAGEMENT {
+            get {
+                return ResourceManager.GetString("MANAGEMENT", resourceCulture);
+            }
+        }
+        
+        internal static string MANAGE_MAIN {
+            get {
+                return ResourceManager.GetString("MANAGE_MAIN", resourceCulture);
+            }
+        }
+        
+        internal static string MANAGE_MAINE {
+            get {
+                return ResourceManager.GetString("MANAGE_MAINE", resourceCulture);
+            }
+        }
+        
+        internal static string Mon {
+            get {
+                return ResourceManager.GetString("Mon", resourceCulture);
+            }
+        }
+        
+        internal static string REFERENCE {
+            get {
+                return ResourceManager.GetString("REFERENCE", resourceCulture);
+            }
+        }
+        
+        internal static string Sat {
+            get {
+                return ResourceManager.GetString("Sat", resourceCulture);
+            }
+        }
+        
+        internal static string Sun {
+            get {
+                return ResourceManager.GetString("Sun", resourceCulture);
+            }
+        }
+        
+        internal static string Thu {
+            get {
+                return ResourceManager.GetString("Thu", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgAlreadyRegTournament {
+            get {
+                return ResourceManager.GetString("toastMsgAlreadyRegTournament", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgBackcardSettingResetSucc {
+            get {
+                return ResourceManager.GetString("toastMsgBackcardSettingResetSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgChatSettingResetSucc {
+            get {
+                return ResourceManager.GetString("toastMsgChatSettingResetSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgChatSettingSavedSucc {
+            get {
+                return ResourceManager.GetString("toastMsgChatSettingSavedSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgChipsReloadSucc {
+            get {
+                return ResourceManager.GetString("toastMsgChipsReloadSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgComingSoon {
+            get {
+                return ResourceManager.GetString("toastMsgComingSoon", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgDontHaveTicketTournament {
+            get {
+                return ResourceManager.GetString("toastMsgDontHaveTicketTournament", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgEligibleWithdrawAmount {
+            get {
+                return ResourceManager.GetString("toastMsgEligibleWithdrawAmount", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgFacecardSettingResetSucc {
+            get {
+                return ResourceManager.GetString("toastMsgFacecardSettingResetSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgGameSettingSavedSucc {
+            get {
+                return ResourceManager.GetString("toastMsgGameSettingSavedSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgGameSettingSetSucc {
+            get {
+                return ResourceManager.GetString("toastMsgGameSettingSetSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgGeneralSettingResetSucc {
+            get {
+                return ResourceManager.GetString("toastMsgGeneralSettingResetSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgGeneralSettingSavedSucc {
+            get {
+                return ResourceManager.GetString("toastMsgGeneralSettingSavedSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgHands {
+            get {
+                return ResourceManager.GetString("toastMsgHands", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgInValidPass {
+            get {
+                return ResourceManager.GetString("toastMsgInValidPass", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgNeedGPSService {
+            get {
+                return ResourceManager.GetString("toastMsgNeedGPSService", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgNickNameUpdateSucc {
+            get {
+                return ResourceManager.GetString("toastMsgNickNameUpdateSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgNotEnoughBalanceReg {
+            get {
+                return ResourceManager.GetString("toastMsgNotEnoughBalanceReg", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgNotEnoughChipsForAddOn {
+            get {
+                return ResourceManager.GetString("toastMsgNotEnoughChipsForAddOn", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgNotEnoughChipsReg {
+            get {
+                return ResourceManager.GetString("toastMsgNotEnoughChipsReg", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgNotEnoughVIPPointsReg {
+            get {
+                return ResourceManager.GetString("toastMsgNotEnoughVIPPointsReg", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgSelDoc2MB {
+            get {
+                return ResourceManager.GetString("toastMsgSelDoc2MB", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgSelTournamentJoin {
+            get {
+                return ResourceManager.GetString("toastMsgSelTournamentJoin", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgSomethingWentWrong {
+            get {
+                return ResourceManager.GetString("toastMsgSomethingWentWrong", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgSoundSettingResetSucc {
+            get {
+                return ResourceManager.GetString("toastMsgSoundSettingResetSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgSoundSettingSavedSucc {
+            get {
+                return ResourceManager.GetString("toastMsgSoundSettingSavedSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgTableAtFirst {
+            get {
+                return ResourceManager.GetString("toastMsgTableAtFirst", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgTableSettingResetSucc {
+            get {
+                return ResourceManager.GetString("toastMsgTableSettingResetSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgThemeSettingResetSucc {
+            get {
+                return ResourceManager.GetString("toastMsgThemeSettingResetSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgThemeSettingSavedSucc {
+            get {
+                return ResourceManager.GetString("toastMsgThemeSettingSavedSucc", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgWithdrawReqCancel {
+            get {
+                return ResourceManager.GetString("toastMsgWithdrawReqCancel", resourceCulture);
+            }
+        }
+        
+        internal static string toastMsgYouPay {
+            get {
+                return ResourceManager.GetString("toastMsgYouPay", resourceCulture);
+            }
+        }
+        
+        internal static string Tue {
+            get {
+                return ResourceManager.GetString("Tue", resourceCulture);
+            }
+        }
+        
+        internal static string TYPE {
+            get {
+                return ResourceManager.GetString("TYPE", resourceCulture);
+            }
+        }
+        
+        internal static string Wed {
+            get {
+                return ResourceManager.GetString("Wed", resourceCulture);
+            }
+        }
+        
+        internal static string WITHDRAW {
+            get {
+                return ResourceManager.GetString("WITHDRAW", resourceCulture);
+            }
+        }
+        
+        internal static string WITHDRAW_MANAGE {
+            get {
+                return ResourceManager.GetString("WITHDRAW_MANAGE", resourceCulture);
+            }
+        }
     }
 }
 

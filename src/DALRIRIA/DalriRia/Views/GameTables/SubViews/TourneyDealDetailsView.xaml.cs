@@ -8,7 +8,7 @@ using DalriRia.ScanbotSDK.CustomViews;
 using DalriRia.UtilityClasses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static DalriRia.Views.CocossharpGameTable.POPUPPAGES;
+using DalriRia.Views.CocossharpGameTable.POPUPPAGES;
 
 namespace DalriRia.Views.GameTables.SubViews
 {

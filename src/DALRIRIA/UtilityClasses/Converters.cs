@@ -1,0 +1,371 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Xamarin.Forms;
+
+namespace DalriRia.UtilityClasses
+{
+    /// <summary>
+    /// Reads a bound number that may come as a number or as text ("2,500.5")
+    /// </summary>
+    static class ConverterValue
+    {
+        public static bool TryGetNumber(object value, out double number)
+        {
+            return double.TryParse(System.Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Any, CultureInfo.InvariantCulture, out number);
+        }
+
+        public static bool IsTrue(object value)
+        {
+            if (TryGetNumber(value, out double number))
+                return number != 0;
+            return bool.TryParse(System.Convert.ToString(value), out bool flag) && flag;
+        }
+
+        public static ImageSource ImageFromURL(object value)
+        {
+            string url = System.Convert.ToString(value)?.Trim();
+            if (string.IsNullOrEmpty(url))
+                return null;
+            if (AnimationCLS.ObjDefaultAvatar.TryGetValue(url, out string avatar))
+                return avatar;
+            return url;
+        }
+    }
+
+    /// <summary>
+    /// true -> false and false -> true
+    /// </summary>
+    public class InverseBooleanConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return !ConverterValue.IsTrue(value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// Large amounts in short: 1500 -> "1.5K", 2000000 -> "2M"; "10/20" blinds and "min/max" limits part by part
+    /// </summary>
+    public class BigNumberToKMBConverter : IValueConverter
+    {
+        static readonly string[] Units = { "", "K", "M", "B" };
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value == null)
+                return string.Empty;
+            return string.Join("/", System.Convert.ToString(value, CultureInfo.InvariantCulture).Split('/').Select(ToKMB));
+        }
+
+        static string ToKMB(string part)
+        {
+            if (!ConverterValue.TryGetNumber(part, out double number))
+                return part;
+            int unit = 0;
+            while (Math.Round(Math.Abs(number), 2) >= 1000 && unit < Units.Length - 1)
+            {
+                number /= 1000;
+                unit++;
+            }
+            return number.ToString("0.##", CultureInfo.InvariantCulture) + Units[unit];
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// An amount with thousands separators and at most two decimals, followed by the currency given as parameter ("JC")
+    /// </summary>
+    public class CurrencyConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (!ConverterValue.TryGetNumber(value, out double amount))
+                return System.Convert.ToString(value);
+            string text = amount.ToString("#,0.##", culture ?? CultureInfo.InvariantCulture);
+            return parameter == null ? text : text + " " + parameter;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// A design size in pixels shown in dp through the display scale factor (parameter "W" width, "H" height); a GridLength for row heights
+    /// </summary>
+    public class DSFValueConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            double size;
+            if (value is GridLength length)
+                size = length.Value;
+            else
+                ConverterValue.TryGetNumber(value, out size);
+            size = System.Convert.ToString(parameter) == "W" ? App.ConvertWidthPixelsToDp((float)size) : App.ConvertHeightPixelsToDp((float)size);
+            if (targetType == typeof(GridLength))
+                return new GridLength(size);
+            return size;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// Text in Hebrew starts with a right-to-left mark, so mixed text (numbers, names) reads right to left
+    /// </summary>
+    public class HebrewTextConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string text = System.Convert.ToString(value);
+            if (SettingsImplementationChanges.Lang == "he" && !string.IsNullOrEmpty(text))
+                return "\u200F" + text;
+            return text;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// The table's colour code ("#FFD700") as the colour of its name
+    /// </summary>
+    public class GameLobbyColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string code = System.Convert.ToString(value)?.Trim();
+            return string.IsNullOrEmpty(code) ? Color.White : Color.FromHex(code);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// The game id of a table as the icon of its game type
+    /// </summary>
+    public class GameIDToGameTypeIconConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value == null ? null : (ImageSource)("GameTypeIcon" + value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// The game id of a table as the background image of its row
+    /// </summary>
+    public class GameIDToGameBGImageConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value == null ? null : (ImageSource)("GameTableBG" + value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// The VIP level as its star image
+    /// </summary>
+    public class VIPStarImgConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value == null ? null : (ImageSource)("VIPStar" + value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// A name-to-image entry (as in AnimationCLS.ObjDefaultAvatar) as its image
+    /// </summary>
+    public class ConverterDict2Img : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is KeyValuePair<string, string> entry ? (ImageSource)entry.Value : ConverterValue.ImageFromURL(value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// A player's image: a web address, a default avatar's name or an image file; none gives the user icon
+    /// </summary>
+    public class ProfileImageFromURL : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return ConverterValue.ImageFromURL(value) ?? AnimationCLS.Image_User;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// A tournament's header image from its address; none shows no image
+    /// </summary>
+    public class TourneyListHeaderImageFromURL : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return ConverterValue.ImageFromURL(value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// Rebuys / add-ons badge: shown when the tournament allows any (count above 0)
+    /// </summary>
+    public class ConvertTourmentRImage : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return ConverterValue.IsTrue(value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// Late registration badge: shown while late registration is open
+    /// </summary>
+    public class ConvertTourmentLateImage : ConvertTourmentRImage
+    {
+    }
+
+    /// <summary>
+    /// A sit-and-go (IsSTT) starts when it fills, so its start time is hidden
+    /// </summary>
+    public class StartTimeVisibility : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return !ConverterValue.IsTrue(value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// A tournament's status ("Late Reg") as its status image ("TourneyStatusLateReg")
+    /// </summary>
+    public class TournamentsStatusConverterTournament : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string status = System.Convert.ToString(value)?.Replace(" ", "");
+            return string.IsNullOrEmpty(status) ? null : (ImageSource)("TourneyStatus" + status);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// A UTC date and time from the server in the device's time zone
+    /// </summary>
+    public class UTCDateTimeToDeviceDateTimeConverterClubMTT : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            DateTime utc;
+            if (value is DateTime time)
+                utc = DateTime.SpecifyKind(time, DateTimeKind.Utc);
+            else if (!DateTime.TryParse(System.Convert.ToString(value), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out utc))
+                return System.Convert.ToString(value);
+            return utc.ToLocalTime().ToString("MMM dd, yyyy hh:mm tt", CultureInfo.InvariantCulture);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// Shows a panel when the bound state names it (ControlPNLType "SITBACKPANEL", ActionType "PREPLAY")
+    /// </summary>
+    public class StringToBooleanConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value != null && value.ToString() == System.Convert.ToString(parameter);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// Shows a pre-play button when the allowed actions ("F,L,R") hold its letter ("L")
+    /// </summary>
+    public class StringToBooleanConverter2 : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string actions = System.Convert.ToString(value);
+            string action = System.Convert.ToString(parameter);
+            return !string.IsNullOrEmpty(actions) && !string.IsNullOrEmpty(action) && actions.Contains(action);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
