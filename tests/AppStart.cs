@@ -6,6 +6,7 @@ using DalriRia.UtilityClasses;
 using DalriRia.Views.GameTables;
 using DalriRia.Views.Lobby;
 using Plugin.Settings;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform;
 using Xunit;
@@ -21,7 +22,8 @@ namespace DalriRia.Tests
     public abstract class AppTest : IDisposable
     {
         protected static readonly GameServer Server = StartServer();
-        protected readonly TextDevice Device = new TextDevice();
+        public static Newtonsoft.Json.Linq.JObject ServerData => Server.Data;
+        public readonly TextDevice Device = new TextDevice();
         protected readonly App App;
 
         static GameServer StartServer()
@@ -37,6 +39,7 @@ namespace DalriRia.Tests
             SettingsImplementationChanges.BaseURL = serverRunning ? "http://127.0.0.1:" + Server.HttpPort : "http://127.0.0.1:1";
             SettingsImplementationChanges.LobbyServerPort = Server.TcpPort;
             Forms.Init();
+            PopupNavigation.Instance.PopAllAsync();
             App = new App();
             Device.LoadApplication(App);
             if (serverRunning)
@@ -46,6 +49,11 @@ namespace DalriRia.Tests
         public virtual void Dispose()
         {
             App.objMainUserViewModel.CloseSocketConnection();
+            lock (Server.Data)
+            {
+                Server.Data["AppVersion"] = "1.0.0";
+                Server.Data["IsMaintenance"] = false;
+            }
         }
     }
 

@@ -1,10 +1,11 @@
 // The phone platform's part (what MainActivity does on Android): Forms.Init, LoadApplication(new App()), on the text device.
 using System;
-using DalriRia.UtilityClasses;
+using DalriRia.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform;
 
 [assembly: Dependency(typeof(DalriRia.Host.CloseApplication))]
+[assembly: Dependency(typeof(DalriRia.Host.GPSPermission))]
 
 namespace DalriRia.Host
 {
@@ -26,6 +27,15 @@ namespace DalriRia.Host
         public void closeApplication()
         {
             Program.Device.Quit();
+        }
+    }
+
+    /// <summary>The platform's location switch: the device says it is on.</summary>
+    public class GPSPermission : IGPSPermission
+    {
+        public void EnableGPS()
+        {
+            TextDevice.Toast("(device) location service turned on");
         }
     }
 }

@@ -151,6 +151,9 @@ namespace DalriRia.StandIns
             signedIn = player;
             var answer = (JObject)player.DeepClone();
             answer.Remove("Password");
+            // the app's newest version, and whether the server is down for maintenance
+            answer["AppVersion"] = Data["AppVersion"];
+            answer["IsMaintenance"] = Data["IsMaintenance"];
             return answer;
         }
 

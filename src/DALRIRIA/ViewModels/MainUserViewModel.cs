@@ -5,8 +5,10 @@ using System.Net;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DalriRia.UtilityClasses;
+using DalriRia.Views.CommanPages;
 using DalriRia.WebCall;
 using Newtonsoft.Json.Linq;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace DalriRia.ViewModels
@@ -36,6 +38,10 @@ namespace DalriRia.ViewModels
         public bool IsNotification { get; set; }
 
         public bool isBackBtnVisible { get; set; }
+
+        public bool IsDirectLogin { get; set; }
+
+        public bool IsLogoutLiveEventCall { get; set; }
 
         public AsyncSocketClient objAsyncSocketClient { get; set; }
 
@@ -73,6 +79,10 @@ namespace DalriRia.ViewModels
                 {
                     ModCommon.TraceLog("Error MainUserViewModel-SignIn " + (string)player["Error"]);
                     return false;
+                }
+                if ((bool)player["IsMaintenance"] || new Version((string)player["AppVersion"]) > new Version(ModCommon.CurrentVersion))
+                {
+                    await PopupNavigation.Instance.PushAsync(new UpdateAppVersion((bool)player["IsMaintenance"] ? "MAINTANANCE" : "UPDATE"));
                 }
                 UserId = (int)player["UserId"];
                 UserEmail = (string)player["UserEmail"];
@@ -115,6 +125,10 @@ namespace DalriRia.ViewModels
                         case "CREDITINFO":
                             SetChips(Convert.ToDouble(fields[1], CultureInfo.InvariantCulture), Convert.ToDouble(fields[2], CultureInfo.InvariantCulture),
                                 Convert.ToDouble(fields[3], CultureInfo.InvariantCulture), Convert.ToDouble(fields[4], CultureInfo.InvariantCulture));
+                            break;
+                        case "LOGOUT":
+                        case "KICKED":
+                            PopupNavigation.Instance.PushAsync(new LogoutPopup(fields[0]));
                             break;
                         case "ADMINMSG":
                             DisplayAdminMessages?.Invoke(fields[1]);

@@ -8,7 +8,7 @@ namespace DalriRia.Views.CommanPages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AppBanners : ContentView
     {
-        public static readonly BindableProperty PlayerChipValueProperty =
+        public static readonly BindableProperty CallFromProperty =
           BindableProperty.Create("CallFrom", typeof(string), typeof(AppBanners), "TopBanner", BindingMode.TwoWay, null, propertyChanged: OnPlayerChipValueChanged);
         public event FromCallChangeEvent CallChange;
 
@@ -34,13 +34,13 @@ namespace DalriRia.Views.CommanPages
 
         public string CallFrom
         {
-            get { return (string)GetValue(PlayerChipValueProperty); }
-            set { SetValue(PlayerChipValueProperty, value); }
+            get { return (string)GetValue(CallFromProperty); }
+            set { SetValue(CallFromProperty, value); }
         }
 
         private static void OnPlayerChipValueChanged(BindableObject bindable, object oldValue, object newValue)
         {
-
+            ((AppBanners)bindable).LoadContent((string)newValue);
         }
 
         public async void LoadContent(string CallFrom)

@@ -4,7 +4,6 @@ namespace DalriRia.Views.CommanPages
     using System.Threading.Tasks;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
-    using Plugin.Badge.Abstractions;
     using Plugin.Settings;
     using DalriRia.UtilityClasses;
     using Rg.Plugins.Popup.Services;

@@ -6,7 +6,6 @@ using Rg.Plugins.Popup.Services;
 using DalriRia.Models;
 using DalriRia.Views.ActionButton;
 using TouchEffect.EventArgs;
-using ProgressRing.Forms.Plugin;
 
 namespace DalriRia.Views.CommanPages
 {

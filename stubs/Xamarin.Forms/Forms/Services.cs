@@ -42,6 +42,9 @@ namespace Xamarin.Forms
 
         public static void BeginInvokeOnMainThread(Action action) => MainLoop.Post(action);
 
+        /// <summary>The phone opens the link in its browser; the text device says so.</summary>
+        public static void OpenUri(Uri uri) => Platform.TextDevice.Toast("(device) opened " + uri);
+
         public static void StartTimer(TimeSpan interval, Func<bool> callback) => MainLoop.AddTimer(interval, callback);
 
         public static double GetNamedSize(NamedSize size, Type targetElementType)

@@ -256,8 +256,19 @@ namespace Xamarin.Forms
         Italic
     }
 
+    public enum LineBreakMode
+    {
+        NoWrap,
+        WordWrap,
+        CharacterWrap,
+        HeadTruncation,
+        TailTruncation,
+        MiddleTruncation
+    }
+
     public class Label : View
     {
+        public static readonly BindableProperty LineBreakModeProperty = Bp.Create<Label, LineBreakMode>("LineBreakMode", LineBreakMode.WordWrap);
         public static readonly BindableProperty TextProperty = Bp.Create<Label, string>("Text");
         public static readonly BindableProperty TextColorProperty = Bp.Create<Label, Color>("TextColor");
         public static readonly BindableProperty FontSizeProperty = Bp.Create<Label, double>("FontSize", 14d);
@@ -266,6 +277,7 @@ namespace Xamarin.Forms
         public static readonly BindableProperty VerticalTextAlignmentProperty = Bp.Create<Label, TextAlignment>("VerticalTextAlignment");
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
+        public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
         public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
         public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }

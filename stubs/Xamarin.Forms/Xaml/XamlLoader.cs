@@ -347,10 +347,10 @@ namespace Xamarin.Forms.Xaml
                 var ev = type.GetEvent(name);
                 if (ev != null)
                 {
-                    var method = FindMethod(root.GetType(), handler);
+                    var method = FindHandler(root, handler, ev.EventHandlerType);
                     if (method == null)
                         throw Error("No method " + handler + " with a matching signature found on type " + root.GetType().FullName + " for event " + name);
-                    ev.AddEventHandler(instance, Delegate.CreateDelegate(ev.EventHandlerType, method.IsStatic ? null : root, method));
+                    ev.AddEventHandler(instance, method);
                     return;
                 }
             }
@@ -387,15 +387,15 @@ namespace Xamarin.Forms.Xaml
             }
         }
 
-        static MethodInfo FindMethod(Type type, string name)
+        static Delegate FindHandler(object root, string name, Type handlerType)
         {
-            for (var t = type; t != null; t = t.BaseType)
-            {
-                var method = t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 2);
-                if (method != null)
-                    return method;
-            }
+            for (var t = root.GetType(); t != null; t = t.BaseType)
+                foreach (var m in t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly).Where(m => m.Name == name))
+                {
+                    var handler = Delegate.CreateDelegate(handlerType, m.IsStatic ? null : root, m, false);
+                    if (handler != null)
+                        return handler;
+                }
             return null;
         }
     }

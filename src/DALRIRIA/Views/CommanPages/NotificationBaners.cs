@@ -9,7 +9,6 @@ using TouchEffect;
 using TouchEffect.EventArgs;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Pages;
 namespace DalriRia.Views.CommanPages

@@ -26,6 +26,12 @@ namespace DalriRia.Views.Lobby
                  });
         }
 
+        protected override bool OnBackButtonPressed()
+        {
+            Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new CommanPages.CloseApplicationPopup());
+            return true;
+        }
+
         void OpenTableFromActive(bool isGameTable)
         {
             try

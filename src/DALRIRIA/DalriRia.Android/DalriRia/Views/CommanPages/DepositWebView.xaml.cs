@@ -40,6 +40,8 @@ namespace DalriRia.Views.CommanPages
                     lblHeader.Text = "Deposit";
                     liveSource.Url = CallFrom;
                     Browser.Source = htmlSource;
+                    await Task.Delay(1000);
+                    Browser.Source = liveSource;
                 }
             }
             catch (Exception ex)
