@@ -35,14 +35,11 @@ namespace DalriRia.UtilityClasses
     }
 
     /// <summary>
-    /// true -> false and false -> true
+    /// A converter for bindings that only read their source
     /// </summary>
-    public class InverseBooleanConverter : IValueConverter
+    public abstract class OneWayConverter : IValueConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return !ConverterValue.IsTrue(value);
-        }
+        public abstract object Convert(object value, Type targetType, object parameter, CultureInfo culture);
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -51,13 +48,24 @@ namespace DalriRia.UtilityClasses
     }
 
     /// <summary>
+    /// true -> false and false -> true
+    /// </summary>
+    public class InverseBooleanConverter : OneWayConverter
+    {
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return !ConverterValue.IsTrue(value);
+        }
+    }
+
+    /// <summary>
     /// Large amounts in short: 1500 -> "1.5K", 2000000 -> "2M"; "10/20" blinds and "min/max" limits part by part
     /// </summary>
-    public class BigNumberToKMBConverter : IValueConverter
+    public class BigNumberToKMBConverter : OneWayConverter
     {
         static readonly string[] Units = { "", "K", "M", "B" };
 
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value == null)
                 return string.Empty;
@@ -76,38 +84,28 @@ namespace DalriRia.UtilityClasses
             }
             return number.ToString("0.##", CultureInfo.InvariantCulture) + Units[unit];
         }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
-        }
     }
 
     /// <summary>
     /// An amount with thousands separators and at most two decimals, followed by the currency given as parameter ("JC")
     /// </summary>
-    public class CurrencyConverter : IValueConverter
+    public class CurrencyConverter : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (!ConverterValue.TryGetNumber(value, out double amount))
                 return System.Convert.ToString(value);
             string text = amount.ToString("#,0.##", culture ?? CultureInfo.InvariantCulture);
             return parameter == null ? text : text + " " + parameter;
         }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
-        }
     }
 
     /// <summary>
     /// A design size in pixels shown in dp through the display scale factor (parameter "W" width, "H" height); a GridLength for row heights
     /// </summary>
-    public class DSFValueConverter : IValueConverter
+    public class DSFValueConverter : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             double size;
             if (value is GridLength length)
@@ -119,158 +117,108 @@ namespace DalriRia.UtilityClasses
                 return new GridLength(size);
             return size;
         }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
-        }
     }
 
     /// <summary>
     /// Text in Hebrew starts with a right-to-left mark, so mixed text (numbers, names) reads right to left
     /// </summary>
-    public class HebrewTextConverter : IValueConverter
+    public class HebrewTextConverter : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string text = System.Convert.ToString(value);
             if (SettingsImplementationChanges.Lang == "he" && !string.IsNullOrEmpty(text))
                 return "\u200F" + text;
             return text;
         }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
-        }
     }
 
     /// <summary>
     /// The table's colour code ("#FFD700") as the colour of its name
     /// </summary>
-    public class GameLobbyColorConverter : IValueConverter
+    public class GameLobbyColorConverter : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string code = System.Convert.ToString(value)?.Trim();
             return string.IsNullOrEmpty(code) ? Color.White : Color.FromHex(code);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// The game id of a table as the icon of its game type
     /// </summary>
-    public class GameIDToGameTypeIconConverter : IValueConverter
+    public class GameIDToGameTypeIconConverter : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return value == null ? null : (ImageSource)("GameTypeIcon" + value);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// The game id of a table as the background image of its row
     /// </summary>
-    public class GameIDToGameBGImageConverter : IValueConverter
+    public class GameIDToGameBGImageConverter : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return value == null ? null : (ImageSource)("GameTableBG" + value);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// The VIP level as its star image
     /// </summary>
-    public class VIPStarImgConverter : IValueConverter
+    public class VIPStarImgConverter : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return value == null ? null : (ImageSource)("VIPStar" + value);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// A name-to-image entry (as in AnimationCLS.ObjDefaultAvatar) as its image
     /// </summary>
-    public class ConverterDict2Img : IValueConverter
+    public class ConverterDict2Img : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return value is KeyValuePair<string, string> entry ? (ImageSource)entry.Value : ConverterValue.ImageFromURL(value);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// A player's image: a web address, a default avatar's name or an image file; none gives the user icon
     /// </summary>
-    public class ProfileImageFromURL : IValueConverter
+    public class ProfileImageFromURL : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return ConverterValue.ImageFromURL(value) ?? AnimationCLS.Image_User;
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// A tournament's header image from its address; none shows no image
     /// </summary>
-    public class TourneyListHeaderImageFromURL : IValueConverter
+    public class TourneyListHeaderImageFromURL : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return ConverterValue.ImageFromURL(value);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// Rebuys / add-ons badge: shown when the tournament allows any (count above 0)
     /// </summary>
-    public class ConvertTourmentRImage : IValueConverter
+    public class ConvertTourmentRImage : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return ConverterValue.IsTrue(value);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
@@ -284,42 +232,32 @@ namespace DalriRia.UtilityClasses
     /// <summary>
     /// A sit-and-go (IsSTT) starts when it fills, so its start time is hidden
     /// </summary>
-    public class StartTimeVisibility : IValueConverter
+    public class StartTimeVisibility : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return !ConverterValue.IsTrue(value);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// A tournament's status ("Late Reg") as its status image ("TourneyStatusLateReg")
     /// </summary>
-    public class TournamentsStatusConverterTournament : IValueConverter
+    public class TournamentsStatusConverterTournament : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string status = System.Convert.ToString(value)?.Replace(" ", "");
             return string.IsNullOrEmpty(status) ? null : (ImageSource)("TourneyStatus" + status);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// A UTC date and time from the server in the device's time zone
     /// </summary>
-    public class UTCDateTimeToDeviceDateTimeConverterClubMTT : IValueConverter
+    public class UTCDateTimeToDeviceDateTimeConverterClubMTT : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             DateTime utc;
             if (value is DateTime time)
@@ -328,44 +266,29 @@ namespace DalriRia.UtilityClasses
                 return System.Convert.ToString(value);
             return utc.ToLocalTime().ToString("MMM dd, yyyy hh:mm tt", CultureInfo.InvariantCulture);
         }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
-        }
     }
 
     /// <summary>
     /// Shows a panel when the bound state names it (ControlPNLType "SITBACKPANEL", ActionType "PREPLAY")
     /// </summary>
-    public class StringToBooleanConverter : IValueConverter
+    public class StringToBooleanConverter : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return value != null && value.ToString() == System.Convert.ToString(parameter);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 
     /// <summary>
     /// Shows a pre-play button when the allowed actions ("F,L,R") hold its letter ("L")
     /// </summary>
-    public class StringToBooleanConverter2 : IValueConverter
+    public class StringToBooleanConverter2 : OneWayConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string actions = System.Convert.ToString(value);
             string action = System.Convert.ToString(parameter);
             return !string.IsNullOrEmpty(actions) && !string.IsNullOrEmpty(action) && actions.Contains(action);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
         }
     }
 }
