@@ -72,6 +72,11 @@ namespace DalriRia.StandIns
             {
                 ["Login"] = Login,
                 ["Logout"] = Logout,
+                ["GetNickNameChangeCount"] = GetNickNameChangeCount,
+                ["ChangeNickName"] = ChangeNickName,
+                ["GetFeedBackList"] = GetFeedBackList,
+                ["SavePlayerAvatar"] = SavePlayerAvatar,
+                ["UploadProfileImage"] = UploadProfileImage,
             };
             Commands = new Dictionary<string, Func<Connection, string[], string>>
             {
@@ -131,7 +136,9 @@ namespace DalriRia.StandIns
 
         public JObject FindPlayer(string userEmail)
         {
-            return Data["Players"].Children<JObject>().FirstOrDefault(p => string.Equals((string)p["UserEmail"], userEmail, StringComparison.OrdinalIgnoreCase));
+            // a player is found by his nickname, or by the account name he signs in with
+            return Data["Players"].Children<JObject>().FirstOrDefault(p => string.Equals((string)p["UserEmail"], userEmail, StringComparison.OrdinalIgnoreCase)
+                || string.Equals((string)p["UserName"], userEmail, StringComparison.OrdinalIgnoreCase));
         }
 
         #region HTTP methods
@@ -173,6 +180,102 @@ namespace DalriRia.StandIns
                 signedIn = null;
             }
             return new JObject { ["Result"] = "OK" };
+        }
+
+        /// <summary>
+        /// {"UserName"} -> how often the nickname was changed, and what the next change costs (the first is free)
+        /// </summary>
+        private JToken GetNickNameChangeCount(JObject filter)
+        {
+            var player = FindPlayer((string)filter["UserName"]);
+            if (player == null)
+            {
+                return new JObject { ["Error"] = "Unknown player" };
+            }
+            int count = (int?)player["NickNameChangeCount"] ?? 0;
+            double cost = count == 0 ? 0 : (double)Data["NickNameChangeCost"];
+            return new JObject
+            {
+                ["ChangeCount"] = count,
+                ["Cost"] = cost,
+                ["CostMessage"] = "You changed your nickname " + count + " time(s). " + (cost == 0 ? "This change is free." : "This change costs " + cost.ToString(CultureInfo.InvariantCulture) + " chips."),
+            };
+        }
+
+        /// <summary>
+        /// {"UserName","NewNickName"} -> {"UserEmail","Cost"} once renamed and charged, or {"Error"}; the player's connections get his new balance
+        /// </summary>
+        private JToken ChangeNickName(JObject filter)
+        {
+            var player = FindPlayer((string)filter["UserName"]);
+            string name = (string)filter["NewNickName"] ?? "";
+            var owner = FindPlayer(name);
+            if (player == null)
+            {
+                return new JObject { ["Error"] = "Unknown player" };
+            }
+            if (!System.Text.RegularExpressions.Regex.IsMatch(name, "^[a-zA-Z0-9_]{1,12}$"))
+            {
+                return new JObject { ["Error"] = "The nickname takes 1 to 12 letters, digits or _" };
+            }
+            if (owner != null && owner != player)
+            {
+                return new JObject { ["Error"] = "The nickname " + name + " is taken" };
+            }
+            double cost = (double)GetNickNameChangeCount(filter)["Cost"];
+            string chips = (bool)player["IsPlayMoneyUser"] ? "PlayChips" : "RealChips";
+            if ((double)player[chips] < cost)
+            {
+                return new JObject { ["Error"] = "Not enough chips to change the nickname" };
+            }
+            player[chips] = (double)player[chips] - cost;
+            player["NickNameChangeCount"] = ((int?)player["NickNameChangeCount"] ?? 0) + 1;
+            player["UserEmail"] = name;
+            Push(string.Join("\t", "CREDITINFO", Number(player["RealChips"]), Number(player["PlayChips"]), Number(player["TourneyChips"]), Number(player["VIPChips"])), name);
+            return new JObject { ["UserEmail"] = name, ["Cost"] = cost };
+        }
+
+        /// <summary>
+        /// {"UserName"} -> {"ObjFeedBackList":[{"FeedbackTypeDetail","Message"}]}, the player's feedback messages
+        /// </summary>
+        private JToken GetFeedBackList(JObject filter)
+        {
+            var player = FindPlayer((string)filter["UserName"]);
+            if (player == null)
+            {
+                return new JObject { ["Error"] = "Unknown player" };
+            }
+            return new JObject { ["ObjFeedBackList"] = player["Feedbacks"] ?? new JArray() };
+        }
+
+        /// <summary>
+        /// {"UserName","AvatarName"} -> {"ProfileImage"}: the player shows a default avatar
+        /// </summary>
+        private JToken SavePlayerAvatar(JObject filter)
+        {
+            var player = FindPlayer((string)filter["UserName"]);
+            if (player == null || string.IsNullOrEmpty((string)filter["AvatarName"]))
+            {
+                return new JObject { ["Error"] = "Unknown player or avatar" };
+            }
+            player["ProfileImage"] = filter["AvatarName"];
+            return new JObject { ["ProfileImage"] = player["ProfileImage"] };
+        }
+
+        /// <summary>
+        /// {"UserName","ImageArray" (base64)} -> {"ProfileImage"}: the server keeps the uploaded image and names it
+        /// </summary>
+        private JToken UploadProfileImage(JObject filter)
+        {
+            var player = FindPlayer((string)filter["UserName"]);
+            byte[] image = filter["ImageArray"]?.Type == JTokenType.String ? Convert.FromBase64String((string)filter["ImageArray"]) : null;
+            if (player == null || image == null || image.Length == 0)
+            {
+                return new JObject { ["Error"] = "Unknown player or empty image" };
+            }
+            player["ProfileImageData"] = Convert.ToBase64String(image);
+            player["ProfileImage"] = "ProfileImage_" + player["UserId"] + "_" + image.Length + ".jpg";
+            return new JObject { ["ProfileImage"] = player["ProfileImage"] };
         }
         #endregion
 

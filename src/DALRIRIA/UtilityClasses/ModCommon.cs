@@ -63,6 +63,16 @@ namespace DalriRia.UtilityClasses
             Console.Error.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + message);
         }
 
+        /// <summary>
+        /// The face deck the tables deal their cards from, as the theme settings chose it
+        /// </summary>
+        public static string FaceCard { get; private set; }
+
+        public static void SetFaceCard()
+        {
+            FaceCard = SettingsImplementationChanges.CARDDECK;
+        }
+
         public static async Task ClosePopupPage()
         {
             if (PopupNavigation.Instance.PopupStack.Count > 0)

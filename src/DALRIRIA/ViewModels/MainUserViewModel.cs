@@ -26,10 +26,26 @@ namespace DalriRia.ViewModels
 
         public int UserId { get; set; }
 
+        private string userEmail;
+        private string profileImageSource;
+
         /// <summary>
         /// The nickname
         /// </summary>
-        public string UserEmail { get; set; }
+        public string UserEmail
+        {
+            get { return userEmail; }
+            set { userEmail = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>
+        /// The player's image: a default avatar's name or an uploaded image
+        /// </summary>
+        public string ProfileImageSource
+        {
+            get { return profileImageSource; }
+            set { profileImageSource = value; OnPropertyChanged(); }
+        }
 
         public string Password { get; set; }
 
@@ -86,6 +102,7 @@ namespace DalriRia.ViewModels
                 }
                 UserId = (int)player["UserId"];
                 UserEmail = (string)player["UserEmail"];
+                ProfileImageSource = (string)player["ProfileImage"];
                 Password = password;
                 SkinID = (int)player["SkinID"];
                 IsNotification = (bool)player["IsNotification"];

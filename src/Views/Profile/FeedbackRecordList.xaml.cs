@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using DalriRia.Models;
 using DalriRia.UtilityClasses;
-using DalriRia.ViewModels.Lobby;
 using DalriRia.ViewModels.Profile;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

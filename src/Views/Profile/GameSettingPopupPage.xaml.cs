@@ -72,7 +72,7 @@ namespace DalriRia.Views.Profile
                 }
                 else if ((dynamic)ObjParameter == "3/4 Pot")
                 {
-                    vm.PostFlopS1 = App.translateExtension.TranslateTextValue("lbl2Pot").ToString();
+                    vm.PostFlopS1 = App.translateExtension.TranslateTextValue("lbl3Pot").ToString();
                 }
                 else if ((dynamic)ObjParameter == "% of Pot")
                 {

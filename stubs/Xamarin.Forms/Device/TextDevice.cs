@@ -134,10 +134,16 @@ namespace Xamarin.Forms.Platform
             if (element == null)
                 return "nothing named '" + target + "' on the screen";
             for (Element e = element; e != null; e = e.Parent)
-                if (e is VisualElement v && v.IsEnabled && v.OnDeviceTap())
+                if (e is VisualElement v && v.IsEnabled && (v.OnDeviceTap() || Over(v)?.OnDeviceTap() == true))
                     return null;
             return "'" + target + "' does not answer a tap";
         }
+
+        /// <summary>A later view of the same grid cell that answers taps: it is drawn over the element and takes the touch.</summary>
+        static View Over(VisualElement element) => element.Parent is Grid grid && element is View view
+            ? grid.Children.Skip(grid.Children.IndexOf(view) + 1).FirstOrDefault(o => o.IsVisible && o.IsEnabled && o.GestureRecognizers.Count > 0 && Grid.GetRow(o) == Grid.GetRow(view)
+                && Grid.GetColumn(o) <= Grid.GetColumn(view) && Grid.GetColumn(view) < Grid.GetColumn(o) + (int)o.GetValue(Grid.ColumnSpanProperty))
+            : null;
 
         static string Pick(Element element, string item)
         {
@@ -176,7 +182,8 @@ namespace Xamarin.Forms.Platform
         {
             var visible = Visible(TopPage).ToList();
             return visible.FirstOrDefault(e => e.StyleId == target)
-                ?? visible.FirstOrDefault(e => string.Equals(TextOf(e), target, StringComparison.OrdinalIgnoreCase));
+                ?? visible.FirstOrDefault(e => string.Equals(TextOf(e), target, StringComparison.OrdinalIgnoreCase))
+                ?? visible.FirstOrDefault(e => (e as Image)?.Source?.ToString() == target);
         }
 
         static string TextOf(Element e) => e.GetType().GetProperty("Text")?.GetValue(e)?.ToString();

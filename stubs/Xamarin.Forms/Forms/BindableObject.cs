@@ -203,6 +203,7 @@ namespace Xamarin.Forms
     [ContentProperty("Path")]
     public class Binding : BindingBase
     {
+        public const string SelfPath = ".";
         public string Path { get; set; } = ".";
         public IValueConverter Converter { get; set; }
         public object ConverterParameter { get; set; }

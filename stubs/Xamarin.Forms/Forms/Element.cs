@@ -31,6 +31,8 @@ namespace Xamarin.Forms
 
         public object FindByName(string name) => names.TryGetValue(name, out var o) ? o : null;
 
+        public static void SetNameScope(BindableObject bindable, INameScope scope) => ((Element)bindable).NameScope = scope;
+
         public void RegisterName(string name, object scopedElement)
         {
             names[name] = scopedElement;

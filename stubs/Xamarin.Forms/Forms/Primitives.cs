@@ -271,7 +271,7 @@ namespace Xamarin.Forms.Internals
                     return (ImageSource)text;
                 if (under == typeof(Type))
                     return Type.GetType(text);
-                if (under == typeof(double) && Enum.TryParse(text, out NamedSize size))
+                if (under == typeof(double) && Enum.IsDefined(typeof(NamedSize), text.Trim()) && Enum.TryParse(text, out NamedSize size))
                     return Device.GetNamedSize(size, typeof(Label));
                 var implicitOp = under.GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == under && m.GetParameters()[0].ParameterType == typeof(string));
                 if (implicitOp != null)

@@ -98,6 +98,14 @@ namespace Xamarin.Forms
         public LayoutOptions VerticalOptions { get => (LayoutOptions)GetValue(VerticalOptionsProperty); set => SetValue(VerticalOptionsProperty, value); }
         public IList<IGestureRecognizer> GestureRecognizers { get; } = new List<IGestureRecognizer>();
 
+        /// <summary>The view's gesture recognizers bind against its BindingContext.</summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            foreach (var recognizer in GestureRecognizers.OfType<Element>())
+                recognizer.SetInheritedBindingContext(BindingContext);
+        }
+
         internal override bool OnDeviceTap()
         {
             var taps = GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
@@ -113,8 +121,10 @@ namespace Xamarin.Forms
 
     public class TapGestureRecognizer : Element, IGestureRecognizer
     {
+        public static readonly BindableProperty CommandProperty = Bp.Create<TapGestureRecognizer, ICommand>("Command");
+
         public event EventHandler Tapped;
-        public ICommand Command { get; set; }
+        public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
         public object CommandParameter { get; set; }
         public int NumberOfTapsRequired { get; set; } = 1;
 
@@ -297,8 +307,10 @@ namespace Xamarin.Forms
     public class BoxView : View
     {
         public static readonly BindableProperty ColorProperty = Bp.Create<BoxView, Color>("Color");
+        public static readonly BindableProperty CornerRadiusProperty = Bp.Create<BoxView, double>("CornerRadius");
 
         public Color Color { get => (Color)GetValue(ColorProperty); set => SetValue(ColorProperty, value); }
+        public double CornerRadius { get => (double)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
     }
 
     public static class ViewExtensions

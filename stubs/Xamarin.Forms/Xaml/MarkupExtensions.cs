@@ -152,7 +152,7 @@ namespace Xamarin.Forms
 {
     public abstract class ElementTemplate
     {
-        readonly Func<object> loadTemplate;
+        internal Func<object> loadTemplate;
 
         protected ElementTemplate(Func<object> loadTemplate)
         {
@@ -162,8 +162,14 @@ namespace Xamarin.Forms
         public object CreateContent() => loadTemplate();
     }
 
-    public class DataTemplate : ElementTemplate
+    public class DataTemplate : ElementTemplate, Internals.IDataTemplate
     {
+        public DataTemplate() : base(null)
+        {
+        }
+
+        Func<object> Internals.IDataTemplate.LoadTemplate { get => loadTemplate; set => loadTemplate = value; }
+
         public DataTemplate(Func<object> loadTemplate) : base(loadTemplate)
         {
         }

@@ -12,12 +12,6 @@ namespace DalriRia.Views.Profile
     {
         ProfilePageViewModel vm = new ProfilePageViewModel();
         public bool IsPageOpen = false;
-        public ChatSettingPopup()
-        {
-            BindingContext = vm;
-            InitializeComponent();
-            FlowDirection = Localization.Current.FlowDirection;
-        }
         protected override void OnAppearing()
         {
             base.OnAppearing();
@@ -26,7 +20,9 @@ namespace DalriRia.Views.Profile
             vm.SelectedWinningTextColor = SettingsImplementationChanges.WColor;
             vm.SelectedFontColor = SettingsImplementationChanges.FColor;
             vm.ChatFontSizeText = SettingsImplementationChanges.ChatFontSizeText;
+            vm.ChatFontSize = SettingsImplementationChanges.ChatFontSize;
             vm.DisableEmo = SettingsImplementationChanges.DisableEmoticons;
+            ChkDisableEmo.IsChecked = vm.DisableEmo;
             ColorPickerSlide1.IsVisible = false;
             ColorPickerSlide2.IsVisible = false;
             ColorPickerSlide3.IsVisible = false;
@@ -70,6 +66,7 @@ namespace DalriRia.Views.Profile
                 {
                     vm.DisableEmo = arg2;
                 }
+                HideAllSlides(null, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -144,35 +141,35 @@ namespace DalriRia.Views.Profile
         }
         public async void LoadColorSlide3(object objCommandParameter)
         {
-            
+            vm.SelectedWinningTextColor = objCommandParameter.ToString();
         }
         public async void LoadColorSlide2(object objCommandParameter)
         {
-            
+            vm.SelectedPlayerColor = objCommandParameter.ToString();
         }
         public async void LoadColorSlide1(object objCommandParameter)
         {
-            
+            vm.SelectedDealerColor = objCommandParameter.ToString();
         }
         private void FontSizeCommand(dynamic ObjParameter)
         {
             try
             {
-                if (ObjParameter == "Small") 
+                if (ObjParameter == "Small" || ObjParameter == "קטנה") 
                 {
                     vm.ChatFontSize = "12";
                     vm.ChatFontSizeText = SettingsImplementationChanges.Lang == "he" ? "קטנה" : "Small";
                    
                 }
 
-                else if (ObjParameter =="Medium") 
+                else if (ObjParameter == "Medium" || ObjParameter == "בינוני") 
                 {
                     vm.ChatFontSize = "15";
                     vm.ChatFontSizeText = SettingsImplementationChanges.Lang == "he" ? "בינוני" : "Medium";
                 
                 }
 
-                else if (ObjParameter == "Large")
+                else if (ObjParameter == "Large" || ObjParameter == "גָדוֹל")
                 {
                     vm.ChatFontSize = "18";
                     vm.ChatFontSizeText = SettingsImplementationChanges.Lang == "he" ? "גָדוֹל" : "Large";
@@ -262,7 +259,9 @@ namespace DalriRia.Views.Profile
                 vm.SelectedWinningTextColor = SettingsImplementationChanges.WColor = "#FFFFFF";
                 ColorPickerSlide3.GetWTColorList();
                 vm.ChatFontSizeText = SettingsImplementationChanges.Lang == "he" ? "קטנה" : "Small";
+                vm.ChatFontSize = "12";
                 if (vm.DisableEmo == true) { vm.DisableEmo = false; }
+                ChkDisableEmo.IsChecked = false;
                 FontSizeSLide.FontSizeViewLoad(vm.ChatFontSizeText);
                 SaveChatSetting();
                 CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgChatSettingResetSucc").ToString());

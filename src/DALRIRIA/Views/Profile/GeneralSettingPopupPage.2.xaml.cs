@@ -9,9 +9,12 @@ using DalriRia.Views.ActionButton;
 
 namespace DalriRia.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GeneralSettingPopupPage : PopupPage
     {
+        private Label lblGnrlSettHeader, lbllogout, lblExit, lblPopuppg, lblEnblspsrlnk, lblBlkInvite;
+        private Image ImgClosePopup, ExitBtn, ExitBtn1, DisableBtn, DisableBtn1, EnableSponsorBtn, EnableSponsorBtn1, BinvitationBtn, BinvitationBtn1, ImgFooterBG;
+        private SubmitImage LblBack, lblSaveButton;
+
         private void InitializeComponent()
         {
             this.CloseWhenBackgroundIsClicked = false;
@@ -103,8 +106,8 @@ namespace DalriRia.Views.Profile
             ImgClosePopup.SetBinding(Image.SourceProperty, new Binding(Binding.SelfPath, source: AnimationCLS.Icon_PopupPageClose));
             ImgClosePopup.SetValue(WidthRequestProperty, AnimationCLS.PopupClosebtnWidth);
             ImgClosePopup.SetValue(HeightRequestProperty, AnimationCLS.PopupClosebtnHeight);
-            ImgClosePopup.SetValue(HorizontalOptionsProperty, LayoutOptions.End);
-            ImgClosePopup.SetValue(VerticalOptionsProperty, LayoutOptions.StartAndExpand);
+            ImgClosePopup.SetValue(View.HorizontalOptionsProperty, LayoutOptions.End);
+            ImgClosePopup.SetValue(View.VerticalOptionsProperty, LayoutOptions.StartAndExpand);
             ImgClosePopup.SetValue(BiDi.MarginProperty, new Thickness(5, 5, 5, 9));
 
             var ClosePopUpTap = new TapGestureRecognizer();
@@ -147,8 +150,8 @@ namespace DalriRia.Views.Profile
             ResetButton.SetValue(Image.SourceProperty, new ImageSourceConverter().ConvertFromInvariantString("IconReset"));
             ResetButton.SetValue(WidthRequestProperty, AnimationCLS.CommonIconWidth);
             ResetButton.SetValue(HeightRequestProperty, AnimationCLS.CommonIconHeight);
-            ResetButton.SetValue(HorizontalOptionsProperty, LayoutOptions.EndAndExpand);
-            ResetButton.SetValue(VerticalOptionsProperty, LayoutOptions.Start);
+            ResetButton.SetValue(View.HorizontalOptionsProperty, LayoutOptions.EndAndExpand);
+            ResetButton.SetValue(View.VerticalOptionsProperty, LayoutOptions.Start);
             var ResetImgTap = new TapGestureRecognizer();
             ResetImgTap.Tapped += OnResetButton;
             ResetButton.GestureRecognizers.Add(ResetImgTap);
@@ -468,8 +471,8 @@ namespace DalriRia.Views.Profile
             LblBack = new SubmitImage();
             LblBack.SetValue(Grid.RowProperty, 2); 
             LblBack.SetValue(Grid.ColumnProperty, 1);
-            LblBack.SetValue(VerticalOptionsProperty, LayoutOptions.Center);
-            LblBack.SetValue(HorizontalOptionsProperty, LayoutOptions.Center);
+            LblBack.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+            LblBack.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Center);
             LblBack.SetValue(SubmitImage.RegularSourceProperty, new ImageSourceConverter().ConvertFromInvariantString("BtnBlank"));
             LblBack.SetValue(WidthRequestProperty, AnimationCLS.BtnBlankWidth);
             LblBack.SetValue(HeightRequestProperty, AnimationCLS.BtnBlankHeight);
@@ -483,8 +486,8 @@ namespace DalriRia.Views.Profile
             lblSaveButton = new SubmitImage();
             lblSaveButton.SetValue(Grid.RowProperty, 2);
             lblSaveButton.SetValue(Grid.ColumnProperty, 2);
-            lblSaveButton.SetValue(VerticalOptionsProperty, LayoutOptions.Center);
-            lblSaveButton.SetValue(HorizontalOptionsProperty, LayoutOptions.Center);
+            lblSaveButton.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+            lblSaveButton.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Center);
             lblSaveButton.SetValue(SubmitImage.RegularSourceProperty, new ImageSourceConverter().ConvertFromInvariantString("BtnBlank"));
             lblSaveButton.SetValue(WidthRequestProperty, AnimationCLS.BtnBlankWidth);
             lblSaveButton.SetValue(HeightRequestProperty, AnimationCLS.BtnBlankHeight);

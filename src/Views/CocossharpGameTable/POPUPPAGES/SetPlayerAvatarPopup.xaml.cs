@@ -1,6 +1,5 @@
 using DLToolkit.Forms.Controls;
 using Rg.Plugins.Popup.Animations;
-using Rg.Plugins.Popup.Converters.TypeConverters;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -11,7 +10,6 @@ using System.Threading.Tasks;
 using DalriRia.NativeControls;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels.Profile;
-using DalriRia.ViewModels.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using Lottie.Forms;
 using Rg.Plugins.Popup.Services;
 using System;
 using Xamarin.Essentials;
@@ -7,9 +6,7 @@ using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Animations.Base;
 using DalriRia.UtilityClasses;
-using Plugin.Multilingual;
 using DalriRia.ViewModels.Profile;
 
 namespace DalriRia.Views.Profile

@@ -1,5 +1,4 @@
 using System;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using DalriRia.UtilityClasses;

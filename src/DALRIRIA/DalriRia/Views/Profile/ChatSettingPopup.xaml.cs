@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DalriRia.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ChatSettingPopup : PopupPage
     {
         Label lblchatheader;
@@ -35,7 +34,9 @@ namespace DalriRia.Views.Profile
 
         public ChatSettingPopup()
         {
+            BindingContext = vm;
             InitializeComponent();
+            FlowDirection = Localization.Current.FlowDirection;
             var scaleAnimation = new ScaleAnimation
             {
                 PositionIn = Rg.Plugins.Popup.Enums.MoveAnimationOptions.Right,
@@ -368,101 +369,5 @@ namespace DalriRia.Views.Profile
             button.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             return button;
         }
-
-        void OnBtnClosePopup(object sender, EventArgs args)
-        {
-            try
-            {
-                PopupNavigation.PopAllAsync();
-            }
-            catch
-            {
-            }
-        }
-
-
-        void OnDealerChatPicker(object sender, EventArgs args)
-        {
-            try
-            {
-                PopupNavigation.PushAsync(new DealerColorPicker());
-            }
-            catch { }
-        }
-
-        void OnPlayerChatPicker(object sender, EventArgs args)
-        {
-            try
-            {
-                PopupNavigation.PushAsync(new PlayerColorPicker());
-            }
-            catch { }
-        }
-
-        void OnWinningTextPicker(object sender, EventArgs args)
-        {
-            try
-            {
-                PopupNavigation.PushAsync(new WinningTextColorPicker());
-            }
-            catch { }
-        }
-
-        void OnFontSizePicker(object sender, EventArgs args)
-        {
-            try
-            {
-                FontSizeSLide.ShowSlideFont(Elements.FontSizeEnum);
-            }
-            catch { }
-        }
-
-        void OnDisableEmo(string CheckID, bool Status)
-        {
-            HideAllSlides();
-         }
-
-        void HideAllSlides(object sender, EventArgs args)
-        {
-            HideAllSlides();
-        }
-
-        void HideAllSlides()
-        {
-            ColorPickerSlide1.HideSlideChatOption();
-            ColorPickerSlide2.HideSlideChatOption();
-            ColorPickerSlide3.HideSlideChatOption();
-            FontSizeSLide.HideSlideFont();
-        }
-
-
-        void FontSizeCommand(string Param)
-        {
-            try
-            {
-                HideAllSlides();
-            }
-            catch { }
-        }
-
-        void ResetSetting(object sender, EventArgs args)
-        {
-            var parentpopup = this.FindParentPopup<InGameSetting>();
-            parentpopup?.ResetThisOption();
-        }
-
-        void Handle_TouchCompleted(object sender, TouchCompletedEventArgs e)
-        {
-            var parentpopup = this.FindParentPopup<InGameSetting>();
-            parentpopup.SaveData();
-            e.Handled = false;
-        }
-
-        void CancelHandle_TouchCompleted(object sender, TouchCompletedEventArgs e)
-        {
-            PopupNavigation.PopAllAsync();
-            e.Handled = false;
-        }
-
     }
 }

@@ -6,63 +6,69 @@ namespace DalriRia.Views.Profile
 {
     public partial class ThemeSettingPopupPage : Rg.Plugins.Popup.Pages.PopupPage
     {
-        private object LoadTableThemeItemTemplate()
+        private sealed class TableItemTemplate
         {
-            var cardItemGrid = new Grid()
+            internal object[] parentValues;
+            internal ThemeSettingPopupPage root;
+
+            internal object LoadDataTemplate()
             {
-                RowDefinitions =
+                var cardItemGrid = new Grid()
                 {
-                new RowDefinition { Height = AnimationCLS.TheameBlankRowSpacing },
-                new RowDefinition { Height = AnimationCLS.TheameSpacingRowHeight },
-                new RowDefinition { Height = AnimationCLS.TheameTableRowHeight },
-                new RowDefinition { Height = AnimationCLS.TheameHeaderRowHeight },
-                new RowDefinition { Height = AnimationCLS.TheameBlankRowSpacing }
-                },
-                ColumnDefinitions =
-                {
-                new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("2.5*") },
-                new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("75*") },
-                new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("20*") },
-                new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("2.5*") }
-                }
-            };
-            Image TableImage = new Image();
-            TableImage.SetBinding(Image.SourceProperty, "TableImage");
-            TableImage.HeightRequest = AnimationCLS.TheameTableRowHeight;
-            TableImage.VerticalOptions = LayoutOptions.Start;
-            Grid.SetRow(TableImage, 2);
-            Grid.SetColumn(TableImage, 1);
-            Grid.SetColumnSpan(TableImage, 2);
-            TableImage.HorizontalOptions = LayoutOptions.Center;
-            TableImage.Aspect = Aspect.AspectFit;
-            TableImage.Margin = new Thickness(10);
-            cardItemGrid.Children.Add(TableImage);
+                    RowDefinitions =
+                    {
+                    new RowDefinition { Height = AnimationCLS.TheameBlankRowSpacing },
+                    new RowDefinition { Height = AnimationCLS.TheameSpacingRowHeight },
+                    new RowDefinition { Height = AnimationCLS.TheameTableRowHeight },
+                    new RowDefinition { Height = AnimationCLS.TheameHeaderRowHeight },
+                    new RowDefinition { Height = AnimationCLS.TheameBlankRowSpacing }
+                    },
+                    ColumnDefinitions =
+                    {
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("2.5*") },
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("75*") },
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("20*") },
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("2.5*") }
+                    }
+                };
+                Image TableImage = new Image();
+                TableImage.SetBinding(Image.SourceProperty, "TableImage");
+                TableImage.HeightRequest = AnimationCLS.TheameTableRowHeight;
+                TableImage.VerticalOptions = LayoutOptions.Start;
+                Grid.SetRow(TableImage, 2);
+                Grid.SetColumn(TableImage, 1);
+                Grid.SetColumnSpan(TableImage, 2);
+                TableImage.HorizontalOptions = LayoutOptions.Center;
+                TableImage.Aspect = Aspect.AspectFit;
+                TableImage.Margin = new Thickness(10);
+                cardItemGrid.Children.Add(TableImage);
 
-            Image FaceCardImage = new Image();
-            FaceCardImage.Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("SelectedTableTheme");
-            FaceCardImage.HeightRequest = AnimationCLS.TheameTableRowHeight;
-            FaceCardImage.VerticalOptions = LayoutOptions.Start;
-            Grid.SetRow(FaceCardImage, 2);
-            Grid.SetColumn(FaceCardImage, 1);
-            Grid.SetColumnSpan(FaceCardImage, 2);
-            FaceCardImage.SetBinding(Image.IsVisibleProperty, "ImageOpacity2");
-            FaceCardImage.HorizontalOptions = LayoutOptions.Center;
-            FaceCardImage.Aspect = Aspect.AspectFit;
-            cardItemGrid.Children.Add(FaceCardImage);
+                Image FaceCardImage = new Image();
+                FaceCardImage.Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("SelectedTableTheme");
+                FaceCardImage.HeightRequest = AnimationCLS.TheameTableRowHeight;
+                FaceCardImage.VerticalOptions = LayoutOptions.Start;
+                Grid.SetRow(FaceCardImage, 2);
+                Grid.SetColumn(FaceCardImage, 1);
+                Grid.SetColumnSpan(FaceCardImage, 2);
+                FaceCardImage.SetBinding(Image.IsVisibleProperty, "ImageOpacity2");
+                FaceCardImage.HorizontalOptions = LayoutOptions.Center;
+                FaceCardImage.Aspect = Aspect.AspectFit;
+                cardItemGrid.Children.Add(FaceCardImage);
 
-            Label TableThemeLbl = new Label();
-            Grid.SetRow(TableThemeLbl, 3);
-            Grid.SetColumn(TableThemeLbl, 1);
-            Grid.SetColumnSpan(TableThemeLbl, 2);
-            TableThemeLbl.HorizontalOptions = LayoutOptions.CenterAndExpand;
-            TableThemeLbl.VerticalOptions = LayoutOptions.Start;
-            TableThemeLbl.TextColor = Color.FromHex("#F7C639");
-            TableThemeLbl.FontAttributes = FontAttributes.Bold;
-            TableThemeLbl.FontSize = App.DefaultFontSize13;
-            TableThemeLbl.SetBinding(Label.TextProperty, "TableDisplayName");
-            cardItemGrid.Children.Add(TableThemeLbl);
+                Label TableThemeLbl = new Label();
+                Grid.SetRow(TableThemeLbl, 3);
+                Grid.SetColumn(TableThemeLbl, 1);
+                Grid.SetColumnSpan(TableThemeLbl, 2);
+                TableThemeLbl.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                TableThemeLbl.VerticalOptions = LayoutOptions.Start;
+                TableThemeLbl.TextColor = Color.FromHex("#F7C639");
+                TableThemeLbl.FontAttributes = FontAttributes.Bold;
+                TableThemeLbl.FontSize = App.DefaultFontSize13;
+                TableThemeLbl.SetBinding(Label.TextProperty, "TableDisplayName");
+                cardItemGrid.Children.Add(TableThemeLbl);
 
-            return cardItemGrid;
+                return cardItemGrid;
+            }
         }
     }
 }

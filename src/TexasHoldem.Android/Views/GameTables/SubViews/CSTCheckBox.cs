@@ -1,8 +1,6 @@
 using System;
 using System.Net.Http.Headers;
 using System.Runtime.InteropServices;
-using SkiaSharp;
-using SkiaSharp.Views.Forms;
 using Xamarin.Forms;
 using Microsoft.Win32.SafeHandles;
 using DalriRia.UtilityClasses;

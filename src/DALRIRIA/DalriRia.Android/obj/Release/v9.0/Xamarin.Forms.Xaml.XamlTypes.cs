@@ -6,7 +6,10 @@ namespace DalriRia.Views.Profile{
     
     
     public partial class ThemeSettingPopupPage : global::Rg.Plugins.Popup.Pages.PopupPage {
-        private sealed partial class dm {
+        private sealed partial class BackCardItemTemplate {
+            internal object[] parentValues;
+            internal ThemeSettingPopupPage root;
+
             internal object LoadDataTemplate() {
                 var grid = new Grid();
                 NameScope.SetNameScope(grid, new NameScope());

@@ -1,14 +1,9 @@
 using DLToolkit.Forms.Controls;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Services;
 using System;
-using DalriRia.Classes.Common;
-using DalriRia.Helper;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels.Profile;
-using DalriRia.Views.Authentication;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

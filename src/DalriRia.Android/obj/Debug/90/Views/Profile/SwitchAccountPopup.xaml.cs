@@ -3,7 +3,6 @@ using TouchEffect;
 using TouchEffect.EventArgs;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Extensions;
 using DalriRia;
 using DalriRia.UtilityClasses;
 using Xamarin.Essentials;
@@ -141,7 +140,6 @@ namespace DalriRia.Views.Profile
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            Content = null;
             IsPageOpen = false;
         }
 
