@@ -3,6 +3,7 @@ using Xamarin.Forms;
 using DalriRia.LanguageHelpers;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels;
+using DalriRia.ViewModels.CommanPages;
 using DalriRia.Views.Lobby;
 
 namespace DalriRia
@@ -81,6 +82,7 @@ namespace DalriRia
             if (await objMainUserViewModel.SignIn(SettingsImplementationChanges.UserName, SettingsImplementationChanges.Password))
             {
                 MessagingCenter.Send(this, "LoadValuesAfterLogin");
+                await new CommonPagesViewModel().ShowRunningTourneys();
             }
             else
             {

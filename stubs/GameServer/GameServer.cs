@@ -72,6 +72,12 @@ namespace DalriRia.StandIns
             {
                 ["Login"] = Login,
                 ["Logout"] = Logout,
+                ["GetTourneyLobbyData"] = GetTourneyLobbyData,
+                ["GetTournamentRegStatus"] = GetTournamentRegStatus,
+                ["GetTourTicketList"] = GetTourTicketList,
+                ["GetTourneyInfoData"] = GetTourneyInfoData,
+                ["GetRunningTourneyList"] = GetRunningTourneyList,
+                ["GetRunningTourneyData"] = GetRunningTourneyData,
                 ["GetNickNameChangeCount"] = GetNickNameChangeCount,
                 ["ChangeNickName"] = ChangeNickName,
                 ["GetFeedBackList"] = GetFeedBackList,
@@ -81,6 +87,8 @@ namespace DalriRia.StandIns
             Commands = new Dictionary<string, Func<Connection, string[], string>>
             {
                 ["CREDITINFO"] = CreditInfo,
+                ["REGISTERPLAYER"] = RegisterPlayer,
+                ["UNREGISTERPLAYER"] = UnregisterPlayer,
             };
         }
 
@@ -296,6 +304,245 @@ namespace DalriRia.StandIns
         private static string Number(JToken value)
         {
             return ((double)value).ToString(CultureInfo.InvariantCulture);
+        }
+
+        private static string Number(double value)
+        {
+            return value.ToString(CultureInfo.InvariantCulture);
+        }
+        #endregion
+
+        #region Tournaments
+        public JObject FindTournament(object tourId)
+        {
+            return Data["Tournaments"].Children<JObject>().FirstOrDefault(t => (string)t["Tournamentid"] == Convert.ToString(tourId));
+        }
+
+        private static JObject FindRegistration(JObject tournament, string userEmail)
+        {
+            return tournament["Players"].Children<JObject>().FirstOrDefault(r => string.Equals((string)r["UserEmail"], userEmail, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// "fee-rake" buy-in: {fee, rake}; a freeroll costs nothing
+        /// </summary>
+        private static double[] BuyIn(JObject tournament)
+        {
+            var parts = ((string)tournament["BuyIn"]).Split('-');
+            return parts.Length == 2 ? new[] { double.Parse(parts[0], CultureInfo.InvariantCulture), double.Parse(parts[1], CultureInfo.InvariantCulture) } : new[] { 0d, 0d };
+        }
+
+        private static double PrizePool(JObject t)
+        {
+            return Math.Max((double)t["Guarantee"], BuyIn(t)[0] * t["Players"].Count());
+        }
+
+        /// <summary>
+        /// A table of a running tournament: its seated players, as the lobby lists it and the table opens it
+        /// </summary>
+        private JObject TableRow(JObject t, int tableId, string userEmail)
+        {
+            var seated = t["Players"].Children<JObject>().Where(r => (int)r["TableId"] == tableId).ToList();
+            return new JObject
+            {
+                ["Tournamentid"] = t["Tournamentid"], ["tableid"] = tableId, ["TourneyID"] = t["Tournamentid"], ["IsTourney"] = true, ["GameID"] = t["GameID"],
+                ["TourneyIP"] = "127.0.0.1", ["TourneyPORT"] = TcpPort.ToString(), ["TableID"] = tableId, ["Cnt"] = seated.Count,
+                ["TTChips"] = Number(seated.Sum(r => (double)r["Chips"])), ["CurrentLevel"] = t["CurrentLevel"],
+                ["IsPlayerSeated"] = seated.Any(r => string.Equals((string)r["UserEmail"], userEmail, StringComparison.OrdinalIgnoreCase)),
+            };
+        }
+
+        /// <summary>
+        /// {"TourId","UserEmail"} -> {"Tournament", "IsRegistered", "Tables", "Players" (by chips, with rank and payout)}
+        /// </summary>
+        private JToken GetTourneyLobbyData(JObject filter)
+        {
+            var t = FindTournament(filter["TourId"]);
+            if (t == null)
+            {
+                return new JObject { ["Error"] = "Unknown tournament" };
+            }
+            var info = new JObject();
+            foreach (var key in new[] { "Tournamentid", "TourName", "Status", "BuyIn", "IsFreeRoll", "TourneyChips", "VipPoints", "IsAllowRegWithTournyChip", "IsAllowRegWithVIPPoints", "AcceptTicket", "GenericTicket", "SpecificTicket", "IsBounty" })
+            {
+                info[key] = t[key];
+            }
+            var players = t["Players"].Children<JObject>().OrderByDescending(r => (double)r["Chips"]).ToList();
+            var payouts = t["Payouts"].Select(p => (double)p).ToList();
+            return new JObject
+            {
+                ["Tournament"] = info,
+                ["IsRegistered"] = FindRegistration(t, (string)filter["UserEmail"]) != null,
+                ["Tables"] = new JArray(players.Select(r => (int)r["TableId"]).Where(id => id > 0).Distinct().OrderBy(id => id).Select(id => TableRow(t, id, (string)filter["UserEmail"]))),
+                ["Players"] = new JArray(players.Select((r, i) => new JObject
+                {
+                    ["Players"] = r["UserEmail"], ["Chips"] = r["Chips"], ["Sr"] = i + 1,
+                    ["ShowTableId"] = (int)r["TableId"] > 0 ? r["TableId"].ToString() : "-",
+                    ["TicketPayout"] = Number(i < payouts.Count ? PrizePool(t) * payouts[i] / 100 : 0),
+                    ["Bounty"] = t["BountyFee"], ["IsBounty"] = t["IsBounty"], ["ProfileImageURL"] = "",
+                })),
+            };
+        }
+
+        /// <summary>
+        /// {"TourId","UserEmail"} -> {"REGALWD" (Y: not registered yet), "MinLimit", the bounty: type, fee, pool (fee x players), per player, description}
+        /// </summary>
+        private JToken GetTournamentRegStatus(JObject filter)
+        {
+            var t = FindTournament(filter["TourId"]);
+            if (t == null)
+            {
+                return new JObject { ["Error"] = "Unknown tournament" };
+            }
+            return new JObject
+            {
+                ["REGALWD"] = FindRegistration(t, (string)filter["UserEmail"]) == null ? "Y" : "N",
+                ["MinLimit"] = t["MinLimit"],
+                ["BountyType"] = t["BountyType"],
+                ["BountyFee"] = Number(t["BountyFee"]),
+                ["BountyPool"] = Number((double)t["BountyFee"] * t["Players"].Count()),
+                ["BountyPlayer"] = Number(t["BountyFee"]),
+                ["BountyDesc"] = t["BountyDesc"],
+            };
+        }
+
+        private static bool TicketFits(JObject ticket, JObject t)
+        {
+            int tourId = (int)ticket["TourId"];
+            return ((string)t["SpecificTicket"] == "Y" && tourId == (int)t["Tournamentid"]) || ((string)t["GenericTicket"] == "Y" && tourId == 0);
+        }
+
+        /// <summary>
+        /// {"TourId","UserEmail"} -> the player's tickets this tournament takes: [{"TicketNo": "number | name"}]
+        /// </summary>
+        private JToken GetTourTicketList(JObject filter)
+        {
+            var t = FindTournament(filter["TourId"]);
+            var player = FindPlayer((string)filter["UserEmail"]);
+            if (t == null || player == null)
+            {
+                return new JArray();
+            }
+            return new JArray(player["Tickets"].Children<JObject>().Where(k => TicketFits(k, t)).Select(k => new JObject { ["TicketNo"] = k["TicketNo"] + " | " + k["Name"] }));
+        }
+
+        /// <summary>
+        /// {"TourId"} -> the tournament's information: game, limit, times, levels, places paid, prize pool, highest and average stack
+        /// </summary>
+        private JToken GetTourneyInfoData(JObject filter)
+        {
+            var t = FindTournament(filter["TourId"]);
+            if (t == null)
+            {
+                return new JObject { ["Error"] = "Unknown tournament" };
+            }
+            var stacks = t["Players"].Select(r => (double)r["Chips"]).Where(c => c > 0).ToList();
+            return new JObject
+            {
+                ["Gametype"] = t["GameType"], ["Limit"] = t["Limit"], ["MoveTime"] = t["MoveTime"], ["BonusTime"] = t["BonusTime"],
+                ["CurrentLevel"] = t["CurrentLevel"], ["NextLevel"] = t["NextLevel"], ["CurrentPlacesPaid"] = t["Payouts"].Count().ToString(),
+                ["TotalPrize"] = Number(PrizePool(t)), ["LargestStack"] = Number(stacks.DefaultIfEmpty(0).Max()), ["AverageStack"] = Number(stacks.Count == 0 ? 0 : Math.Round(stacks.Average())),
+            };
+        }
+
+        /// <summary>
+        /// {"UserEmail"} -> the running tournaments where the player still has chips
+        /// </summary>
+        private JToken GetRunningTourneyList(JObject filter)
+        {
+            return new JArray(Data["Tournaments"].Children<JObject>()
+                .Where(t => (string)t["Status"] == "Running" && FindRegistration(t, (string)filter["UserEmail"]) is JObject r && (double)r["Chips"] > 0)
+                .Select(t => new JObject { ["TournamentId"] = t["Tournamentid"], ["TournamentName"] = t["TourName"], ["TournamentGameType"] = t["GameTypeImage"] }));
+        }
+
+        /// <summary>
+        /// {"TourId","UserEmail"} -> the table where the player sits in that running tournament, or {"Error"}
+        /// </summary>
+        private JToken GetRunningTourneyData(JObject filter)
+        {
+            var t = FindTournament(filter["TourId"]);
+            var r = t == null ? null : FindRegistration(t, (string)filter["UserEmail"]);
+            if (r == null || (int)r["TableId"] == 0)
+            {
+                return new JObject { ["Error"] = "Not seated in this tournament" };
+            }
+            return TableRow(t, (int)r["TableId"], (string)filter["UserEmail"]);
+        }
+
+        /// <summary>
+        /// REGISTERPLAYER\ttour id\tnickname\tticket\tR\tip\tmode (O freeroll, RM cash, TC tournament chips, VP VIP points, TK ticket)\tdevice:
+        /// takes the fee from that balance (or the ticket) and registers the player; no answer
+        /// </summary>
+        private string RegisterPlayer(Connection connection, string[] fields)
+        {
+            var t = FindTournament(fields[1]);
+            var player = FindPlayer(fields[2]);
+            if (t == null || player == null || FindRegistration(t, fields[2]) != null)
+            {
+                return null;
+            }
+            string balance = null;
+            double paid = 0;
+            JObject ticket = null;
+            switch (fields[6])
+            {
+                case "O":
+                    if ((string)t["IsFreeRoll"] != "Y")
+                        return null;
+                    break;
+                case "RM":
+                    balance = (bool)player["IsPlayMoneyUser"] ? "PlayChips" : "RealChips";
+                    paid = BuyIn(t).Sum();
+                    break;
+                case "TC":
+                    balance = (bool)t["IsAllowRegWithTournyChip"] ? "TourneyChips" : null;
+                    paid = (double)t["TourneyChips"];
+                    break;
+                case "VP":
+                    balance = (bool)t["IsAllowRegWithVIPPoints"] ? "VIPChips" : null;
+                    paid = (double)t["VipPoints"];
+                    break;
+                case "TK":
+                    ticket = player["Tickets"].Children<JObject>().FirstOrDefault(k => (string)k["TicketNo"] == fields[3] && TicketFits(k, t));
+                    if (ticket == null)
+                        return null;
+                    ticket.Remove();
+                    break;
+                default:
+                    return null;
+            }
+            if (fields[6] != "O" && fields[6] != "TK")
+            {
+                if (balance == null || (double)player[balance] < paid)
+                    return null;
+                player[balance] = (double)player[balance] - paid;
+            }
+            ((JArray)t["Players"]).Add(new JObject { ["UserEmail"] = player["UserEmail"], ["Chips"] = t["StartChips"], ["TableId"] = 0, ["Balance"] = balance, ["Paid"] = paid, ["Ticket"] = ticket });
+            return null;
+        }
+
+        /// <summary>
+        /// UNREGISTERPLAYER\ttour id\tM: before the start, the connection's player leaves and gets his fee (or ticket) back; no answer
+        /// </summary>
+        private string UnregisterPlayer(Connection connection, string[] fields)
+        {
+            var t = FindTournament(fields[1]);
+            var player = connection.Player;
+            var r = t == null || player == null ? null : FindRegistration(t, (string)player["UserEmail"]);
+            if (r == null || (string)t["Status"] != "Registering")
+            {
+                return null;
+            }
+            if (r["Balance"]?.Type == JTokenType.String)
+            {
+                player[(string)r["Balance"]] = (double)player[(string)r["Balance"]] + (double)r["Paid"];
+            }
+            if (r["Ticket"]?.Type == JTokenType.Object)
+            {
+                ((JArray)player["Tickets"]).Add(r["Ticket"]);
+            }
+            r.Remove();
+            return null;
         }
         #endregion
 

@@ -291,4 +291,15 @@ namespace DalriRia.UtilityClasses
             return !string.IsNullOrEmpty(actions) && !string.IsNullOrEmpty(action) && actions.Contains(action);
         }
     }
+
+    /// <summary>
+    /// A tournament player's name: white while he has chips, grey once out
+    /// </summary>
+    public class WinnerTextColorConverter : OneWayConverter
+    {
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return ConverterValue.TryGetNumber(value, out double chips) && chips > 0 ? Color.White : Color.Gray;
+        }
+    }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using DalriRia.Models;
 using DalriRia.Views.GameTables;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -58,6 +60,11 @@ namespace DalriRia.UtilityClasses
 
         public static int MaxTableOpenCount { get; set; } = 4;
 
+        /// <summary>
+        /// The player's running tournaments, offered to join (AutoPopupTournament)
+        /// </summary>
+        public static ObservableCollection<RunningTourneyData> RunningTourneyList { get; } = new ObservableCollection<RunningTourneyData>();
+
         public static void TraceLog(string message)
         {
             Console.Error.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + message);
@@ -103,6 +110,11 @@ namespace DalriRia.UtilityClasses
             MessagingCenter.Unsubscribe<App, bool>(Application.Current, "ShowTableGameTable");
             MessagingCenter.Unsubscribe<App, string>(Application.Current, "CloseTableFromActiveList");
             MessagingCenter.Unsubscribe<App, string>(Application.Current, "RemoveTourneyWatcherTables");
+        }
+
+        public static void ReleaseMemory(this System.Timers.Timer timer)
+        {
+            timer.Dispose();
         }
 
         public static string GetRandomString()

@@ -4,8 +4,6 @@ using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using DalriRia.UtilityClasses;
-using DalriRia.DBaseUtility;
-using DalriRia.ViewModels.Lobby;
 using DalriRia.Models;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Animations;
@@ -18,6 +16,12 @@ namespace DalriRia.Views.GlobalTournaments
 {
 	public partial class TournamentRegistration : PopupPage
 	{
+		Label TournamentFeesLbl, lblTbuyIn, lblTAvailable, LblPayCash, LblTournyChips, LblVIPPoints, LblUseTickets, LblTicketName, LblAvailableTicket;
+		Image ImgClosePopup, PopupBG, PayCashBtn1, PayCashBtn2, TourneyChipsBtn1, TourneyChipsBtn2, VIPPointsBtn1, VIPPointsBtn2, UseTicketsBtn1, UseTicketsBtn2, IconSort;
+		BoxView PicketBtn, Bx_Note;
+		Picker TicketPicker;
+		SubmitImage BtnDeposit, BtnCancel, BtnOk;
+
 		private void InitializeComponent()
 		{
 			string Translate(string key)

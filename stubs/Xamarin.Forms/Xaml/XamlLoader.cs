@@ -205,7 +205,8 @@ namespace Xamarin.Forms.Xaml
                     if (attribute.IsNamespaceDeclaration || attribute.Name.Namespace == X || (instance is TriggerBase || instance is Style) && attribute.Name.LocalName == "TargetType")
                         continue;
                     current = element;
-                    SetMember(instance, attribute.Name.LocalName, attribute.Value, element, true);
+                    var prefix = attribute.Name.Namespace == XNamespace.None ? null : element.GetPrefixOfNamespace(attribute.Name.Namespace);
+                    SetMember(instance, prefix == null ? attribute.Name.LocalName : prefix + ":" + attribute.Name.LocalName, attribute.Value, element, true);
                 }
                 var contentItems = new List<object>();
                 foreach (var child in element.Elements())

@@ -6,7 +6,6 @@ using DalriRia.UtilityClasses;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using Rg.Plugins.Popup.Services;
-using Lottie.Forms;
 using Rg.Plugins.Popup.Pages;
 using DalriRia.Models;
 using System.Diagnostics;
@@ -160,7 +159,7 @@ namespace DalriRia.Views.GlobalTournaments
         {
             try
             {
-                if ((ModCommon.ActiveGameList.Count + tableCount) >= ModCommon.MaxTableOpenCount)
+                if ((ModCommon.ActiveGameList.Count + tableCount) > ModCommon.MaxTableOpenCount)
                     return false;
                 else
                     return true;

@@ -1,14 +1,8 @@
 using DalriRia.UtilityClasses;
-using DalriRia.PageModels.ViewModel;
-using DalriRia.Pages;
 using DalriRia.Models;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using DalriRia.NativeControls;
-using DalriRia.Models.MorphModels;
-using ProgressRing.Forms.Plugin;
-using DalriRia.Views.Menu_Item_Pages;
-using DalriRia.Views.GameHistories;
 using Xamarin.Forms;
 
 namespace DalriRia.Views.GlobalTournaments
@@ -82,16 +76,16 @@ namespace DalriRia.Views.GlobalTournaments
                 Margin = new Thickness(0, 4, 0, 4),
                 ColumnDefinitions =
                 {
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("2*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("25*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("8*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("8*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("25*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("20*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
-                    new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("2*")}
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("2*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("25*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("8*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("8*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("25*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("20*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
+                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("2*")}
                 },
                 RowDefinitions =
                 {

@@ -7,6 +7,7 @@ using Xamarin.Forms.Xaml;
 using DalriRia.UtilityClasses;
 using DalriRia.Models;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using DalriRia.LanguageHelpers;
 using DalriRia.Views.Cashier;
@@ -43,7 +44,7 @@ namespace DalriRia.Views.GlobalTournaments
         #endregion CONSTRUCTOR
         #region METHODS/EVENTS
 
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             base.OnAppearing();
             try
@@ -58,13 +59,13 @@ namespace DalriRia.Views.GlobalTournaments
                 tvm.RegisterTicketNote = "";
                 
                 // определ€ем регистрационный статус пользовател€ по турниру
-                GetTourRegStatus(tvm.TourID);
+                await GetTourRegStatus(tvm.TourID);
                 // устанавливаем данные в визуальные компоненты страницы
                 SetRegistrationList();
                 // получаем список билетов на этот турнир, имеющихс€ у пользовател€
                 if (tournamentInfo.AcceptTicket == "Y")
                 {
-                    GetTourTicketList();
+                    await GetTourTicketList();
                 }
                 else
                 {
@@ -76,7 +77,7 @@ namespace DalriRia.Views.GlobalTournaments
                 ModCommon.TraceLog("Error TournamentRegistration OnAppearing " + ex.Message.ToString());
             }
         }
-        public async void GetTourRegStatus(Int64 TourID)
+        public async Task GetTourRegStatus(Int64 TourID)
         {
             try
             {               
@@ -91,7 +92,7 @@ namespace DalriRia.Views.GlobalTournaments
         /// перед этим нужно определитьс€ с регистрационным статусом пользовател€
         ///  это делаетс€ в методе GetTourRegStatus
         /// </summary>
-        public async void GetTourTicketList()
+        public async Task GetTourTicketList()
         {
             try
             {
@@ -452,7 +453,7 @@ namespace DalriRia.Views.GlobalTournaments
                     //TOURNAMENT TICKET
                     else if (TournamentType == "TK" && tvm.TicketName != "Select Ticket")
                     {
-                        if (tvm.TicketName != Convert.ToString(SettingsImplementationChanges.Lang == "he" ? "אין כרטיס" : "No Ticket Found") && !string.IsNullOrEmpty(tvm.TicketName))
+                        if (tvm.TicketName != Convert.ToString(translateExtension.TranslateTextValue("lblNoTicketFound")) && !string.IsNullOrEmpty(tvm.TicketName))
                         {
                             string ticketNo = ((tvm.TicketName.Split('|'))[0]).ToString().Trim();
                             CMD = "REGISTERPLAYER" + "\t" + tvm.TourID + "\t" + App.objMainUserViewModel.UserEmail + "\t" + ticketNo + "\t" + "R" + "\t" + ModCommon.MyIPAddress + "\t" + "TK" + "\t" + ModCommon.CurrentDevice + "\n";
@@ -473,7 +474,7 @@ namespace DalriRia.Views.GlobalTournaments
                     #endregion
                     else
                     {
-                        if ((string.IsNullOrEmpty(tvm.TicketName) && TournamentType == "TK") || (tvm.TicketName == "Select Ticket" || tvm.TicketName == Convert.ToString(SettingsImplementationChanges.Lang == "he" ? "אין כרטיס" : "No Ticket Found"))) 
+                        if (TournamentType == "TK" && (string.IsNullOrEmpty(tvm.TicketName) || tvm.TicketName == "Select Ticket" || tvm.TicketName == Convert.ToString(translateExtension.TranslateTextValue("lblNoTicketFound"))))
                         {
                             CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgDontHaveTicketTournament").ToString());
                         }

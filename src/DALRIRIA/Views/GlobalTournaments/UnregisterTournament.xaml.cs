@@ -12,7 +12,7 @@ namespace DalriRia.Views.GlobalTournaments
     {
         TournamentViewModel vm;
 
-        public event RegisterCommandDelegate TournyRegisterCommand;
+        public event TournamentRegistration.RegisterCommandDelegate TournyRegisterCommand;
         public bool IsPageOpen;
 
         public UnregisterTournament(object tempObj)
