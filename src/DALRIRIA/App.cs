@@ -66,6 +66,7 @@ namespace DalriRia
                 { "CommonEntryPlaceholder", new Style(typeof(Entry)) { Setters = { new Setter { Property = Entry.PlaceholderColorProperty, Value = Color.Gray }, new Setter { Property = Entry.TextColorProperty, Value = Color.White } } } },
                 { "CommonPopupStyle", new Style(typeof(RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView)) { Setters = { new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#191919") }, new Setter { Property = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView.BorderColorProperty, Value = Color.FromHex("#303030") } } } },
                 { "CashierCommonPopupStyle", new Style(typeof(RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView)) { Setters = { new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#191919") }, new Setter { Property = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView.BorderColorProperty, Value = Color.FromHex("#303030") } } } },
+                { "NavigationBarPaymentGateway", new ControlTemplate(() => new ContentPresenter()) },
                 { "CurrencyConverter", new CurrencyConverter() },
                 { "DSFValueConvert", new DSFValueConverter() },
                 { "BigNumberToKMBConverter", new BigNumberToKMBConverter() },

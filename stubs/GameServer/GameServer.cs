@@ -72,6 +72,21 @@ namespace DalriRia.StandIns
             {
                 ["Login"] = Login,
                 ["Logout"] = Logout,
+                ["GetPlayerBanks"] = f => new JArray(PlayerRows("PlayerBanks", f)),
+                ["GetAllBanks"] = f => Data["Banks"],
+                ["GetPendingWithdrawRequest"] = f => new JArray(PlayerRows("WithdrawRequests", f)),
+                ["GetWithdrawConditions"] = GetWithdrawConditions,
+                ["SubmitWithdrawRequest"] = SubmitWithdrawRequest,
+                ["CancelPendingRequest"] = CancelPendingRequest,
+                ["GetDashboard"] = GetDashboard,
+                ["GetTransactionHistory"] = f => new JArray(PlayerRows("Transactions", f).Reverse()),
+                ["GetRefrenceId"] = f => PlayerRows("Transactions", f).LastOrDefault(t => (string)t["TYPE"] == "Deposit") ?? new JObject { ["Error"] = "No deposit" },
+                ["ChangeEmailAddress"] = ChangeEmailAddress,
+                ["RedeemVIPPoints"] = RedeemVIPPoints,
+                ["AddBank"] = AddBank,
+                ["UploadKYCDocument"] = UploadKYCDocument,
+                ["DepositMoney"] = DepositMoney,
+                ["UpdateTransaction"] = UpdateTransaction,
                 ["GetTourneyLobbyData"] = GetTourneyLobbyData,
                 ["GetTournamentRegStatus"] = GetTournamentRegStatus,
                 ["GetTourTicketList"] = GetTourTicketList,
@@ -284,6 +299,227 @@ namespace DalriRia.StandIns
             player["ProfileImageData"] = Convert.ToBase64String(image);
             player["ProfileImage"] = "ProfileImage_" + player["UserId"] + "_" + image.Length + ".jpg";
             return new JObject { ["ProfileImage"] = player["ProfileImage"] };
+        }
+        #endregion
+
+        #region Cashier methods
+        /// <summary>
+        /// The rows of a list that belong to the player named by the filter's NickName (copies, without the nickname)
+        /// </summary>
+        private IEnumerable<JObject> PlayerRows(string list, JObject filter)
+        {
+            return Data[list].Children<JObject>().Where(r => (string)r["UserEmail"] == (string)filter["NickName"]).Select(r =>
+            {
+                var row = (JObject)r.DeepClone();
+                row.Remove("UserEmail");
+                return row;
+            }).ToList();
+        }
+
+        private JObject AddRow(string list, JObject player, JObject row)
+        {
+            row.AddFirst(new JProperty("UserEmail", player["UserEmail"]));
+            ((JArray)Data[list]).Add(row);
+            return row;
+        }
+
+        private static string Now => DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+
+        private static JObject Error(string message) => new JObject { ["Error"] = message };
+
+        /// <summary>
+        /// {NickName, Amount, BankID} -> what a withdraw gives: the wager charge when the player has wagered less than the amount,
+        /// the TDS on the winnings (withdrawals less deposits), or {Error} for an amount the rules refuse
+        /// </summary>
+        private JToken GetWithdrawConditions(JObject filter)
+        {
+            var player = FindPlayer((string)filter["NickName"]);
+            var rules = Data["WithdrawRules"];
+            double amount = (double)filter["Amount"];
+            if (player == null)
+                return Error("Unknown player");
+            if (amount < (double)rules["MinWithdraw"])
+                return Error("The smallest withdraw is " + Number(rules["MinWithdraw"]));
+            if (amount > (double)player["RealChips"])
+                return Error("The amount is more than your balance");
+            var bank = Data["PlayerBanks"].FirstOrDefault(b => b["UserEmail"].Equals(player["UserEmail"]) && (string)b["BankID"] == (string)filter["BankID"]);
+            if (bank == null || (int)bank["Status"] != 7)
+                return Error("The bank account is not verified");
+            double wager = (double)player["AccumWager"];
+            double wagerCharge = wager >= amount ? 0 : Math.Round(amount * (double)rules["WagerChargeRate"], 2);
+            double totalWithdrawal = (double)player["TotalWithdrawal"] + amount;
+            double tds = Math.Round(Math.Max(0, totalWithdrawal - (double)player["TotalDeposit"]) * (double)rules["TDSRate"], 2);
+            return new JObject
+            {
+                ["WithdrawAmount"] = amount,
+                ["ActualWithdraw"] = amount - wagerCharge - tds,
+                ["WagerCharge"] = wagerCharge,
+                ["AccumWagere"] = wager,
+                ["ExpectedVIPPoint"] = player["VIPChips"],
+                ["AccumVIP"] = player["VIPChips"],
+                ["TDSAmount"] = tds,
+                ["TotalWithdrawal"] = totalWithdrawal,
+                ["TotalDeposit"] = player["TotalDeposit"],
+            };
+        }
+
+        /// <summary>
+        /// {NickName, Amount, BankID, AccountNo, DocumentID, IPAddress} -> the amount leaves the balance as a pending request: {TransId, RealChips}
+        /// </summary>
+        private JToken SubmitWithdrawRequest(JObject filter)
+        {
+            var conditions = GetWithdrawConditions(filter);
+            if (conditions["Error"] != null)
+                return conditions;
+            var player = FindPlayer((string)filter["NickName"]);
+            double amount = (double)filter["Amount"];
+            int requestId = Data["WithdrawRequests"].Select(r => (int)r["RequestId"]).DefaultIfEmpty(0).Max() + 1;
+            string transId = "W" + (1000 + requestId);
+            player["RealChips"] = (double)player["RealChips"] - amount;
+            AddRow("WithdrawRequests", player, new JObject { ["RequestId"] = requestId, ["TransId"] = transId, ["WithdrawDate"] = Now, ["Amount"] = amount, ["Status"] = "Pending", ["BankID"] = filter["BankID"] });
+            AddRow("Transactions", player, new JObject { ["TYPE"] = "Withdraw", ["Amount"] = amount, ["DATE"] = Now, ["REFERENCE"] = transId });
+            return new JObject { ["Result"] = "OK", ["RequestId"] = requestId, ["TransId"] = transId, ["RealChips"] = player["RealChips"] };
+        }
+
+        /// <summary>
+        /// {SkinId, RequestId, TransactionId, NickName, IPAddress} -> the pending request goes and its amount returns to the balance; null when there is no such request
+        /// </summary>
+        private JToken CancelPendingRequest(JObject filter)
+        {
+            var request = Data["WithdrawRequests"].Children<JObject>().FirstOrDefault(r => (string)r["UserEmail"] == (string)filter["NickName"]
+                && (int)r["RequestId"] == (int)filter["RequestId"] && (string)r["TransId"] == (string)filter["TransactionId"] && (string)r["Status"] == "Pending");
+            if (request == null)
+                return JValue.CreateNull();
+            var player = FindPlayer((string)filter["NickName"]);
+            player["RealChips"] = (double)player["RealChips"] + (double)request["Amount"];
+            request.Remove();
+            AddRow("Transactions", player, new JObject { ["TYPE"] = "Withdraw cancelled", ["Amount"] = request["Amount"], ["DATE"] = Now, ["REFERENCE"] = request["TransId"] });
+            return new JObject { ["Result"] = "OK", ["RealChips"] = player["RealChips"] };
+        }
+
+        private JToken GetDashboard(JObject filter)
+        {
+            var player = FindPlayer((string)filter["NickName"]);
+            if (player == null)
+                return Error("Unknown player");
+            return new JObject
+            {
+                ["RealChips"] = player["RealChips"],
+                ["TourneyChips"] = player["TourneyChips"],
+                ["VIPChips"] = player["VIPChips"],
+                ["TotalDeposit"] = player["TotalDeposit"],
+                ["TotalWithdrawal"] = player["TotalWithdrawal"],
+                ["PendingWithdraw"] = PlayerRows("WithdrawRequests", filter).Sum(r => (double)r["Amount"]),
+                ["KYCStatus"] = player["KYCStatus"],
+            };
+        }
+
+        /// <summary>
+        /// {NickName, OldEmailId, NewEmailId} -> {Result}, or {Error} when the old address is not the player's or the new one is taken
+        /// </summary>
+        private JToken ChangeEmailAddress(JObject filter)
+        {
+            var player = FindPlayer((string)filter["NickName"]);
+            if (player == null || (string)player["UserEmailID"] != (string)filter["OldEmailId"])
+                return Error("The current e-mail address does not match");
+            if (Data["Players"].Any(p => string.Equals((string)p["UserEmailID"], (string)filter["NewEmailId"], StringComparison.OrdinalIgnoreCase)))
+                return Error("This e-mail address is already used");
+            player["UserEmailID"] = filter["NewEmailId"];
+            return new JObject { ["Result"] = "OK" };
+        }
+
+        /// <summary>
+        /// {NickName} -> the VIP points become chips at the redeem rate: {Result, RealChips, VIPChips}, or {Error} below the smallest redeem
+        /// </summary>
+        private JToken RedeemVIPPoints(JObject filter)
+        {
+            var player = FindPlayer((string)filter["NickName"]);
+            var rules = Data["WithdrawRules"];
+            double points = (double)player["VIPChips"];
+            if (points < (double)rules["MinRedeemPoints"])
+                return Error("You need at least " + Number(rules["MinRedeemPoints"]) + " VIP points to redeem");
+            double chips = points * (double)rules["RedeemRate"];
+            player["RealChips"] = (double)player["RealChips"] + chips;
+            player["VIPChips"] = 0d;
+            AddRow("Transactions", player, new JObject { ["TYPE"] = "Redeem", ["Amount"] = chips, ["DATE"] = Now, ["REFERENCE"] = Number(points) + " VIP points" });
+            return new JObject { ["Result"] = Number(points) + " VIP points redeemed for " + chips.ToString(CultureInfo.InvariantCulture) + " chips", ["RealChips"] = player["RealChips"], ["VIPChips"] = player["VIPChips"] };
+        }
+
+        /// <summary>
+        /// {NickName, BankID, BankName, AccountNo, FirstName, LastName, DocumentName, Document} -> the account is saved unverified (status 1)
+        /// </summary>
+        private JToken AddBank(JObject filter)
+        {
+            var player = FindPlayer((string)filter["NickName"]);
+            if (string.IsNullOrEmpty((string)filter["Document"]))
+                return Error("The bank document is missing");
+            if (Data["PlayerBanks"].Any(b => (string)b["AccountNumber"] == (string)filter["AccountNo"] && (string)b["BankID"] == (string)filter["BankID"]))
+                return Error("This account is already saved");
+            AddRow("PlayerBanks", player, new JObject
+            {
+                ["FirstName"] = filter["FirstName"], ["LastName"] = filter["LastName"], ["AccountNumber"] = filter["AccountNo"], ["BankID"] = filter["BankID"],
+                ["BankName"] = filter["BankName"], ["DocumentID"] = "D" + (Data["PlayerBanks"].Count() + 1), ["DocumentName"] = filter["DocumentName"], ["Status"] = 1,
+            });
+            return new JObject { ["Result"] = "OK" };
+        }
+
+        /// <summary>
+        /// {NickName, PANCardNumber, AdharCardNumber, FirstName, LastName, PanDocument, AdharDocument} -> {KYCStatus}, or {Error} for a malformed number
+        /// </summary>
+        private JToken UploadKYCDocument(JObject filter)
+        {
+            var player = FindPlayer((string)filter["NickName"]);
+            if (!System.Text.RegularExpressions.Regex.IsMatch((string)filter["PANCardNumber"] ?? "", "^[A-Z]{5}[0-9]{4}[A-Z]$"))
+                return Error("The PAN number is not valid");
+            if (!System.Text.RegularExpressions.Regex.IsMatch((string)filter["AdharCardNumber"] ?? "", "^[0-9]{12}$"))
+                return Error("The Aadhaar number must have 12 digits");
+            player["KYC"] = new JObject { ["PANCardNumber"] = filter["PANCardNumber"], ["AdharCardNumber"] = filter["AdharCardNumber"], ["FirstName"] = filter["FirstName"], ["LastName"] = filter["LastName"] };
+            player["KYCStatus"] = "Submitted";
+            return new JObject { ["Result"] = "OK", ["KYCStatus"] = "Submitted" };
+        }
+
+        /// <summary>
+        /// {NickName, Amount, PaymentGatewayType} -> an order at the gateway {OrderId, Amount, PaymentGatewayType, PaymentUrl};
+        /// with no gateway, only the site's deposit page {PaymentUrl}
+        /// </summary>
+        private JToken DepositMoney(JObject filter)
+        {
+            double amount = (double)filter["Amount"];
+            if (amount < (double)Data["WithdrawRules"]["MinDeposit"])
+                return Error("The smallest deposit is " + Number(Data["WithdrawRules"]["MinDeposit"]));
+            string site = "http://127.0.0.1:" + HttpPort;
+            string gateway = (string)filter["PaymentGatewayType"];
+            if (string.IsNullOrEmpty(gateway))
+                return new JObject { ["PaymentUrl"] = site + "/app/deposit.asp?amount=" + amount.ToString(CultureInfo.InvariantCulture) };
+            string orderId = "ORD" + (1001 + Data["Orders"].Count());
+            var order = new JObject { ["OrderId"] = orderId, ["Amount"] = amount, ["PaymentGatewayType"] = gateway, ["PaymentUrl"] = site + "/pay/" + gateway + "?order=" + orderId,
+                ["hash"] = Guid.NewGuid().ToString("N"), ["Status"] = "Open" };
+            AddRow("Orders", FindPlayer((string)filter["NickName"]), order);
+            return new JObject { ["OrderId"] = orderId, ["Amount"] = amount, ["PaymentGatewayType"] = gateway, ["PaymentUrl"] = order["PaymentUrl"] };
+        }
+
+        /// <summary>
+        /// {OrderId, TxnId, hash} -> the gateway's payment of an open order with its hash: the amount joins the balance as a deposit; the order, or {Error}
+        /// </summary>
+        private JToken UpdateTransaction(JObject filter)
+        {
+            var order = Data["Orders"].Children<JObject>().FirstOrDefault(o => (string)o["OrderId"] == (string)filter["OrderId"]);
+            if (order == null || (string)order["hash"] != (string)filter["hash"])
+                return Error("Unknown order");
+            if ((string)order["Status"] == "Open")
+            {
+                var player = FindPlayer((string)order["UserEmail"]);
+                double amount = (double)order["Amount"];
+                order["Status"] = "Paid";
+                order["TxnId"] = filter["TxnId"];
+                player["RealChips"] = (double)player["RealChips"] + amount;
+                player["TotalDeposit"] = (double)player["TotalDeposit"] + amount;
+                AddRow("Transactions", player, new JObject { ["TYPE"] = "Deposit", ["Amount"] = amount, ["DATE"] = Now, ["REFERENCE"] = filter["TxnId"] });
+            }
+            var answer = (JObject)order.DeepClone();
+            answer.Remove("UserEmail");
+            answer.Remove("hash");
+            return answer;
         }
         #endregion
 

@@ -49,6 +49,11 @@ namespace DalriRia.ViewModels
 
         public string Password { get; set; }
 
+        /// <summary>
+        /// The e-mail address
+        /// </summary>
+        public string UserEmailID { get; set; }
+
         public int SkinID { get; set; }
 
         public bool IsNotification { get; set; }
@@ -102,6 +107,7 @@ namespace DalriRia.ViewModels
                 }
                 UserId = (int)player["UserId"];
                 UserEmail = (string)player["UserEmail"];
+                UserEmailID = (string)player["UserEmailID"];
                 ProfileImageSource = (string)player["ProfileImage"];
                 Password = password;
                 SkinID = (int)player["SkinID"];

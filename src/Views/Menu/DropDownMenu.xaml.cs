@@ -1,4 +1,3 @@
-using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Collections.Generic;
 using DalriRia.UtilityClasses;

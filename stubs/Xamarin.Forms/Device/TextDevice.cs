@@ -147,6 +147,9 @@ namespace Xamarin.Forms.Platform
 
         static string Pick(Element element, string item)
         {
+            // a picker made in code has no name: pick in the named view that holds it
+            if (element.GetType().GetProperty("SelectedIndex") == null)
+                element = Visible(element).FirstOrDefault(e => e.GetType().GetProperty("SelectedIndex") != null) ?? element;
             var items = (element.GetType().GetProperty("ItemsSource")?.GetValue(element) ?? element.GetType().GetProperty("Items")?.GetValue(element)) as IEnumerable;
             int index = items == null ? -1 : items.Cast<object>().Select(o => o?.ToString()).ToList().IndexOf(item);
             if (index < 0)

@@ -12,6 +12,7 @@ namespace Xamarin.Forms
         public static readonly BindableProperty TitleProperty = Bp.Create<Page, string>("Title");
         public static readonly BindableProperty PaddingProperty = Bp.Create<Page, Thickness>("Padding");
         public static readonly BindableProperty IsBusyProperty = Bp.Create<Page, bool>("IsBusy");
+        public static readonly BindableProperty BackgroundImageProperty = Bp.Create<Page, string>("BackgroundImage");
         internal bool IsShown;
 
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
@@ -77,6 +78,8 @@ namespace Xamarin.Forms
             page.OnChildRemoved((View)o);
             page.OnChildAdded((View)n);
         });
+        /// <summary>The template's frame is not drawn: the page shows its content.</summary>
+        public static readonly BindableProperty ControlTemplateProperty = Bp.Create<ContentPage, ControlTemplate>("ControlTemplate");
 
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
     }

@@ -27,6 +27,7 @@ namespace Xamarin.Forms
         public static readonly Color Green = FromHex("#008000");
         public static readonly Color Yellow = FromHex("#FFFF00");
         public static readonly Color Gray = FromHex("#808080");
+        public static readonly Color DarkSlateGray = FromHex("#2F4F4F");
         public static readonly Color FloralWhite = FromHex("#FFFAF0");
 
         public static Color FromRgb(int r, int g, int b) => new Color(r / 255.0, g / 255.0, b / 255.0);

@@ -280,6 +280,7 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty LineBreakModeProperty = Bp.Create<Label, LineBreakMode>("LineBreakMode", LineBreakMode.WordWrap);
         public static readonly BindableProperty TextProperty = Bp.Create<Label, string>("Text");
+        public static readonly BindableProperty MaxLinesProperty = Bp.Create<Label, int>("MaxLines", -1);
         public static readonly BindableProperty TextColorProperty = Bp.Create<Label, Color>("TextColor");
         public static readonly BindableProperty FontSizeProperty = Bp.Create<Label, double>("FontSize", 14d);
         public static readonly BindableProperty FontAttributesProperty = Bp.Create<Label, FontAttributes>("FontAttributes");
@@ -287,6 +288,7 @@ namespace Xamarin.Forms
         public static readonly BindableProperty VerticalTextAlignmentProperty = Bp.Create<Label, TextAlignment>("VerticalTextAlignment");
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
+        public int MaxLines { get => (int)GetValue(MaxLinesProperty); set => SetValue(MaxLinesProperty, value); }
         public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
         public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }

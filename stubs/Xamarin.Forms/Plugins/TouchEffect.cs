@@ -8,12 +8,20 @@ namespace TouchEffect
 
     public class TouchView : ContentView
     {
+        public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(System.Windows.Input.ICommand), typeof(TouchView), null);
+        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create("CommandParameter", typeof(object), typeof(TouchView), null);
+
+        public System.Windows.Input.ICommand Command { get => (System.Windows.Input.ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
+        public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
+
         public event TouchCompletedHandler Completed;
 
         internal override bool OnDeviceTap()
         {
             base.OnDeviceTap();
-            Completed?.Invoke(this, new TouchCompletedEventArgs(null));
+            Completed?.Invoke(this, new TouchCompletedEventArgs(CommandParameter));
+            if (Command != null && Command.CanExecute(CommandParameter))
+                Command.Execute(CommandParameter);
             return true;
         }
     }

@@ -1,4 +1,5 @@
 using DalriRia.NativeControls;
+using DalriRia.ViewModels.Cashier;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -43,7 +44,7 @@ namespace DalriRia.Views.Cashier
 
                 lvCashier.RefreshCommand = cashierPageViewModel.RunGetCashierCommand;
                
-                gridCashier.Children.Insert(1, lvCashier, 0, 1);
+                gridCashier.Children.Add(lvCashier, 0, 1);
             }
 
             lvCashier.IsRefreshing = false;

@@ -9,16 +9,150 @@ using DalriRia.UtilityClasses;
 using DalriRia.Models;
 using Rg.Plugins.Popup.Services;
 using System.Linq;
-using Plugin.Multilingual;
 using System.Collections.ObjectModel;
-using DalriRia.Language;
-using DalriRia.Resources;
-using ShareFile = Plugin.ShareFile.CrossShareFile;
+using DalriRia.LanguageHelpers;
+using DalriRia.ViewModels.Cashier;
+using DalriRia.Views.Menu;
+using TouchEffect.EventArgs;
 
 namespace DalriRia.Views.Cashier
 {
     public partial class CashierHomePage : ContentPage
     {
+        CashierViewModel vm = new CashierViewModel();
+        TranslateExtension translateExtension = new TranslateExtension();
+        Picker WithdrawBanksPicker, BankPicker;
+        CancelWithdrawRequest ObjCancelWithdrawRequest;
+        WithdrawConfirmPopup ObjWithdrawConfirmPopup;
+        UploadKYCDocument ObjUploadKYCDocument;
+        // 1 MB: a document of more than twice this is refused
+        const double maxSizeInBytes = 1024 * 1024;
+        bool isBusy;
+        DataTemplate inputDataTemplate;
+
+        // Opens the cashier on a tab ("DEPOSIT" from the lobby and the tournament registration)
+        public CashierHomePage(string Header) : this()
+        {
+            BindingContext = vm;
+            vm.ShowWithdrawConditions = OnShowWithdrawConfirmPopup;
+            inputDataTemplate = new DataTemplate(() => new ViewCell { View = (View)new CashierItemTemplate(this).LoadDataTemplate() });
+            InitData(vm);
+            SetTabs(Header);
+            GetPaymentgatewayNotes();
+            GetHistory();
+        }
+
+        // Loads the balances, the withdraw tab's saved banks, the banks to add and the pending requests
+        private async void GetPaymentgatewayNotes()
+        {
+            await vm.GetBanksAndPendingRequests();
+            LoadWithdrawBankMenuSlide(vm.WithdrawBanksList);
+            LoadBankMenuSlide(vm.AllBanksList);
+            DroupDownBanks.ItemDataSource = vm.AllBanksList?.Select(b => new ItemDataSource { DisplayString = b.DisplayString, Value = b.Value }).ToList();
+            DroupDownBanks.BindingContext = DroupDownBanks;
+        }
+
+        private Task BindDashBoardData() => vm.GetDashboard();
+
+        private Task GetHistory() => vm.GetHistory();
+
+        private void OnTabClicked(object sender, EventArgs e)
+        {
+            SetTabs((string)((TappedEventArgs)e).Parameter);
+        }
+
+        private void Deposit_Clicked(object sender, EventArgs e)
+        {
+            SetTabs("DEPOSIT");
+        }
+
+        private void Withdraw_Clicked(object sender, EventArgs e)
+        {
+            SetTabs("WITHDRAW");
+        }
+
+        private void Management_Clicked(object sender, EventArgs e)
+        {
+            SetTabs("DASHBOARD");
+        }
+
+        private void Chips_Buy_Clicked(object sender, EventArgs e)
+        {
+            CustomToast.ShortMessage(translateExtension.TranslateTextValue("toastMsgComingSoon"));
+        }
+
+        private void Chips_Exchange_Clicked(object sender, EventArgs e)
+        {
+            CustomToast.ShortMessage(translateExtension.TranslateTextValue("toastMsgComingSoon"));
+        }
+
+        private void Chips_Return_Clicked(object sender, EventArgs e)
+        {
+            CustomToast.ShortMessage(translateExtension.TranslateTextValue("toastMsgComingSoon"));
+        }
+
+        private void Chips_Exchange_Table_Clicked(object sender, EventArgs e)
+        {
+            CustomToast.ShortMessage(translateExtension.TranslateTextValue("toastMsgComingSoon"));
+        }
+
+        // Back to the lobby and its menu
+        private async void Menu_clicked(object sender, EventArgs e)
+        {
+            await Navigation.PopModalAsync();
+        }
+
+        private async void Notification_clicked(object sender, EventArgs e)
+        {
+            await PopupNavigation.Instance.PushAsync(new CommanPages.NotificationBaners());
+        }
+
+        private void AdvSearchList_Unfocused(object sender, FocusEventArgs e)
+        {
+        }
+
+        // Deposit: the order opens at the chosen gateway's payment page, else on the site's deposit page
+        private async void OnBtnDeposit(VisualElement sender, TouchCompletedEventArgs args)
+        {
+            try
+            {
+                if (!vm.IsAllowDeposit)
+                    return;
+                vm.IsAllowDeposit = false;
+                PayGatewayDetails details = await vm.GetPayGatewayDetails();
+                if (details == null)
+                {
+                    vm.IsAllowDeposit = true;
+                }
+                else if (details.OrderId == null)
+                {
+                    OnOpenDepositPage(details.PaymentUrl);
+                }
+                else
+                {
+                    var gatewayPage = new PaymentGatewayWebView(details);
+                    gatewayPage.PopupClose += OnPaymentSucccessfull;
+                    await Navigation.PushModalAsync(gatewayPage);
+                    vm.IsAllowDeposit = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                vm.IsAllowDeposit = true;
+                ModCommon.TraceLog("Error Cashier-OnBtnDeposit " + ex.Message);
+            }
+        }
+
+        private async void OnUploadKYCClick(VisualElement sender, TouchCompletedEventArgs args)
+        {
+            if (ObjUploadKYCDocument != null && ObjUploadKYCDocument.IsPageOpen)
+                return;
+            ObjUploadKYCDocument = new UploadKYCDocument(vm);
+            ObjUploadKYCDocument.IsPageOpen = true;
+            ObjUploadKYCDocument.PopupClose += OnCloseKYCPopup;
+            await PopupNavigation.Instance.PushAsync(ObjUploadKYCDocument, true);
+        }
+
         //To set active Tab
         public async void SetTabs(string Header)
         {
@@ -94,6 +228,24 @@ namespace DalriRia.Views.Cashier
                     {
                         this.ChangeEmail.IsVisible = true;
                     }, 0, 1, 1, 1);
+                    vm.IsEnablePage = true;
+                }
+                else if (Header == "DEPOSIT")
+                {
+                    vm.IsEnablePage = false;
+                    await HideAllTabs();
+                    this.DepositBox.Opacity = 1;
+                    vm.TabTitle = translateExtension.TranslateTextValue("lblDeposit").ToString();
+                    this.Deposit.IsVisible = true;
+                    vm.IsEnablePage = true;
+                }
+                else if (Header == "KYCDocument")
+                {
+                    vm.IsEnablePage = false;
+                    await HideAllTabs();
+                    vm.TabTitle = "KYC";
+                    this.KYCDocument.IsVisible = true;
+                    BindDashBoardData();
                     vm.IsEnablePage = true;
                 }
             }
@@ -176,6 +328,9 @@ namespace DalriRia.Views.Cashier
             DashboardBox.Opacity = 0;
             WithdrawBox.Opacity = 0;
             RedeemBox.Opacity = 0;
+            DepositBox.Opacity = 0;
+            Deposit.IsVisible = false;
+            KYCDocument.IsVisible = false;
 
             //Hide all others
             WithdrawMoney.IsVisible = false;
@@ -218,7 +373,7 @@ namespace DalriRia.Views.Cashier
             {
                 if (!PopupNavigation.Instance.PopupStack.Last().ToString().Contains("CashierHomePage"))
                 {
-                    if (PopupNavigation.Instance.PopupStack.Last().ToString().Contains("ConformationPopup") || 
+                    if (PopupNavigation.Instance.PopupStack.Last().ToString().Contains("ConfirmationPage") || 
                         PopupNavigation.Instance.PopupStack.Last().ToString().Contains("DepositWebView"))
                     {
                         await PopupNavigation.Instance.PopAsync(true);
@@ -349,11 +504,11 @@ namespace DalriRia.Views.Cashier
 
         private async Task WithdrawConfirmation_PopupClose()
         {
-            await PopupNavigation.Instance.PopAsync();
+            await PopupCloseCommand();
         }
         private async Task WithdrawConfirmation_PopupConfirm()
         {
-            await PopupNavigation.Instance.PopAsync();
+            await PopupCloseCommand();
             await vm.OnSubmitWithdrawMoney();
         }
 

@@ -8,7 +8,6 @@ using DalriRia.WebCall;
 using Plugin.SimpleAudioPlayer;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DalriRia.Localization;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using DalriRia.LanguageHelpers;

@@ -1,9 +1,7 @@
-using ModernHttpClient;
 using Newtonsoft.Json;
 using Plugin.Settings;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Linq;
