@@ -6,6 +6,7 @@ using Xamarin.Forms.Platform;
 
 [assembly: Dependency(typeof(DalriRia.Host.CloseApplication))]
 [assembly: Dependency(typeof(DalriRia.Host.GPSPermission))]
+[assembly: Dependency(typeof(DalriRia.Host.ExtendedViewService))]
 
 namespace DalriRia.Host
 {
@@ -36,6 +37,18 @@ namespace DalriRia.Host
         public void EnableGPS()
         {
             TextDevice.Toast("(device) location service turned on");
+        }
+    }
+
+    /// <summary>The platform's status bar and the colour behind it: the text device has none.</summary>
+    public class ExtendedViewService : IExtendedViewService
+    {
+        public void ExtendedBackgroundColor(Color color)
+        {
+        }
+
+        public void StatusBarHiddenStatus(Hidden status)
+        {
         }
     }
 }

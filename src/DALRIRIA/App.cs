@@ -1,6 +1,7 @@
 using System.Globalization;
 using Xamarin.Forms;
 using DalriRia.LanguageHelpers;
+using DalriRia.Services;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels;
 using DalriRia.ViewModels.CommanPages;
@@ -45,6 +46,13 @@ namespace DalriRia
         public static bool IsHandHistoryOpen;
         public static bool IsHandVisualizeOpen;
 
+        /// <summary>
+        /// The server's hand statistics, server data kept once asked, and the local tables
+        /// </summary>
+        public static GatewayService InstGatewayService = new GatewayService();
+        public static DataCache InstDataCache;
+        public static DbSingleton DbSingletonStatic;
+
         public static FlowDirection FlowDirection => Localization.Current.FlowDirection;
 
         public static double ConvertHeightPixelsToDp(float pixels)
@@ -70,7 +78,19 @@ namespace DalriRia
                 { "CurrencyConverter", new CurrencyConverter() },
                 { "DSFValueConvert", new DSFValueConverter() },
                 { "BigNumberToKMBConverter", new BigNumberToKMBConverter() },
+                { "HHFaceCards", new HandVisualizerWinCards() },
+                { "HHFaceCardsVisibility", new HandVisualizerWinCardsVisibility() },
+                { "HHHandStrength", new HHHandStrength() },
+                { "HHGameStatus", new HHGameStatus() },
+                { "HHHidePreflop", new HHHidePreflop() },
+                { "HHPlayerPosition", new HHPlayerPosition() },
+                { "HHPlayerAction", new HHPlayerAction() },
+                { "HHWinnerTextColor", new HHWinnerTextColor() },
+                { "HHCardPOSX", new HHCardPOSX() },
+                { "cardConverter", new CardConverter() },
             };
+            InstDataCache = new DataCache();
+            DbSingletonStatic = new DbSingleton();
             objMainUserViewModel = new MainUserViewModel();
             MainPage = new MainTabPage();
         }

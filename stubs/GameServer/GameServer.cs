@@ -72,6 +72,12 @@ namespace DalriRia.StandIns
             {
                 ["Login"] = Login,
                 ["Logout"] = Logout,
+                ["GameTypeMaster"] = filter => Data["GameTypes"],
+                ["UserType"] = filter => FindPlayerById((int)filter["UserId"])?["UserType"] ?? 0,
+                ["StatsGameDetail"] = StatsGameDetail,
+                ["GetOtherPlayerProfile"] = GetOtherPlayerProfile,
+                ["SavePlayerNote"] = SavePlayerNote,
+                ["ReportPlayer"] = ReportPlayer,
                 ["GetPlayerBanks"] = f => new JArray(PlayerRows("PlayerBanks", f)),
                 ["GetAllBanks"] = f => Data["Banks"],
                 ["GetPendingWithdrawRequest"] = f => new JArray(PlayerRows("WithdrawRequests", f)),
@@ -520,6 +526,111 @@ namespace DalriRia.StandIns
             answer.Remove("UserEmail");
             answer.Remove("hash");
             return answer;
+        }
+        #endregion
+
+        #region Table popup methods
+        public JObject FindPlayerById(int userId)
+        {
+            return Data["Players"].Children<JObject>().FirstOrDefault(p => (int)p["UserId"] == userId);
+        }
+
+        /// <summary>
+        /// Hands played: {"GameTypeValue" (0 all), "SDateFrom", "SDateTill" (MM/dd/yyyy), "HandType" (won, lost, else all), "UserId"}
+        /// -> {"UserGame": one row a player of each hand of the asker (of any player for an all-access user), its history encrypted}
+        /// </summary>
+        private JToken StatsGameDetail(JObject filter)
+        {
+            int userId = (int)filter["UserId"];
+            bool allAccess = (int?)FindPlayerById(userId)?["UserType"] == 1;
+            var from = DateTime.ParseExact((string)filter["SDateFrom"], "MM/dd/yyyy", CultureInfo.InvariantCulture);
+            var till = DateTime.ParseExact((string)filter["SDateTill"], "MM/dd/yyyy", CultureInfo.InvariantCulture);
+            int gameType = int.Parse((string)filter["GameTypeValue"]);
+            string handType = (string)filter["HandType"];
+            var rows = new JArray();
+            foreach (JObject hand in Data["Hands"])
+            {
+                var openTime = DateTime.Today.AddDays(-(int)hand["DaysAgo"]).AddHours(12);
+                var players = hand["Players"].Children<JObject>().ToList();
+                bool played = players.Any(p => (int)p["UserId"] == userId);
+                bool won = (int)hand["Winner"] == userId;
+                if (openTime.Date < from || openTime.Date > till || (gameType != 0 && (int)hand["GameType"] != gameType) || !(played || allAccess)
+                    || (handType == "won" && !won) || (handType == "lost" && (!played || won)))
+                {
+                    continue;
+                }
+                foreach (var p in players)
+                {
+                    string dt = openTime.ToString("yyyyMMddHHmmss");
+                    rows.Add(new JObject
+                    {
+                        ["DT"] = dt, ["UserID"] = p["UserId"], ["History"] = EncryptHistory((string)hand["History"], (int)p["UserId"] + "|" + dt), ["GameIdCol"] = hand["GameId"],
+                        ["UserName"] = p["UserName"], ["Avatar"] = p["Avatar"], ["AvatarUrl"] = p["Avatar"], ["Country"] = p["Country"], ["CountryName"] = p["Country"],
+                        ["Buyin"] = hand["Buyin"], ["CL"] = hand["CL"], ["MinBet"] = hand["MinBet"], ["Blind"] = hand["Blind"], ["TableName"] = hand["TableName"], ["TableType"] = hand["TableType"], ["OpenTime"] = openTime
+                    });
+                }
+            }
+            return new JObject { ["UserGame"] = rows };
+        }
+
+        /// <summary>
+        /// A hand's history as the app reads it: base64 of the base64 AES (CBC, PKCS7) text, key and IV from the SHA-256 of the key
+        /// </summary>
+        private static string EncryptHistory(string history, string key)
+        {
+            using (var aes = System.Security.Cryptography.Aes.Create())
+            {
+                byte[] hash = System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(key));
+                aes.Key = hash;
+                string cipher = Convert.ToBase64String(aes.EncryptCbc(Encoding.UTF8.GetBytes(history), hash.AsSpan(0, 16), System.Security.Cryptography.PaddingMode.PKCS7));
+                return Convert.ToBase64String(Encoding.UTF8.GetBytes(cipher));
+            }
+        }
+
+        /// <summary>
+        /// Another player's card: {"UserId","PlayerId"} -> {"UserName","Avatar","VPIP","TotalHands","TotalGames","Note","NoteColor"} (the asker's note), or {"Error"}
+        /// </summary>
+        private JToken GetOtherPlayerProfile(JObject filter)
+        {
+            var player = FindPlayerById((int)filter["PlayerId"]);
+            if (player == null)
+            {
+                return new JObject { ["Error"] = "Unknown player" };
+            }
+            var note = FindNote((int)filter["UserId"], (int)filter["PlayerId"]);
+            return new JObject
+            {
+                ["UserName"] = player["UserEmail"], ["Avatar"] = player["ProfileImage"], ["VPIP"] = player["Career"]["VPIP"], ["TotalHands"] = player["Career"]["TotalHands"],
+                ["TotalGames"] = player["Career"]["TotalGames"], ["Note"] = note?["Note"], ["NoteColor"] = note?["NoteColor"] ?? 0
+            };
+        }
+
+        private JObject FindNote(int userId, int playerId)
+        {
+            return Data["PlayerNotes"].Children<JObject>().FirstOrDefault(n => (int)n["UserId"] == userId && (int)n["PlayerId"] == playerId);
+        }
+
+        /// <summary>
+        /// A player's note on another: {"UserId","PlayerId","Note","NoteColor"} -> {"Result":"OK"}
+        /// </summary>
+        private JToken SavePlayerNote(JObject filter)
+        {
+            FindNote((int)filter["UserId"], (int)filter["PlayerId"])?.Remove();
+            ((JArray)Data["PlayerNotes"]).Add(filter);
+            return new JObject { ["Result"] = "OK" };
+        }
+
+        /// <summary>
+        /// A report of abuse: {"UserId","PlayerId"} -> {"Result":"OK"}, or {"Error"} for an unknown player
+        /// </summary>
+        private JToken ReportPlayer(JObject filter)
+        {
+            if (FindPlayerById((int)filter["PlayerId"]) == null)
+            {
+                return new JObject { ["Error"] = "Unknown player" };
+            }
+            ((JArray)Data["Reports"]).Add(filter);
+            return new JObject { ["Result"] = "OK" };
         }
         #endregion
 

@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using DalriRia.Models;
+using DalriRia.Services;
 using DalriRia.Views.GameTables;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -59,6 +60,20 @@ namespace DalriRia.UtilityClasses
         public static Dictionary<string, object> ActiveGameList { get; } = new Dictionary<string, object>();
 
         public static int MaxTableOpenCount { get; set; } = 4;
+
+        /// <summary>
+        /// The game types of the game type list
+        /// </summary>
+        public static GameListDetails ObjGameTypeList { get; set; }
+
+        /// <summary>
+        /// The game types of the server's game type master, unless the list has its own already
+        /// </summary>
+        public static async Task GetGameList()
+        {
+            var gameTypes = await App.InstDataCache.GetReadOnlyListDataFromCache<GameTypeMasterRestResponse>(CacheKeys.GameTypeMaster);
+            ObjGameTypeList = ObjGameTypeList ?? new GameListDetails { ObjGameListDetails = gameTypes.Select(g => (GameList)new GameTypeSelectableLblClass { GameTypeFullName = g.GameName, GameId = g.ID }).ToList() };
+        }
 
         /// <summary>
         /// The player's running tournaments, offered to join (AutoPopupTournament)

@@ -37,5 +37,13 @@ namespace TouchEffect.EventArgs
         }
 
         public object Parameter { get; }
+
+        /// <summary>A device tap ends inside the view.</summary>
+        public TouchStatus TouchStatus => TouchStatus.ClickedInside;
+    }
+
+    public enum TouchStatus
+    {
+        ClickedInside
     }
 }

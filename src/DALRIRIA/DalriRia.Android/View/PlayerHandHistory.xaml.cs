@@ -9,17 +9,10 @@ using Xamarin.Forms.Xaml;
 
 namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayerHandHistory : PopupPage, IDisposable
     {
-        public PlayerHandHistory()
+        public PlayerHandHistory(ObservableCollection<GameUser> list, ObservableCollection<long> PublicCards, ObservableCollection<HandHistoryLogs> dataSource, String HandNumber, bool IsSplitWin) : this()
         {
-            InitializeComponent();
-        }
-
-        public PlayerHandHistory(ObservableCollection<GameUser> list, ObservableCollection<long> PublicCards, ObservableCollection<HandHistoryLogs> dataSource, String HandNumber, bool IsSplitWin)
-        {
-            InitializeComponent();
             this.BindingContext = new PlayerHandHistoryModel(list, PublicCards, dataSource, HandNumber, IsSplitWin);
 
             if (Device.RuntimePlatform == Device.Android)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using DalriRia.Models;
 using DalriRia.UtilityClasses;
@@ -44,7 +46,19 @@ namespace DalriRia.Views.Menu
             }
         }
 
-        public delegate void SelectedGameTypeDelegate(GameList algObj);
+        /// <summary>
+        /// The game types to choose from, in parts (the hand replayer's)
+        /// </summary>
+        public List<List<GameTypeSelectableLblClass>> lstGameTypeDetail
+        {
+            set
+            {
+                ModCommon.ObjGameTypeList = new GameListDetails { ObjGameListDetails = value.SelectMany(part => part).Cast<GameList>().ToList() };
+                ListGameType.ItemsSource = ModCommon.ObjGameTypeList.ObjGameListDetails;
+            }
+        }
+
+        public delegate void SelectedGameTypeDelegate(object sender, ItemTappedEventArgs e);
         public event SelectedGameTypeDelegate OnSelectGameType;
         public async Task ShowGameList()
         {
@@ -75,7 +89,7 @@ namespace DalriRia.Views.Menu
                 if (e.Item == null)
                     return;
                 GameList objitem = (GameList)e.Item;
-                OnSelectGameType(objitem);
+                OnSelectGameType(sender, e);
             }
             catch (Exception ex)
             {

@@ -9,8 +9,26 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 {
     public partial class SelectHandForVisualizer : PopupPage
     {
+        /// <summary>
+        /// The game type chosen, as the local table keeps it
+        /// </summary>
+        public class GameType
+        {
+            public int GameTypeValue { get; set; }
+            public string GameTypeName { get; set; }
+        }
+
+        /// <summary>
+        /// A hand row appears: nothing to load, the rows come whole from the search
+        /// </summary>
+        private void Cell_OnAppearing(object sender, System.EventArgs e)
+        {
+        }
+
         private sealed partial class ru
         {
+            internal SelectHandForVisualizer root;
+
             internal object LoadDataTemplate()
             {
                 var cell = new ViewCell();

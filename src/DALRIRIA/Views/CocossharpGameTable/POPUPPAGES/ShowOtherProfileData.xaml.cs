@@ -3,14 +3,14 @@ using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Services;
 using System;
+using System.Threading.Tasks;
+using DalriRia.BLL;
 using DalriRia.LanguageHelpers;
 using DalriRia.NativeControls;
 using DalriRia.Services;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels;
-using DalriRia.Views.Common;
 using DalriRia.Views.GameTables.SubViews;
-using DalriRia.Views.MainSignIN_SignUP;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -22,6 +22,131 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ShowOtherProfileData : Rg.Plugins.Popup.Pages.PopupPage, IDisposable
     {
+        private Image ImgClosePopup;
+        private Image BG_PlayerAvatar;
+        private Image ImgPlayerAvatar;
+        private NativeEntry ColorNote;
+        private Image Tick1;
+        private Image Tick2;
+        private Image Tick3;
+        private Image Tick4;
+        private Image Tick5;
+        private Image Tick6;
+        private CSTCheckBox chkMutePlayer;
+        private FlowListView EmojiItemList;
+        private readonly ShowOtherProfileDataViewModel vm;
+
+        /// <summary>
+        /// Commands for the table: "SENDEMOJI" (player id, emoji), "MUTEPLAYER" (player id, "1" or "0")
+        /// </summary>
+        public event PopupCommandDelegate PopupCommand;
+
+        /// <summary>
+        /// The profile of the player seated at the seat tapped
+        /// </summary>
+        public ShowOtherProfileData(GameUser objGameUser)
+        {
+            InitializeComponent();
+            ImgClosePopup.StyleId = nameof(ImgClosePopup);
+            ColorNote.StyleId = nameof(ColorNote);
+            Tick1.StyleId = nameof(Tick1);
+            Tick2.StyleId = nameof(Tick2);
+            Tick3.StyleId = nameof(Tick3);
+            Tick4.StyleId = nameof(Tick4);
+            Tick5.StyleId = nameof(Tick5);
+            Tick6.StyleId = nameof(Tick6);
+            BindingContext = vm = new ShowOtherProfileDataViewModel(objGameUser);
+            chkMutePlayer.IsChecked = objGameUser.IsMuted;
+            EmojiItemList.FlowItemsSource = vm.EmojiList;
+        }
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            await vm.LoadProfile();
+            ShowNoteColor();
+        }
+
+        private void ShowNoteColor()
+        {
+            var ticks = new[] { Tick1, Tick2, Tick3, Tick4, Tick5, Tick6 };
+            for (int i = 0; i < ticks.Length; i++)
+            {
+                ticks[i].Opacity = vm.NoteColor == i + 1 ? 1 : 0;
+            }
+        }
+
+        private async Task SetNoteColor(int color)
+        {
+            vm.NoteColor = color;
+            ShowNoteColor();
+            await vm.SaveNote();
+        }
+
+        private async void FirstTap(object sender, EventArgs e) => await SetNoteColor(1);
+        private async void SecondTap(object sender, EventArgs e) => await SetNoteColor(2);
+        private async void ThirdTap(object sender, EventArgs e) => await SetNoteColor(3);
+        private async void FourthTap(object sender, EventArgs e) => await SetNoteColor(4);
+        private async void FifthTap(object sender, EventArgs e) => await SetNoteColor(5);
+        private async void SixthTap(object sender, EventArgs e) => await SetNoteColor(6);
+
+        /// <summary>
+        /// Closing keeps the note written
+        /// </summary>
+        private async void OnBtnClosePopup(object sender, EventArgs e)
+        {
+            try
+            {
+                await vm.SaveNote();
+                await PopupNavigation.Instance.RemovePageAsync(this);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error ShowOtherProfileData-OnBtnClosePopup " + ex.Message);
+            }
+        }
+
+        private void CSTCheckBox_OnCheckedChanged(string CheckID, bool IsChecked)
+        {
+            if (CheckID == "MutePlayer")
+            {
+                vm.objGameUser.IsMuted = IsChecked;
+                PopupCommand?.Invoke("MUTEPLAYER", vm.lblUserId.ToString(), IsChecked ? "1" : "0");
+            }
+        }
+
+        private async void OnReportAbuse(object sender, EventArgs e)
+        {
+            CustomToast.ShortMessage(await vm.ReportPlayer() ? "Player reported" : "Could not report the player");
+        }
+
+        private async void Handle_EmojiItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            PopupCommand?.Invoke("SENDEMOJI", vm.lblUserId.ToString(), (string)e.Item);
+            await PopupNavigation.Instance.RemovePageAsync(this);
+        }
+
+        public void Dispose()
+        {
+            BindingContext = null;
+        }
+
+        /// <summary>
+        /// An emoji of the grid
+        /// </summary>
+        private sealed class EmojiItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal ShowOtherProfileData root;
+
+            internal object LoadDataTemplate()
+            {
+                var emoji = new Label { FontSize = 24, HorizontalTextAlignment = TextAlignment.Center };
+                emoji.SetBinding(Label.TextProperty, ".");
+                return emoji;
+            }
+        }
+
         private void InitializeComponent()
         {
             GridLength Star(double value) => new GridLength(value, GridUnitType.Star);

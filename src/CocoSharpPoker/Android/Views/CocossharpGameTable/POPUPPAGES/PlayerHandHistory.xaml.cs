@@ -79,8 +79,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                     lblGameStatusHP.SetValue(Grid.RowProperty, 0);
                     lblGameStatusHP.SetValue(Grid.ColumnProperty, 1);
                     lblGameStatusHP.SetValue(Grid.ColumnSpanProperty, 3);
-                    lblGameStatusHP.SetBinding(Label.TextProperty, new Binding("GameStatus", 
-                        BindingMode.Default, (IValueConverter)Application.Current.Resources["HHGameStatus"]));
+                    lblGameStatusHP.SetBinding(Label.TextProperty, new Binding("Nickname"));
                     lblGameStatusHP.SetValue(IsVisibleProperty, true);
                     lblGameStatusHP.SetValue(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);
                     lblGameStatusHP.SetValue(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
@@ -148,7 +147,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                     lblHandStrengh.SetValue(Grid.RowProperty, 0);
                     lblHandStrengh.SetValue(Grid.ColumnProperty, 3);
                     lblHandStrengh.SetValue(Grid.ColumnSpanProperty, 6);
-                    lblHandStrengh.SetBinding(Label.TextProperty, new Binding("ActionValues"));
+                    lblHandStrengh.SetBinding(Label.TextProperty, new Binding("ActionType"));
                     lblHandStrengh.SetBinding(IsVisibleProperty, new Binding("ActionValues", 
                         BindingMode.Default, (IValueConverter)Application.Current.Resources["HHHandStrength"]));
                     lblHandStrengh.SetValue(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);

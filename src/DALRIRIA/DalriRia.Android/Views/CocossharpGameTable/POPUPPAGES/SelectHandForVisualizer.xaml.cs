@@ -4,10 +4,11 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using DalriRia.Droid;
 using DalriRia.Models;
-using DalriRia.ServiceHelpers;
 using DalriRia.Services;
 using DalriRia.Services.Enums;
+using DalriRia.StateObjects;
 using DalriRia.UtilityClasses;
 using DalriRia.Views.Menu;
 using Xamarin.Forms;
@@ -15,20 +16,18 @@ using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
-using DalriRia.Havier;
-using DalriRia.Views.Utilities;
 using static DalriRia.Services.Enums.Enums;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using DalriRia.Hands;
 using System.Windows.Input;
 using Rg.Plugins.Popup.Services;
-using DalriRia.Helpers;
 using System.Net;
 using DalriRia.Views.ActionButton;
 using DalriRia.LanguageHelpers;
 using Xamarin.Essentials;
 using XamForms.Controls;
+using TouchEffect.EventArgs;
 using RoundedBox = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
 
 namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
@@ -147,10 +146,10 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                         }
 
 
-                        ObjGameTypeList.lstGameTypeDetail = lstGameTypeLblDetail;
+                        Device.BeginInvokeOnMainThread(() => ObjGameTypeList.lstGameTypeDetail = lstGameTypeLblDetail);
 
                       
-                        lblGameType.Text = AppResources.All;
+                        Device.BeginInvokeOnMainThread(() => lblGameType.Text = AppResources.All);
                         #endregion
                     }
 
@@ -331,7 +330,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                                           ? firstOrDefault.Gravatar
                                           : "Avatar_Anon1.png",
                                             AvatarImage = !string.IsNullOrEmpty(firstOrDefault.AvatarImage) &&
-                                          App.Service.CheckImageCount(
+                                          Service.CheckImageCount(
                                               firstOrDefault.AvatarImage) > 0
                                           ? firstOrDefault.AvatarImage : string.Empty
                                         });
@@ -376,12 +375,12 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                                     consolidateHands = consolidateHands.Where(c => c.UserId > 0).ToList();
                                 }
 
-                                HandDetailList.ItemsSource = consolidateHands;
+                                Device.BeginInvokeOnMainThread(() => HandDetailList.ItemsSource = consolidateHands);
                             }
                             else
                             {
                                 TotalHandCount = 0;
-                                HandDetailList.ItemsSource = "No Record";
+                                Device.BeginInvokeOnMainThread(() => HandDetailList.ItemsSource = new List<string>() { "No Record" });
                             }
 
                         }
@@ -454,7 +453,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 
         public void OnBtnClosePopup(object sender, EventArgs e)
         {
-            OnBackgroundClicked();
+            PopupNavigation.Instance.RemovePageAsync(this);
         }
         #endregion
 
@@ -640,7 +639,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                     clsVisualizerFilter.StartDate == null
                         ? DateTime.Now.AddDays(-7).ToString("MM/dd/yyyy")
                         : clsVisualizerFilter.StartDate,
-                    CultureInfo.CurrentCulture);
+                    CultureInfo.InvariantCulture);
 
             CalendarCtrl.MaxDate = new DateTime(2050, 12, 31);
             CalendarCtrl.MinDate = new DateTime(2010, 12, 31);
@@ -662,7 +661,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                     clsVisualizerFilter.EndDate == null
                         ? DateTime.Now.AddDays(-1).ToString("MM/dd/yyyy")
                         : clsVisualizerFilter.EndDate,
-                    CultureInfo.CurrentCulture);
+                    CultureInfo.InvariantCulture);
 
             CalendarCtrl.MaxDate = new DateTime(2050, 12, 31);
             CalendarCtrl.MinDate = new DateTime(2010, 12, 31).AddDays(-7);
@@ -683,13 +682,13 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
             {
                 if (lblFromDate.IsVisible)
                 {
-                    clsVisualizerFilter.StartDate = e.DateTime.ToString();
+                    clsVisualizerFilter.StartDate = e.DateTime.ToString("MM/dd/yyyy");
                     lblFromDate.Text = e.DateTime.ToString("MM/dd/yyyy");
                 }
 
                 if (lblToDate.IsVisible)
                 {
-                    clsVisualizerFilter.EndDate = e.DateTime.ToString();
+                    clsVisualizerFilter.EndDate = e.DateTime.ToString("MM/dd/yyyy");
                     lblToDate.Text = e.DateTime.ToString("MM/dd/yyyy");
                 }
 
@@ -711,6 +710,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
         {
             if (args.TouchStatus == TouchStatus.ClickedInside)
             {
+                HandsHistory.HandType = "won";
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await LoadHandDetails();
@@ -727,6 +727,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
         {
             if (args.TouchStatus == TouchStatus.ClickedInside)
             {
+                HandsHistory.HandType = "lost";
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await LoadHandDetails();
@@ -743,6 +744,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
         {
             if (args.TouchStatus == TouchStatus.ClickedInside)
             {
+                HandsHistory.HandType = "all";
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await LoadHandDetails();
@@ -1086,7 +1088,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                 HorizontalOptions = LayoutOptions.Start,
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new ru { root = this }.LoadDataTemplate)
             };
             HandDetailList.ItemTapped += Handle_ItemTapped;
             gridContent.Children.Add(HandDetailList, 1, 5, 5, 6);

@@ -1,6 +1,3 @@
-using ProgressRing.Forms.Plugin;
-using SkiaSharp;
-using SkiaSharp.Views.Forms;
 using Rg.Plugins.Popup.Pages;
 using System;
 using System.Collections.Generic;
@@ -8,12 +5,15 @@ using DalriRia.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Localization;
 
 namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 {
     public partial class PlayerHandHistory : PopupPage, IDisposable
     {
+        public void Dispose()
+        {
+            BindingContext = null;
+        }
     }
 
 

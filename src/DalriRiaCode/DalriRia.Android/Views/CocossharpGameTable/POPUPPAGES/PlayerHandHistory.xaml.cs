@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayerHandHistory : PopupPage, IDisposable
     {
         public PlayerHandHistory(params object[] parentValues)
