@@ -2,7 +2,7 @@ namespace DalriRia.Views.Lobby
 {
     public partial class NewTourneyLobby : global::Xamarin.Forms.ContentPage
     {
-        private sealed partial class TourneyListItemTemplate
+        private sealed partial class go
         {
               internal object LoadDataTemplate()
               {

@@ -1,6 +1,0 @@
-using System.Threading.Tasks;
-
-namespace DalriRia.Views.Lobby
-{
-    public delegate Task ProtectedTableCommandDelegate(bool IsPasswordOK);
-}

@@ -1,4 +1,0 @@
-namespace DalriRia.Views.Menu
-{
-    public delegate void CareerMenuDelegate(string strMenuName);
-}
