@@ -110,7 +110,20 @@ namespace DalriRia.StandIns
                 ["CREDITINFO"] = CreditInfo,
                 ["REGISTERPLAYER"] = RegisterPlayer,
                 ["UNREGISTERPLAYER"] = UnregisterPlayer,
+                ["JOINTBL"] = JoinTable,
+                ["SITOUT"] = (c, f) => Seat(c, "IAMBACKPANEL"),
+                ["BACK"] = (c, f) => Seat(c, "HIDEPANEL"),
+                ["SITBACK"] = (c, f) => Seat(c, "HIDEPANEL"),
+                ["STANDUP"] = (c, f) => LeaveTable(c, true),
+                ["CLOSETABLE"] = (c, f) => LeaveTable(c, false),
+                ["JOINWAITLIST"] = JoinWaitList,
+                ["UNJOINWAITLIST"] = (c, f) => { TableOf(c).WaitList.Remove(c.UserEmail); return "ACTIONPANEL\tJOINWAITLISTPANEL\n"; },
             };
+            // the seated player's answers to the table's panels: the panel goes
+            foreach (string command in new[] { "POSTSB", "POSTBB", "POSTMSBB", "POSTMBBB", "SHOW", "MUCK", "ACCEPT", "REJECT" })
+            {
+                Commands[command] = (c, f) => "ACTIONPANEL\tHIDEPANEL\n";
+            }
         }
 
         public void Start()
@@ -159,6 +172,40 @@ namespace DalriRia.StandIns
             foreach (var c in targets)
             {
                 c.Send(line);
+            }
+            return targets.Length;
+        }
+
+        /// <summary>
+        /// Sends a line to the connections that joined a table (its table id, "Tournamentid-tableid" for a tournament table); returns how many got it
+        /// </summary>
+        public int PushTable(string table, string line)
+        {
+            Connection[] targets;
+            lock (connections)
+            {
+                targets = connections.Where(c => c.Table == table).ToArray();
+            }
+            foreach (var c in targets)
+            {
+                c.Send(line.EndsWith("\n") ? line : line + "\n");
+            }
+            return targets.Length;
+        }
+
+        /// <summary>
+        /// Closes the connections that joined a table, as a server that goes away; returns how many
+        /// </summary>
+        public int DropTable(string table)
+        {
+            Connection[] targets;
+            lock (connections)
+            {
+                targets = connections.Where(c => c.Table == table).ToArray();
+            }
+            foreach (var c in targets)
+            {
+                c.Client.Close();
             }
             return targets.Length;
         }
@@ -648,6 +695,92 @@ namespace DalriRia.StandIns
             return string.Join("\t", "CREDITINFO", Number(p["RealChips"]), Number(p["PlayChips"]), Number(p["TourneyChips"]), Number(p["VIPChips"])) + "\n";
         }
 
+        /// <summary>
+        /// The seats, the players who stood up and the wait list of each table joined
+        /// </summary>
+        private class TableState
+        {
+            public int MaxPlayers = int.MaxValue;
+            public readonly List<string> Seated = new List<string>(), StoodUp = new List<string>(), WaitList = new List<string>();
+        }
+
+        private readonly Dictionary<string, TableState> tables = new Dictionary<string, TableState>();
+
+        private TableState TableOf(Connection connection)
+        {
+            if (!tables.TryGetValue(connection.Table ?? "", out var table))
+            {
+                tables[connection.Table ?? ""] = table = new TableState();
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// JOINTBL\tnick\tgame id\ttable id\tmoney\tstake\tmax players\tip\tuser id (cash table), JOINTBL\tnick\ttourney id\ttable id\tip\tip\tuser id (tournament):
+        /// joins the table; a cash table seats the player if a seat is free (ACTIONPANEL POSTBBBLINDPANEL) or offers the wait list; one who stood up there watches (SITBACKPANEL)
+        /// </summary>
+        private string JoinTable(Connection connection, string[] fields)
+        {
+            bool ring = fields.Length > 8;
+            connection.Table = ring ? fields[3] : fields[2] + "-" + fields[3];
+            var table = TableOf(connection);
+            if (!ring)
+            {
+                return null;
+            }
+            table.MaxPlayers = int.TryParse(fields[6], out int max) ? max : table.MaxPlayers;
+            if (table.StoodUp.Contains(connection.UserEmail))
+            {
+                return "ACTIONPANEL\tSITBACKPANEL\n";
+            }
+            return Seat(connection, "POSTBBBLINDPANEL");
+        }
+
+        /// <summary>
+        /// Seats the player if he is seated or a seat is free, and answers with the panel; else the wait list panel
+        /// </summary>
+        private string Seat(Connection connection, string panel)
+        {
+            var table = TableOf(connection);
+            if (!table.Seated.Contains(connection.UserEmail))
+            {
+                if (table.Seated.Count >= table.MaxPlayers)
+                {
+                    return "ACTIONPANEL\tJOINWAITLISTPANEL\n";
+                }
+                table.Seated.Add(connection.UserEmail);
+                table.StoodUp.Remove(connection.UserEmail);
+                table.WaitList.Remove(connection.UserEmail);
+            }
+            return "ACTIONPANEL\t" + panel + "\n";
+        }
+
+        private string LeaveTable(Connection connection, bool watch)
+        {
+            var table = TableOf(connection);
+            table.Seated.Remove(connection.UserEmail);
+            table.WaitList.Remove(connection.UserEmail);
+            table.StoodUp.Remove(connection.UserEmail);
+            if (watch)
+            {
+                table.StoodUp.Add(connection.UserEmail);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// JOINWAITLIST -> ACTIONPANEL\tWAITRANKPANEL\tthe player's place on the list
+        /// </summary>
+        private string JoinWaitList(Connection connection, string[] fields)
+        {
+            var waitList = TableOf(connection).WaitList;
+            if (!waitList.Contains(connection.UserEmail))
+            {
+                waitList.Add(connection.UserEmail);
+            }
+            return "ACTIONPANEL\tWAITRANKPANEL\t" + (waitList.IndexOf(connection.UserEmail) + 1) + "\n";
+        }
+
         private static string Number(JToken value)
         {
             return ((double)value).ToString(CultureInfo.InvariantCulture);
@@ -1027,6 +1160,13 @@ namespace DalriRia.StandIns
             public TcpClient Client { get; }
 
             public JObject Player { get; set; }
+
+            public string UserEmail => (string)Player?["UserEmail"];
+
+            /// <summary>
+            /// The table joined on this connection
+            /// </summary>
+            public string Table { get; set; }
 
             public void Send(string line)
             {

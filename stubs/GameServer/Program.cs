@@ -27,7 +27,7 @@ namespace DalriRia.StandIns
             server.Log = Console.WriteLine;
             server.Start();
             Console.WriteLine("Game server stand-in: HTTP http://127.0.0.1:{0}/  socket 127.0.0.1:{1}", server.HttpPort, server.TcpPort);
-            Console.WriteLine("Type 'push <line>' (\\t for a tab, e.g. push KICKED) to send a line to the connected players, 'quit' to stop.");
+            Console.WriteLine("Type 'push <line>' (\\t for a tab, e.g. push KICKED) to send a line to the connected players, 'table <table id> <line>' (e.g. table 101 PREPLAY\\tF,L,R\\t20) to a table's players, 'quit' to stop.");
 
             string line;
             while ((line = Console.ReadLine()) != null)
@@ -35,6 +35,11 @@ namespace DalriRia.StandIns
                 if (line.StartsWith("push "))
                 {
                     Console.WriteLine("sent to {0} connection(s)", server.Push(line.Substring(5).Replace("\\t", "\t")));
+                }
+                else if (line.StartsWith("table "))
+                {
+                    var parts = line.Split(new[] { ' ' }, 3);
+                    Console.WriteLine("sent to {0} connection(s)", parts.Length < 3 ? 0 : server.PushTable(parts[1], parts[2].Replace("\\t", "\t")));
                 }
                 else if (line == "quit")
                 {

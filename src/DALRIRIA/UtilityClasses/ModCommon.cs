@@ -80,6 +80,14 @@ namespace DalriRia.UtilityClasses
         /// </summary>
         public static ObservableCollection<RunningTourneyData> RunningTourneyList { get; } = new ObservableCollection<RunningTourneyData>();
 
+        /// <summary>
+        /// The game server of a table's game type: {ip, port}
+        /// </summary>
+        public static string[] GetServerIPPort(ViewModels.GameTables.GameType gameType)
+        {
+            return new string[] { SettingsImplementationChanges.GameServerIP, SettingsImplementationChanges.GameServerPort.ToString() };
+        }
+
         public static void TraceLog(string message)
         {
             Console.Error.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + message);

@@ -25,6 +25,18 @@ namespace DalriRia.UtilityClasses
             set => AppSettings.AddOrUpdateValue(nameof(LobbyServerPort), value);
         }
 
+        public static string GameServerIP
+        {
+            get => AppSettings.GetValueOrDefault(nameof(GameServerIP), "127.0.0.1");
+            set => AppSettings.AddOrUpdateValue(nameof(GameServerIP), value);
+        }
+
+        public static int GameServerPort
+        {
+            get => AppSettings.GetValueOrDefault(nameof(GameServerPort), 5081);
+            set => AppSettings.AddOrUpdateValue(nameof(GameServerPort), value);
+        }
+
         public static string UserName
         {
             get => AppSettings.GetValueOrDefault(nameof(UserName), "Dalia");

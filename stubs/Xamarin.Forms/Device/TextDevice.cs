@@ -79,6 +79,9 @@ namespace Xamarin.Forms.Platform
             var verb = parts[0].ToLowerInvariant();
             var rest = parts.Length > 1 ? parts[1].Trim() : "";
             string error = null;
+            // a touch runs on the main loop, in its context (a test runner's own context stays outside)
+            var outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(Device.MainLoop.context);
             try
             {
                 switch (verb)
@@ -119,6 +122,7 @@ namespace Xamarin.Forms.Platform
             {
                 error = ex.GetType().Name + ": " + ex.Message;
             }
+            SynchronizationContext.SetSynchronizationContext(outer);
             return quit ? "bye" : (error != null ? "! " + error + "\n" : "") + Show();
         }
 
@@ -210,7 +214,7 @@ namespace Xamarin.Forms.Platform
 
         static void Render(Element element, int depth, StringBuilder text)
         {
-            if (element is VisualElement v && !v.IsVisible)
+            if (element is VisualElement v && (!v.IsVisible || v.Opacity == 0))
                 return;
             if (element is Layout && element.StyleId == null)
             {

@@ -29,6 +29,7 @@ namespace Xamarin.Forms
         public static readonly Color Gray = FromHex("#808080");
         public static readonly Color DarkSlateGray = FromHex("#2F4F4F");
         public static readonly Color FloralWhite = FromHex("#FFFAF0");
+        public static readonly Color WhiteSmoke = FromHex("#F5F5F5");
 
         public static Color FromRgb(int r, int g, int b) => new Color(r / 255.0, g / 255.0, b / 255.0);
         public static Color FromRgba(int r, int g, int b, int a) => new Color(r / 255.0, g / 255.0, b / 255.0, a / 255.0);

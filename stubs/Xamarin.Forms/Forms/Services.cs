@@ -65,6 +65,8 @@ namespace Xamarin.Forms
             static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
             static readonly List<Tuple<DateTime, TimeSpan, Func<bool>>> timers = new List<Tuple<DateTime, TimeSpan, Func<bool>>>();
             static Thread mainThread;
+            /// <summary>The main loop's context: work posted to it runs on the main loop.</summary>
+            internal static readonly SynchronizationContext context = new Context();
 
             sealed class Context : SynchronizationContext
             {
@@ -77,7 +79,7 @@ namespace Xamarin.Forms
             internal static void Reset()
             {
                 mainThread = Thread.CurrentThread;
-                SynchronizationContext.SetSynchronizationContext(new Context());
+                SynchronizationContext.SetSynchronizationContext(context);
                 while (queue.TryTake(out _))
                 {
                 }
@@ -95,6 +97,21 @@ namespace Xamarin.Forms
 
             /// <summary>Runs what is queued and every timer that is due, until nothing is left or the time is up.</summary>
             public static void Pump(TimeSpan duration, Func<bool> until = null)
+            {
+                // the queued work runs in the main loop's context, as on the phone's UI thread (a test runner's own context stays outside)
+                var outer = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    PumpInContext(duration, until);
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(outer);
+                }
+            }
+
+            static void PumpInContext(TimeSpan duration, Func<bool> until)
             {
                 var end = DateTime.UtcNow + duration;
                 while (true)

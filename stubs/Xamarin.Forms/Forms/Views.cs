@@ -288,6 +288,9 @@ namespace Xamarin.Forms
         public static readonly BindableProperty VerticalTextAlignmentProperty = Bp.Create<Label, TextAlignment>("VerticalTextAlignment");
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
+        /// <summary>The text device shows the spans' text as the label's text.</summary>
+        public FormattedString FormattedText { get => formattedText; set { formattedText = value; Text = value?.ToString(); } }
+        FormattedString formattedText;
         public int MaxLines { get => (int)GetValue(MaxLinesProperty); set => SetValue(MaxLinesProperty, value); }
         public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }

@@ -76,6 +76,11 @@ namespace DalriRia.ViewModels.GameTables
 		/// <param name="obj"></param>
 		private void ObjAsyncSocketClient_Disconnected(System.Net.Sockets.SocketAsyncEventArgs obj)
 		{
+			if (!isCloseApplication && !isStandup)
+			{
+				ObjAsyncSocketClient_OnNetworkStateChange(0);
+				clearTableOnDisconnection();
+			}
 		}
 
 		/// <summary>
@@ -148,7 +153,7 @@ namespace DalriRia.ViewModels.GameTables
 			}
 			catch (Exception)
 			{
-				return null;
+				return Task.CompletedTask;
 			}
 		}
 

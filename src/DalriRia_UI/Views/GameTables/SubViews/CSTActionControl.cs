@@ -773,6 +773,7 @@ namespace DalriRia.Views.GameTables.SubViews
                     ((CSTActionControl)bindable).ControlPNLType == GameActionPanel.POSTMISSBLINDPANEL)
                 {
 
+                    actionPanelCancel?.Cancel();
                     actionPanelCancel = new CancellationTokenSource();
                     await Task.Delay(10000, actionPanelCancel.Token);
                     ((CSTActionControl)bindable).ControlPNLType = GameActionPanel.HIDEPANEL;

@@ -2,13 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 
 using Xamarin.Forms;
-using SkiaSharp;
-using ModernHttpClient;
 using System.Net.Http.Headers;
-using SkiaSharp.Views.Forms;
 using Microsoft.Win32.SafeHandles;
-using DalriRia.Resources;
-using  Xamarin.Essentials;
 
 namespace DalriRia.Views.GameTables.SubViews
 {

@@ -122,7 +122,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 ActionType = e.command;
                 if (e.command == "PREPLAY")
                 {
-                    if (this.PreplayActionType == "C/F" && e.objCommandDetails[1].Contains("L")) this.PreplayActionType = "";
+                    if (this.PreplayActionType == "C/F" && e.objCommandDetails[0].Contains("L")) this.PreplayActionType = "";
                     chkCheck.ActionRadioButtons = chkCall.ActionRadioButtons = chkCheckFold.ActionRadioButtons = chkCallAny.ActionRadioButtons = e.objCommandDetails[0];
                     this.ActionRadioButtons = e.objCommandDetails[0];
                     chkFold.ActionRadioButtons = "F";

@@ -1,10 +1,8 @@
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Timers;
-using DalriRia.ScanbotSDK.CustomViews;
 using DalriRia.UtilityClasses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
