@@ -40,6 +40,7 @@ namespace DalriRia.Tests
             SettingsImplementationChanges.LobbyServerPort = Server.TcpPort;
             Forms.Init();
             PopupNavigation.Instance.PopAllAsync();
+            ModCommon.ActiveGameList.Clear();
             App = new App();
             Device.LoadApplication(App);
             if (serverRunning)
@@ -49,6 +50,7 @@ namespace DalriRia.Tests
         public virtual void Dispose()
         {
             App.objMainUserViewModel.CloseSocketConnection();
+            ModCommon.UnsubscribeMessage();
             lock (Server.Data)
             {
                 Server.Data["AppVersion"] = "1.0.0";

@@ -75,6 +75,7 @@ namespace DalriRia
                 { "CommonPopupStyle", new Style(typeof(RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView)) { Setters = { new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#191919") }, new Setter { Property = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView.BorderColorProperty, Value = Color.FromHex("#303030") } } } },
                 { "CashierCommonPopupStyle", new Style(typeof(RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView)) { Setters = { new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#191919") }, new Setter { Property = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView.BorderColorProperty, Value = Color.FromHex("#303030") } } } },
                 { "NavigationBarPaymentGateway", new ControlTemplate(() => new ContentPresenter()) },
+                { "NavigationBarTemplate", new ControlTemplate(() => new NavigationBar()) },
                 { "CurrencyConverter", new CurrencyConverter() },
                 { "DSFValueConvert", new DSFValueConverter() },
                 { "BigNumberToKMBConverter", new BigNumberToKMBConverter() },

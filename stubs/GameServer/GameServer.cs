@@ -104,6 +104,11 @@ namespace DalriRia.StandIns
                 ["GetFeedBackList"] = GetFeedBackList,
                 ["SavePlayerAvatar"] = SavePlayerAvatar,
                 ["UploadProfileImage"] = UploadProfileImage,
+                ["GetLobbyTables"] = GetLobbyTables,
+                ["GetActiveTables"] = GetActiveTables,
+                ["GetTourneyList"] = GetTourneyList,
+                ["GetRewardDetails"] = f => new JObject { ["Title"] = Data["Rewards"]["Title"], ["PageLink"] = "http://127.0.0.1:" + HttpPort + Data["Rewards"]["Page"], ["Version"] = Data["Rewards"]["Version"] },
+                ["GetCareerTabData"] = GetCareerTabData,
             };
             Commands = new Dictionary<string, Func<Connection, string[], string>>
             {
@@ -118,6 +123,7 @@ namespace DalriRia.StandIns
                 ["CLOSETABLE"] = (c, f) => LeaveTable(c, false),
                 ["JOINWAITLIST"] = JoinWaitList,
                 ["UNJOINWAITLIST"] = (c, f) => { TableOf(c).WaitList.Remove(c.UserEmail); return "ACTIONPANEL\tJOINWAITLISTPANEL\n"; },
+                ["REFILLPLAYMONEY"] = RefillPlayMoney,
             };
             // the seated player's answers to the table's panels: the panel goes
             foreach (string command in new[] { "POSTSB", "POSTBB", "POSTMSBB", "POSTMBBB", "SHOW", "MUCK", "ACCEPT", "REJECT" })
@@ -679,6 +685,93 @@ namespace DalriRia.StandIns
             ((JArray)Data["Reports"]).Add(filter);
             return new JObject { ["Result"] = "OK" };
         }
+
+        /// <summary>
+        /// Cash tables: {"GameType" ("AT" all, "TX", "OH", ...),"Seats" [sizes, none = all],"HideFullTables","HideEmptyTables"} -> {"RingGameTables"} (null when none fits)
+        /// </summary>
+        private JToken GetLobbyTables(JObject filter)
+        {
+            var seats = (filter["Seats"] as JArray ?? new JArray()).Select(v => (int)v).ToList();
+            string gameType = (string)filter["GameType"] ?? "AT";
+            var tables = Data["RingGameTables"].Children<JObject>().Where(t =>
+                (gameType == "AT" || (string)t["GameType"] == gameType)
+                && (seats.Count == 0 || seats.Contains((int)t["MaxPlayers"]))
+                && !((bool?)filter["HideFullTables"] == true && t["Players"].Count() >= (int)t["MaxPlayers"])
+                && !((bool?)filter["HideEmptyTables"] == true && !t["Players"].Any())).Select(RingTableRow).ToList();
+            return new JObject { ["RingGameTables"] = tables.Count == 0 ? null : new JArray(tables) };
+        }
+
+        /// <summary>
+        /// The cash tables the player sits at: {"UserName"} -> {"RingGameTables"}
+        /// </summary>
+        private JToken GetActiveTables(JObject filter)
+        {
+            string user = (string)filter["UserName"];
+            return new JObject { ["RingGameTables"] = new JArray(Data["RingGameTables"].Children<JObject>().Where(t => t["Players"].Any(p => string.Equals((string)p, user, StringComparison.OrdinalIgnoreCase))).Select(RingTableRow)) };
+        }
+
+        private JObject RingTableRow(JObject t)
+        {
+            int seated = t["Players"].Count();
+            var row = new JObject
+            {
+                ["TableID"] = t["TableID"], ["TableName"] = t["TableName"], ["GameID"] = t["GameID"], ["GameType"] = (string)t["GameType"], ["ColorCode"] = t["ColorCode"],
+                ["Blinds"] = Number(t["SmallBlind"]) + "/" + Number(t["BigBlind"]), ["BigBlind"] = t["BigBlind"],
+                ["MinMax"] = Number(t["MinBuyIn"]) + "/" + Number(t["MaxBuyIn"]), ["Max_Limit"] = t["MaxBuyIn"],
+                ["Maxplayers"] = t["MaxPlayers"], ["AvlPlayers"] = seated, ["TotalPlayers"] = seated + "/" + t["MaxPlayers"], ["WaitingPlrs"] = t["Waiting"].Count(),
+                ["IsPassword"] = t["Password"] != null, ["Password"] = t["Password"],
+            };
+            foreach (var flag in new[] { "IsBadBeatJackpot", "IsAnonymous", "IsRITTable", "IsFast", "IsTourbo", "IsBombPot" })
+            {
+                row[flag] = t[flag] ?? false;
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// Tournaments: {"GameType" ("AT" all, "TX" Hold'em, "OH" Omaha),"TourneyTypes" ["F" freeroll,"B" bounty; none = all]} -> {"MTTGameTables"}
+        /// </summary>
+        private JToken GetTourneyList(JObject filter)
+        {
+            string gameType = (string)filter["GameType"] ?? "AT";
+            var types = (filter["TourneyTypes"] as JArray ?? new JArray()).Select(v => (string)v).ToList();
+            return new JObject
+            {
+                ["MTTGameTables"] = new JArray(Data["Tournaments"].Children<JObject>()
+                    .Where(t => gameType == "AT" || (gameType == "OH") == ((string)t["GameType"]).StartsWith("Omaha"))
+                    .Where(t => types.Count == 0 || types.Contains("F") && (string)t["IsFreeRoll"] == "Y" || types.Contains("B") && (bool)t["IsBounty"])
+                    .Select(t => new JObject
+                    {
+                        ["TourID"] = t["Tournamentid"], ["TourName"] = t["TourName"], ["Players"] = t["Players"].Count().ToString(), ["ShowGameType"] = t["GameTypeImage"],
+                        ["IsBounty"] = t["IsBounty"], ["WinningAmt"] = PrizePool(t), ["BuyInPts"] = t["BuyIn"], ["Status"] = t["Status"],
+                    }))
+            };
+        }
+
+        /// <summary>
+        /// The player's sessions of a game type between two dates ("MM/dd/yyyy"), their daily balance and statistics in per cent
+        /// </summary>
+        private JToken GetCareerTabData(JObject filter)
+        {
+            var from = DateTime.ParseExact((string)filter["RptStartDate"], "MM/dd/yyyy", CultureInfo.InvariantCulture);
+            var to = DateTime.ParseExact((string)filter["RptEndDate"], "MM/dd/yyyy", CultureInfo.InvariantCulture);
+            var sessions = Data["CareerSessions"].Children<JObject>()
+                .Where(c => string.Equals((string)c["UserEmail"], (string)filter["UserName"], StringComparison.OrdinalIgnoreCase)
+                    && (string)c["MainType"] == (string)filter["FilterMainType"] && (string)c["SubType"] == (string)filter["FilterSubType"])
+                .Select(c => new { Session = c, Date = DateTime.Today.AddDays(-(int)c["DaysAgo"]) })
+                .Where(c => c.Date >= from && c.Date <= to).OrderBy(c => c.Date).ToList();
+            double Sum(string name) => sessions.Sum(c => (double)c.Session[name]);
+            double Percent(double part, double whole) => whole == 0 ? 0 : Math.Round(part * 100 / whole, 2);
+            string Day(DateTime date) => date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+            double hands = Sum("Hands");
+            return new JObject
+            {
+                ["CareerClubGameList"] = new JArray(sessions.Select(c => new JObject { ["StartDate"] = Day(c.Date), ["Sessionid"] = c.Session["Sessionid"], ["HandsCount"] = c.Session["Hands"], ["Balance"] = c.Session["Balance"] })),
+                ["CareerGraphDataList"] = new JArray(sessions.GroupBy(c => Day(c.Date)).Select(g => new JObject { ["Date"] = g.Key, ["Balance"] = g.Sum(c => (double)c.Session["Balance"]) })),
+                ["VPIP"] = Percent(Sum("VPIP"), hands), ["PFR"] = Percent(Sum("PFR"), hands), ["WTSD"] = Percent(Sum("WTSD"), hands),
+                ["WSSD"] = Percent(Sum("WSSD"), Sum("WTSD")), ["BET3"] = Percent(Sum("BET3"), hands), ["CBET"] = Percent(Sum("CBET"), hands),
+            };
+        }
         #endregion
 
         #region Socket commands
@@ -764,6 +857,18 @@ namespace DalriRia.StandIns
             if (watch)
             {
                 table.StoodUp.Add(connection.UserEmail);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// REFILLPLAYMONEY\tnickname\tskin: the player's play chips back to the refill amount (no answer; CREDITINFO shows them)
+        /// </summary>
+        private string RefillPlayMoney(Connection connection, string[] fields)
+        {
+            if (connection.Player != null)
+            {
+                connection.Player["PlayChips"] = Data["PlayMoneyRefill"];
             }
             return null;
         }

@@ -302,4 +302,28 @@ namespace DalriRia.UtilityClasses
             return ConverterValue.TryGetNumber(value, out double chips) && chips > 0 ? Color.White : Color.Gray;
         }
     }
+
+    /// <summary>
+    /// A report's date and time ("MM/dd/yyyy HH:mm") as its date alone (parameter "Date") or as it is
+    /// </summary>
+    public class ReportDateAndTimeConverter : OneWayConverter
+    {
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string text = System.Convert.ToString(value);
+            return System.Convert.ToString(parameter) == "Date" && text != null ? text.Split(' ')[0] : text;
+        }
+    }
+
+    /// <summary>
+    /// A balance in green when won, red when lost
+    /// </summary>
+    public class ReportChipsColorConverter : OneWayConverter
+    {
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            ConverterValue.TryGetNumber(value, out double balance);
+            return balance < 0 ? Color.Red : Color.Green;
+        }
+    }
 }

@@ -1,7 +1,6 @@
 using System;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
-using DalriRia.Json;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels.Lobby;
 using TouchEffect.EventArgs;

@@ -61,7 +61,7 @@ namespace Xamarin.Forms.Platform
             }) { IsBackground = true };
             reader.Start();
             output.WriteLine(Show());
-            output.WriteLine("commands: show | tap <name or text> | type <name> <text> | pick <name> <item> | back | wait [seconds] | quit");
+            output.WriteLine("commands: show | tap <name or text> | type <name> <text> | pick <name> <item> | rotate <name> | back | wait [seconds] | quit");
             while (!quit)
             {
                 Device.MainLoop.Pump(TimeSpan.FromMilliseconds(200), () => lines.Count > 0 || lines.IsCompleted);
@@ -79,9 +79,7 @@ namespace Xamarin.Forms.Platform
             var verb = parts[0].ToLowerInvariant();
             var rest = parts.Length > 1 ? parts[1].Trim() : "";
             string error = null;
-            // a touch runs on the main loop, in its context (a test runner's own context stays outside)
-            var outer = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(Device.MainLoop.context);
+            Device.MainLoop.Enter();
             try
             {
                 switch (verb)
@@ -103,6 +101,9 @@ namespace Xamarin.Forms.Platform
                         else
                             error = Pick(element, args.Length > 1 ? args[1] : "");
                         break;
+                    case "rotate":
+                        error = Rotate(rest);
+                        break;
                     case "back":
                         Back();
                         break;
@@ -122,7 +123,6 @@ namespace Xamarin.Forms.Platform
             {
                 error = ex.GetType().Name + ": " + ex.Message;
             }
-            SynchronizationContext.SetSynchronizationContext(outer);
             return quit ? "bye" : (error != null ? "! " + error + "\n" : "") + Show();
         }
 
@@ -148,6 +148,18 @@ namespace Xamarin.Forms.Platform
             ? grid.Children.Skip(grid.Children.IndexOf(view) + 1).FirstOrDefault(o => o.IsVisible && o.IsEnabled && o.GestureRecognizers.Count > 0 && Grid.GetRow(o) == Grid.GetRow(view)
                 && Grid.GetColumn(o) <= Grid.GetColumn(view) && Grid.GetColumn(view) < Grid.GetColumn(o) + (int)o.GetValue(Grid.ColumnSpanProperty))
             : null;
+
+        /// <summary>The two-finger rotation over an element: the nearest layout that answers it raises Rotated.</summary>
+        string Rotate(string target)
+        {
+            for (Element e = Find(target); e != null; e = e.Parent)
+                if (e is MR.Gestures.RelativeLayout layout)
+                {
+                    layout.SendRotated(90);
+                    return null;
+                }
+            return "'" + target + "' does not answer a rotation";
+        }
 
         static string Pick(Element element, string item)
         {

@@ -74,6 +74,8 @@ namespace Xamarin.Forms
         public event PropertyChangedEventHandler PropertyChanged;
         public event EventHandler BindingContextChanged;
 
+        protected BindableObject() => Device.MainLoop.Enter();
+
         public object BindingContext
         {
             get { return GetValue(BindingContextProperty); }
@@ -93,6 +95,7 @@ namespace Xamarin.Forms
 
         public object GetValue(BindableProperty property)
         {
+            Device.MainLoop.Enter();
             object value;
             if (values.TryGetValue(property, out value))
                 return value;

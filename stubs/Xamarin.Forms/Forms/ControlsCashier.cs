@@ -11,11 +11,27 @@ namespace Xamarin.Forms
             callback(end);
             finished?.Invoke(end, false);
         }
+
+        public static void Animate(this VisualElement self, string name, Animation animation, uint rate = 16, uint length = 250, Easing easing = null, Action<double, bool> finished = null, Func<bool> repeat = null)
+        {
+            animation.Finish();
+            finished?.Invoke(1, false);
+        }
     }
 
     /// <summary>Where a control template shows the page's content.</summary>
     public class ContentPresenter : Layout
     {
+        internal override System.Collections.Generic.IEnumerable<Element> VisualChildren
+        {
+            get
+            {
+                for (Element e = Parent; e != null; e = e.Parent)
+                    if (e is ContentPage page)
+                        return page.Content == null ? new Element[0] : new Element[] { page.Content };
+                return new Element[0];
+            }
+        }
     }
 
     /// <summary>Only the attached navigation-bar setting: no navigation bar is drawn here.</summary>

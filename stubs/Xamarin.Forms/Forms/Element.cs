@@ -19,28 +19,6 @@ namespace Xamarin.Forms
         }
     }
 
-    public interface INameScope
-    {
-        object FindByName(string name);
-        void RegisterName(string name, object scopedElement);
-    }
-
-    public class NameScope : INameScope
-    {
-        readonly Dictionary<string, object> names = new Dictionary<string, object>();
-
-        public object FindByName(string name) => names.TryGetValue(name, out var o) ? o : null;
-
-        public static void SetNameScope(BindableObject bindable, INameScope scope) => ((Element)bindable).NameScope = scope;
-
-        public void RegisterName(string name, object scopedElement)
-        {
-            names[name] = scopedElement;
-            if (scopedElement is Element e)
-                e.StyleId = name;
-        }
-    }
-
     public abstract class Element : BindableObject
     {
         Element parent;
@@ -230,7 +208,7 @@ namespace Xamarin.Forms
         internal BindableProperty Resolve(Type targetType)
         {
             if (Property == null && PropertyName != null)
-                Property = BindablePropertyLookup.Find(targetType, PropertyName);
+                Property = BindablePropertyLookup.Find(targetType, PropertyName.Substring(PropertyName.IndexOf('.') + 1));
             return Property;
         }
 
@@ -316,6 +294,31 @@ namespace Xamarin.Forms
         {
             var field = type.GetField(name + "Property", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy);
             return field?.GetValue(null) as BindableProperty;
+        }
+    }
+}
+
+namespace Xamarin.Forms.Internals
+{
+    public interface INameScope
+    {
+        object FindByName(string name);
+        void RegisterName(string name, object scopedElement);
+    }
+
+    public class NameScope : INameScope
+    {
+        readonly Dictionary<string, object> names = new Dictionary<string, object>();
+
+        public object FindByName(string name) => names.TryGetValue(name, out var o) ? o : null;
+
+        public static void SetNameScope(BindableObject bindable, INameScope scope) => ((Element)bindable).NameScope = scope;
+
+        public void RegisterName(string name, object scopedElement)
+        {
+            names[name] = scopedElement;
+            if (scopedElement is Element e)
+                e.StyleId = name;
         }
     }
 }

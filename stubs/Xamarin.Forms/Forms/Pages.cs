@@ -78,10 +78,21 @@ namespace Xamarin.Forms
             page.OnChildRemoved((View)o);
             page.OnChildAdded((View)n);
         });
-        /// <summary>The template's frame is not drawn: the page shows its content.</summary>
-        public static readonly BindableProperty ControlTemplateProperty = Bp.Create<ContentPage, ControlTemplate>("ControlTemplate");
+        /// <summary>The page shows through its template, whose ContentPresenter shows the content.</summary>
+        public static readonly BindableProperty ControlTemplateProperty = Bp.Create<ContentPage, ControlTemplate>("ControlTemplate", null, (b, o, n) => ((ContentPage)b).ApplyTemplate((ControlTemplate)n));
+        Element templateRoot;
 
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+        public ControlTemplate ControlTemplate { get => (ControlTemplate)GetValue(ControlTemplateProperty); set => SetValue(ControlTemplateProperty, value); }
+
+        void ApplyTemplate(ControlTemplate template)
+        {
+            OnChildRemoved(templateRoot);
+            templateRoot = (Element)template?.CreateContent();
+            OnChildAdded(templateRoot);
+        }
+
+        internal override IEnumerable<Element> VisualChildren => templateRoot != null ? new[] { templateRoot } : base.VisualChildren;
     }
 
     public abstract class MultiPage<T> : Page where T : Page

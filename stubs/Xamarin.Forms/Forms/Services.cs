@@ -95,24 +95,20 @@ namespace Xamarin.Forms
                     timers.Add(Tuple.Create(DateTime.UtcNow + interval, interval, callback));
             }
 
+            /// <summary>
+            /// UI code on the main thread runs in the main loop's context, as on the phone's UI thread: what it leaves waiting
+            /// comes back to the main loop (a test runner's own context, which would wait for that work to end, is left).
+            /// </summary>
+            internal static void Enter()
+            {
+                if (IsMainThread && SynchronizationContext.Current != context)
+                    SynchronizationContext.SetSynchronizationContext(context);
+            }
+
             /// <summary>Runs what is queued and every timer that is due, until nothing is left or the time is up.</summary>
             public static void Pump(TimeSpan duration, Func<bool> until = null)
             {
-                // the queued work runs in the main loop's context, as on the phone's UI thread (a test runner's own context stays outside)
-                var outer = SynchronizationContext.Current;
-                SynchronizationContext.SetSynchronizationContext(context);
-                try
-                {
-                    PumpInContext(duration, until);
-                }
-                finally
-                {
-                    SynchronizationContext.SetSynchronizationContext(outer);
-                }
-            }
-
-            static void PumpInContext(TimeSpan duration, Func<bool> until)
-            {
+                Enter();
                 var end = DateTime.UtcNow + duration;
                 while (true)
                 {
@@ -177,6 +173,7 @@ namespace Xamarin.Forms
 
         static void Deliver(object sender, string message, Type senderType, Type argsType, object args)
         {
+            Device.MainLoop.Enter();
             List<Subscription> targets;
             lock (subscriptions)
             {

@@ -206,9 +206,11 @@ namespace Xamarin.Forms
         public double Spacing { get => (double)GetValue(SpacingProperty); set => SetValue(SpacingProperty, value); }
     }
 
-    public sealed class RowDefinition
+    public sealed class RowDefinition : BindableObject
     {
-        public GridLength Height { get; set; } = GridLength.Star;
+        public static readonly BindableProperty HeightProperty = Bp.Create<RowDefinition, GridLength>("Height", GridLength.Star);
+
+        public GridLength Height { get => (GridLength)GetValue(HeightProperty); set => SetValue(HeightProperty, value); }
     }
 
     public sealed class ColumnDefinition
@@ -222,6 +224,13 @@ namespace Xamarin.Forms
 
     public sealed class ColumnDefinitionCollection : List<ColumnDefinition>
     {
+        /// <summary>XAML's "50*,Auto,20": a column per width.</summary>
+        public static implicit operator ColumnDefinitionCollection(string widths)
+        {
+            var columns = new ColumnDefinitionCollection();
+            columns.AddRange(widths.Split(',').Select(w => new ColumnDefinition { Width = GridLength.Parse(w) }));
+            return columns;
+        }
     }
 
     public class Grid : Layout<View>
@@ -286,11 +295,9 @@ namespace Xamarin.Forms
         public static readonly BindableProperty FontAttributesProperty = Bp.Create<Label, FontAttributes>("FontAttributes");
         public static readonly BindableProperty HorizontalTextAlignmentProperty = Bp.Create<Label, TextAlignment>("HorizontalTextAlignment");
         public static readonly BindableProperty VerticalTextAlignmentProperty = Bp.Create<Label, TextAlignment>("VerticalTextAlignment");
+        public static readonly BindableProperty FormattedTextProperty = Bp.Create<Label, FormattedString>("FormattedText", null, (b, o, n) => ((FormattedString)n)?.AttachTo((Label)b));
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        /// <summary>The text device shows the spans' text as the label's text.</summary>
-        public FormattedString FormattedText { get => formattedText; set { formattedText = value; Text = value?.ToString(); } }
-        FormattedString formattedText;
         public int MaxLines { get => (int)GetValue(MaxLinesProperty); set => SetValue(MaxLinesProperty, value); }
         public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
@@ -298,6 +305,7 @@ namespace Xamarin.Forms
         public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }
         public TextAlignment HorizontalTextAlignment { get => (TextAlignment)GetValue(HorizontalTextAlignmentProperty); set => SetValue(HorizontalTextAlignmentProperty, value); }
         public TextAlignment VerticalTextAlignment { get => (TextAlignment)GetValue(VerticalTextAlignmentProperty); set => SetValue(VerticalTextAlignmentProperty, value); }
+        public FormattedString FormattedText { get => (FormattedString)GetValue(FormattedTextProperty); set => SetValue(FormattedTextProperty, value); }
     }
 
     public class Image : View

@@ -106,6 +106,9 @@ namespace Xamarin.Forms.Xaml
     {
         public string Key { get; set; }
 
+        /// <summary>"{StaticResource ResourceKey=X}" names the key too.</summary>
+        public string ResourceKey { get => Key; set => Key = value; }
+
         public object ProvideValue(IServiceProvider serviceProvider)
         {
             var stack = ((IElementStackProvider)serviceProvider.GetService(typeof(IElementStackProvider))).Stack.Reverse();

@@ -2,21 +2,10 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
-using DalriRia.Enums;
 using DalriRia.Models;
 using System.Collections.ObjectModel;
 using DalriRia.UtilityClasses;
-using Lottie.Forms;
-using DalriRia.Services;
-using DalriRia.Controls;
-using DalriRia.Views.Login;
-using DalriRia.Views.DepositChips;
-using DalriRia.Models.JsonModels;
 using DalriRia.NativeControls;
-using DalriRia.CustomRenderers;
-using DalriRia.Models.JsonMdoels;
-using DalriRia.Models.Json;
-using Plugin.Geolocator;
 
 namespace DalriRia.Views.Lobby
 {
@@ -27,16 +16,6 @@ namespace DalriRia.Views.Lobby
 
         public static ObservableCollection<LobbyList> LobbyListView2 = new ObservableCollection<LobbyList>();
         public static ObservableCollection<LobbyList> LobbyListView3 = new ObservableCollection<LobbyList>();
-
-
-        public NewGameLobby()
-        {
-            InitializeComponent();
-
-            GLFastList.FlowItemsSource = LobbyListView;
-
-
-        }
 
         private sealed class LobbyRowTemplate
         {

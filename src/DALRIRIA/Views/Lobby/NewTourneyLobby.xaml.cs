@@ -1,19 +1,15 @@
 using System;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Rg.Plugins.Popup.Services;
 using DLToolkit.Forms.Controls;
-using DalriRia.RestAPIs;
 using DalriRia.UtilityClasses;
-using DalriRia.Views.AlertMessages;
-using DalriRia.Views.MasterViews;
-using DalriRia.Views.Tourney;
 using DalriRia.Views.Menu;
 using DalriRia.NativeControls;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using DalriRia.Views.IPhone;
 using RoundedBoxView.Forms.Plugin.Abstractions;
-using DalriRia.Resources;
 using Xamarin.Forms;
 #region Purpose :This file is used to binding TourneyLobby Data 
 #endregion
@@ -21,6 +17,173 @@ namespace DalriRia.Views.Lobby
 {
     public partial class NewTourneyLobby : ContentPage, IDisposable
     {
+        ViewModels.Lobby.TourneyLobbyViewModel vm = new ViewModels.Lobby.TourneyLobbyViewModel();
+        ContentPage ContentPageLobby;
+        Grid MainGrid;
+        Image GameMenuBG, BtnAllGames, BtnAllGames_Over, BtnTexas, BtnTexas_Over, BtnOmaha, BtnOmaha_Over, BtnFilter, ImgNoDataFound, IconSwipeDownGesture;
+        ListView TourneyList1;
+        FlowListView TourneyList2;
+        ActivityIndicator ActPageLoder;
+        BoxView FrameTourn;
+        TourneyFilters TourneyFilterOption;
+        MenuOption MenuOption;
+        IPhoneMenuOption IPhoneMenuOption;
+        NativeLabel lblGeastureLable;
+        bool disposed;
+
+        public NewTourneyLobby()
+        {
+            BindingContext = vm;
+            InitializeComponent();
+            TourneyList2.FlowItemsSource = vm.Items;
+            MainGrid.StyleId = nameof(MainGrid);
+            BtnAllGames.StyleId = nameof(BtnAllGames);
+            BtnTexas.StyleId = nameof(BtnTexas);
+            BtnOmaha.StyleId = nameof(BtnOmaha);
+            BtnFilter.StyleId = nameof(BtnFilter);
+            MessagingCenter.Subscribe<App>(Application.Current, "SetMenuOptionTabActive", (sender) => MenuOption_OnMenuClicked(!(MenuOption.IsVisible || IPhoneMenuOption.IsVisible)));
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            LoadTourneyList();
+        }
+
+        public async void LoadTourneyList()
+        {
+            try
+            {
+                vm.IsBusy = true;
+                await vm.GetTourneyList();
+                ImgNoDataFound.IsVisible = vm.Items.Count == 0;
+                vm.IsBusy = false;
+            }
+            catch (Exception ex)
+            {
+                vm.IsBusy = false;
+                ModCommon.TraceLog("Error TourneyLobby-LoadTourneyList " + ex.Message);
+            }
+        }
+
+        private void SetGameTypeTab(string gameType, Image selected)
+        {
+            foreach (var tab in new[] { BtnAllGames, BtnTexas, BtnOmaha })
+            {
+                tab.Opacity = tab == selected ? 0 : 1;
+            }
+            BtnAllGames_Over.Opacity = 1 - BtnAllGames.Opacity;
+            BtnTexas_Over.Opacity = 1 - BtnTexas.Opacity;
+            BtnOmaha_Over.Opacity = 1 - BtnOmaha.Opacity;
+            vm.GameType = gameType;
+            LoadTourneyList();
+        }
+
+        void OnAllTab_Tapped(object sender, EventArgs e)
+        {
+            SetGameTypeTab("AT", BtnAllGames);
+        }
+
+        void OnBtnTexasTab_Tapped(object sender, EventArgs e)
+        {
+            SetGameTypeTab("TX", BtnTexas);
+        }
+
+        void OnBtnOmahaTab_Tapped(object sender, EventArgs e)
+        {
+            SetGameTypeTab("OH", BtnOmaha);
+        }
+
+        void OnBtnTourneyFilter_Tapped(object sender, EventArgs e)
+        {
+            TourneyFilterOption.IsVisible = true;
+            FrameTourn.IsVisible = true;
+        }
+
+        void OnImageBGTap(object sender, EventArgs e)
+        {
+            MenuOption_OnMenuClicked(false);
+            if (TourneyFilterOption.IsVisible)
+            {
+                TourneyFilterOption.IsVisible = false;
+                vm.TourneyTypes = TourneyFilterOption.TourneyTypes;
+                LoadTourneyList();
+            }
+        }
+
+        void ItemClicked_Reset(object sender, EventArgs e)
+        {
+            TourneyFilterOption.IsVisible = false;
+            FrameTourn.IsVisible = false;
+            vm.TourneyTypes = TourneyFilterOption.TourneyTypes;
+            LoadTourneyList();
+            CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgGameSettingSetSucc").ToString());
+        }
+
+        void Cell_Rotated(object sender, MR.Gestures.RotateEventArgs e)
+        {
+            TourneyList1.IsVisible = !TourneyList1.IsVisible;
+            TourneyList2.IsVisible = !TourneyList1.IsVisible;
+        }
+
+        async void Handle_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            try
+            {
+                if (e.Item is Models.TourneyLobbyList tourney && (Navigation.ModalStack.Count == 0 || Navigation.ModalStack.Last().GetType() != typeof(GlobalTournaments.TournamentGameDetails)))
+                {
+                    await Navigation.PushModalAsync(new GlobalTournaments.TournamentGameDetails(tourney.TourID, true, tourney.Password));
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TourneyLobby-Handle_ItemTapped " + ex.Message);
+            }
+        }
+
+        void MenuOption_OnMenuClicked(bool IsClick)
+        {
+            if (ModCommon.IsPlayMoneyUser)
+            {
+                IPhoneMenuOption.IsVisible = IsClick;
+            }
+            else
+            {
+                MenuOption.IsVisible = IsClick;
+            }
+            FrameTourn.IsVisible = IsClick;
+        }
+
+        private sealed partial class TourneyListItemTemplate
+        {
+            internal NewTourneyLobby root;
+            internal object[] parentValues;
+        }
+
+        private sealed class TourneyGridItemTemplate
+        {
+            internal NewTourneyLobby root;
+            internal object[] parentValues;
+
+            internal object LoadDataTemplate() => root.LoadTourneyTemplate();
+        }
+
+        ~NewTourneyLobby()
+        {
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            disposed = true;
+        }
+
         private IValueConverter FindConverter(string key)
         {
             if (Resources != null && Resources.TryGetValue(key, out var value))

@@ -2,7 +2,7 @@ namespace DalriRia.Views.Lobby
 {
     public partial class NewTourneyLobby : global::Xamarin.Forms.ContentPage
     {
-        private sealed partial class go
+        private sealed partial class TourneyListItemTemplate
         {
               internal object LoadDataTemplate()
               {

@@ -6,7 +6,6 @@ using DalriRia.UtilityClasses;
 
 namespace DalriRia.Views.Lobby
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewGameLobby : ContentPage, IDisposable
     {
         public NewGameLobby()
@@ -15,7 +14,13 @@ namespace DalriRia.Views.Lobby
             {
 
 
+                BindingContext = vm;
                 InitializeComponent();
+                GLFastList.FlowItemsSource = LobbyListView;
+                GameTableList.ItemTemplate = new DataTemplate(new LobbyRowTemplate(this).LoadDataTemplate);
+                GameTableList2.FlowColumnTemplate = CreateGameTableTemplate();
+                vm.Filter = LobbyFilters.Filter;
+                MessagingCenter.Subscribe<App>(Application.Current, "SetMenuOptionTabActive", (sender) => MenuOption_OnMenuClicked(!(vm.IsMenuVisible || vm.IsIPhoneMenuVisible)));
                 GLTViewControl.ParentPage = this;
                 if (Device.Idiom == TargetIdiom.Phone)
                 {

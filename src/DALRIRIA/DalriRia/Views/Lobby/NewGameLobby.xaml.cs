@@ -2,20 +2,85 @@ using System;
 using Xamarin.Forms;
 using DalriRia.Models;
 using System.Linq;
-using DalriRia.Models.GameLobby;
 using DalriRia.ViewModels;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using DalriRia.UtilityClasses;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Net.Http;
-using DalriRia.Views.club;
 using DalriRia.ViewModels.Lobby;
+using System.Runtime.InteropServices;
+using Microsoft.Win32.SafeHandles;
+using Rg.Plugins.Popup.Services;
 
 namespace DalriRia.Views.Lobby
 {
     public partial class NewGameLobby : ContentPage, IDisposable
     {
+        GameLobbyViewModel vm = new GameLobbyViewModel();
+        bool IsTapped;
+        object TableData;
+        LobbyTables ObjLobbyTables;
+        bool isBuyInAscDscClicked;
+        bool isBlindsAscDscClicked;
+        bool disposed;
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            LoadLobbydata();
+        }
+
+        async void Handle_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            try
+            {
+                if (e.Item == null || IsTapped)
+                {
+                    return;
+                }
+                TableData = e.Item;
+                var table = (LobbyList)e.Item;
+                if (!SetOpenTableLimit(table.TableID.ToString()))
+                {
+                    CustomToast.LongMessage(ModCommon.MaxTableOpenCount + App.translateExtension.TranslateTextValue("toastMsgTableAtFirst").ToString());
+                    return;
+                }
+                IsTapped = true;
+                if (table.IsPassword)
+                {
+                    var passwordPanel = new PasswordProtectedPanel(table.Password);
+                    passwordPanel.ProtectedTableCommand += GetProtectedCommand;
+                    await PopupNavigation.Instance.PushAsync(passwordPanel);
+                }
+                else
+                {
+                    await ModCommon.ShowGamePageLoading();
+                    OpenTableFromActive(table);
+                    IsTapped = false;
+                }
+            }
+            catch (Exception exp)
+            {
+                IsTapped = false;
+                ModCommon.TraceLog("Error Lobby-Handle_ItemTapped " + exp.Message);
+            }
+        }
+
+        void CSTCheckBox_OnCheckedChanged(string checkId, bool isChecked)
+        {
+            if (checkId == "HideFullTbl")
+            {
+                vm.Filter.HideFullTables = isChecked;
+            }
+            else
+            {
+                vm.Filter.HideEmptyTables = isChecked;
+            }
+            LoadLobbydata();
+        }
+
         async Task GetProtectedCommand(bool IsPasswordOK)
         {
             try
@@ -31,6 +96,7 @@ namespace DalriRia.Views.Lobby
                 {
                     try
                     {
+                        ModCommon.ImplemultiTable.NotifyMultiGameTableControl((dynamic)TableData);
                         if (!ModCommon.IsGameTableOpen)
                         {
                             if (Device.RuntimePlatform == "iOS" && Navigation.ModalStack.Count > 0)
@@ -41,6 +107,8 @@ namespace DalriRia.Views.Lobby
                             await System.Threading.Tasks.Task.Delay(500);
                             Xamarin.Forms.MessagingCenter.Send(App.Current as App, "RemoveGameLoadingPage");
                         }
+                        vm.IsBusy = false;
+                        IsTapped = false;
                     }
                     catch (Exception exp)
                     {
@@ -355,14 +423,14 @@ namespace DalriRia.Views.Lobby
                     isBlindsAscDscClicked = true;
                     GameTableList.ItemsSource = null;
                     GameTableList.ItemsSource = ObjLobbyTables
-                        .RingGameTables.OrderBy(x => Convert.ToDouble(x.Max_Limit)).ToList();
+                        .RingGameTables.OrderBy(x => Convert.ToDouble(x.BigBlind)).ToList();
                 }
                 else
                 {
                     isBlindsAscDscClicked = false;
                     GameTableList.ItemsSource = null;
                     GameTableList.ItemsSource = ObjLobbyTables
-                        .RingGameTables.OrderByDescending(x => Convert.ToDouble(x.Max_Limit)).ToList();
+                        .RingGameTables.OrderByDescending(x => Convert.ToDouble(x.BigBlind)).ToList();
                 }
             }
             catch (Exception) { }

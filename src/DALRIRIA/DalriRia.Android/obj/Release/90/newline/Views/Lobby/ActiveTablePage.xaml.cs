@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using DalriRia.Interface;
 using DalriRia.Models;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels.Lobby;

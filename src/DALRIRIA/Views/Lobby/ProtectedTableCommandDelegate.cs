@@ -1,0 +1,6 @@
+using System.Threading.Tasks;
+
+namespace DalriRia.Views.Lobby
+{
+    public delegate Task ProtectedTableCommandDelegate(bool IsPasswordOK);
+}

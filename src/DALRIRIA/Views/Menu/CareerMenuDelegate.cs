@@ -1,0 +1,4 @@
+namespace DalriRia.Views.Menu
+{
+    public delegate void CareerMenuDelegate(string strMenuName);
+}
