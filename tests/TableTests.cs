@@ -340,5 +340,39 @@ namespace DalriRia.Tests
             Assert.True(Device.WaitFor(() => Received("SITOUT\tDalia\t" + table.vm.tableid)));
             Assert.True(Device.WaitFor(() => Panel(table) == GameActionPanel.IAMBACKPANEL));
         }
+
+        [Fact]
+        public void SeatsChatAndTheLastHandOpenTheTablePopups()
+        {
+            var table = Open(Row());
+            string id = table.vm.tableid;
+            Push(table, "SEATS\t1001,Dalia,Avatar3\t1002,Maya,Avatar5", () => Device.Show().Contains("\"Maya\""));
+            Push(table, "CHAT\tMaya\tnice hand", () => Device.Show().Contains("[Incoming_stem]"));
+            Push(table, "CHAT\tDalia\tthanks", () => Device.Show().Contains("[Outgoing_stem]"));
+
+            Device.Execute("tap Dalia");
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            Device.Execute("tap Maya");
+            Assert.IsType<ShowOtherProfileData>(PopupNavigation.Instance.PopupStack.Last());
+            Device.Execute("tap Mute player");
+            Device.Execute("tap Maya");
+            Device.Execute("tap \U0001F44D");
+            Assert.True(Device.WaitFor(() => Received("SENDEMOJI\tDalia\t" + id + "\t1002\t\U0001F44D")));
+            Assert.DoesNotContain(Server.ReceivedLines, l => l.StartsWith("MUTEPLAYER"));
+            Push(table, "HANDHISTORY\t{\"Users\":[{\"UserId\":1001,\"UserName\":\"Dalia\",\"PlayerCards\":[12,25]}],\"PublicCards\":[0,13,26],\"Logs\":[{\"GameStatus\":\"0\",\"GHH\":[{\"Userid\":\"1001\",\"Nickname\":\"Dalia\",\"ActionType\":\"RAISE\",\"ActionAmount\":6}]}],\"HandNumber\":\"77032\"}", () => true);
+            Push(table, "CHAT\tMaya\tmuted now", () => true);
+            Push(table, "CHAT\tDalia\tseen", () => Device.Show().Contains("seen"));
+            Assert.DoesNotContain("muted now", Device.Show());
+
+            Device.Execute("tap ImgHandHistory");
+            Assert.IsType<PlayerHandHistory>(PopupNavigation.Instance.PopupStack.Last());
+            Assert.Contains("\"Hands ID: 77032\"", Device.Show());
+            Assert.Contains("[CardAd]", Device.Show());
+            Assert.Contains("[HHActionRAISE]", Device.Show());
+            PopupNavigation.Instance.PopAllAsync();
+
+            Device.Execute("tap ImgHandReplayer");
+            Assert.IsType<SelectHandForVisualizer>(PopupNavigation.Instance.PopupStack.Last());
+        }
     }
 }

@@ -110,7 +110,7 @@ namespace DalriRia.Tests
             Device.Execute("tap OK");
 
             Assert.Null(Top);
-            Assert.Matches("^REGISTERPLAYER\t501\tDalia\t\tR\t[^\t]+\tRM\tAndroid$", Server.ReceivedLines.Last(l => l.StartsWith("REGISTERPLAYER")));
+            Assert.True(Device.WaitFor(() => System.Text.RegularExpressions.Regex.IsMatch(Server.ReceivedLines.Last(l => l.StartsWith("REGISTERPLAYER")), "^REGISTERPLAYER\t501\tDalia\t\tR\t[^\t]+\tRM\tAndroid$")));
             Assert.True(Device.WaitFor(() => App.objMainUserViewModel.PlayerChip == 2390.5));
             Assert.True(Registered(501));
             Assert.True(Device.WaitFor(() => Device.Show().Contains("Cancel Registration"), 8));
@@ -230,7 +230,7 @@ namespace DalriRia.Tests
             Assert.True(picker.IsVisible);
             picker.SelectedIndex = picker.Items.IndexOf("T-7002 | Generic 100 ticket");
             Device.Execute("tap OK");
-            Assert.Matches("^REGISTERPLAYER\t501\tDalia\tT-7002\tR\t[^\t]+\tTK\t", Server.ReceivedLines.Last(l => l.StartsWith("REGISTERPLAYER")));
+            Assert.True(Device.WaitFor(() => System.Text.RegularExpressions.Regex.IsMatch(Server.ReceivedLines.Last(l => l.StartsWith("REGISTERPLAYER")), "^REGISTERPLAYER\t501\tDalia\tT-7002\tR\t[^\t]+\tTK\t")));
             Assert.True(Device.WaitFor(() => Registered(501)));
             Assert.Equal(new[] { "T-7001" }, Server.FindPlayer("Dalia")["Tickets"].Select(k => (string)k["TicketNo"]));
             App.MainPage.Navigation.PopModalAsync();
@@ -250,7 +250,7 @@ namespace DalriRia.Tests
 
             OpenRegistration(502);
             Device.Execute("tap OK");
-            Assert.Matches("^REGISTERPLAYER\t502\tDalia\tFREEROLLTICKET\tR\t[^\t]+\tO\t", Server.ReceivedLines.Last(l => l.StartsWith("REGISTERPLAYER")));
+            Assert.True(Device.WaitFor(() => System.Text.RegularExpressions.Regex.IsMatch(Server.ReceivedLines.Last(l => l.StartsWith("REGISTERPLAYER")), "^REGISTERPLAYER\t502\tDalia\tFREEROLLTICKET\tR\t[^\t]+\tO\t")));
             Assert.True(Device.WaitFor(() => Registered(502)));
 
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace DalriRia.ViewModels.GameTables
@@ -26,11 +27,11 @@ namespace DalriRia.ViewModels.GameTables
         }
 
         /// <summary>
-        /// Sends a command of the player at this table: command, nickname, table id
+        /// Sends a command of the player at this table: command, nickname, table id, then its own fields
         /// </summary>
-        public void SendTableCommand(string command)
+        public void SendTableCommand(string command, params string[] fields)
         {
-            objAsyncSocketClient?.SendCommand.Execute(string.Format("{0}\t{1}\t{2}\n", command, App.objMainUserViewModel.UserEmail, tableid));
+            objAsyncSocketClient?.SendCommand.Execute(string.Join("\t", new[] { command, App.objMainUserViewModel.UserEmail, tableid }.Concat(fields)) + "\n");
         }
 
         /// <summary>

@@ -1,11 +1,15 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
+using DalriRia.BLL;
+using DalriRia.CustomCells;
 using DalriRia.Models;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels.GameTables;
 using DalriRia.Views.CocossharpGameTable.POPUPPAGES;
 using DalriRia.Views.CommanPages;
+using Newtonsoft.Json;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
@@ -17,6 +21,22 @@ namespace DalriRia.Views.GameTables
     public partial class GameTable
     {
         public readonly GameTablesViewModel vm;
+
+        /// <summary>
+        /// The players seated (SEATS), the table's chat (CHAT) and the last hand (HANDHISTORY)
+        /// </summary>
+        readonly ObservableCollection<GameUser> Users = new ObservableCollection<GameUser>();
+        readonly ObservableCollection<Message> ChatMessages = new ObservableCollection<Message>();
+        LastHand lastHand = new LastHand();
+
+        class LastHand
+        {
+            public ObservableCollection<GameUser> Users = new ObservableCollection<GameUser>();
+            public ObservableCollection<long> PublicCards = new ObservableCollection<long>();
+            public ObservableCollection<HandHistoryLogs> Logs = new ObservableCollection<HandHistoryLogs>();
+            public string HandNumber = "";
+            public bool IsSplitWin;
+        }
 
         Image DealCards1, DealCards2, DealCards3, DealCards4, DealCards5, DealCards6, DealCards7, DealCards8, DealCards9, DealCards10;
 
@@ -31,13 +51,15 @@ namespace DalriRia.Views.GameTables
             ActionControl.IsTourney = vm.IsTourney;
             ActionControl.OnButtonClickEvent += OnActionButton;
             PrePlayButton.SetBaseTableEvent(vm);
+            ChatList.ItemTemplate = new MyDataTemplateSelector();
+            ChatList.ItemsSource = ChatMessages;
             vm.UpdateGameTableAllCommands = e => Device.BeginInvokeOnMainThread(() => OnTableCommand(e));
         }
 
         private Image[] DealCardImages => new[] { DealCards1, DealCards2, DealCards3, DealCards4, DealCards5, DealCards6, DealCards7, DealCards8, DealCards9, DealCards10 };
 
         /// <summary>
-        /// Shows what a server line asks for: PREPLAY, ACTIONPANEL, CHAT, DEALCARDS, NETWORKCOUNT, CLEARTABLE, REBUY, ADDON, ICMDEAL, WINNER, GPS
+        /// Shows what a server line asks for: PREPLAY, ACTIONPANEL, CHAT, SEATS, HANDHISTORY, DEALCARDS, NETWORKCOUNT, CLEARTABLE, REBUY, ADDON, ICMDEAL, WINNER, GPS
         /// </summary>
         private async void OnTableCommand(CmdEventArgs e)
         {
@@ -55,8 +77,31 @@ namespace DalriRia.Views.GameTables
                         await vm.UpdatePlayerControls(e);
                         break;
                     case "CHAT":
+                        var from = Users.FirstOrDefault(u => u.UserName == d[0]);
+                        if (from?.IsMuted == true)
+                        {
+                            break;
+                        }
                         ChatBubble.PlayerChatText = d[0] + ": " + d[1];
                         ChatBubble.IsVisible = true;
+                        ChatMessages.Add(new Message { IsIncoming = d[0] != App.objMainUserViewModel.UserEmail, Text = d[1], TimeNPlayerName = DateTime.Now.ToString("HH:mm") + " " + d[0], PlayerAvatar = from?.PlayerAvatar, ChatFontSize = Convert.ToDouble(SettingsImplementationChanges.ChatFontSize, CultureInfo.InvariantCulture) });
+                        break;
+                    case "SEATS":
+                        Users.Clear();
+                        Seats.Children.Clear();
+                        foreach (var seat in d.Select(s => s.Split(',')))
+                        {
+                            var user = new GameUser { UserId = Convert.ToInt32(seat[0]), UserName = seat[1], PlayerAvatar = seat.Length > 2 ? seat[2] : "" };
+                            Users.Add(user);
+                            var name = new Label { Text = user.UserName, TextColor = Color.White, Margin = new Thickness(5) };
+                            var tap = new TapGestureRecognizer();
+                            tap.Tapped += (sender, args) => OnSeatTapped(user);
+                            name.GestureRecognizers.Add(tap);
+                            Seats.Children.Add(name);
+                        }
+                        break;
+                    case "HANDHISTORY":
+                        lastHand = JsonConvert.DeserializeObject<LastHand>(d[0]);
                         break;
                     case "DEALCARDS":
                         for (int i = 0; i < DealCardImages.Length; i++)
@@ -130,7 +175,7 @@ namespace DalriRia.Views.GameTables
         }
 
         /// <summary>
-        /// The overlays' commands: CLOSETABLE closes the table, DEPOSIT opens the cashier (as tournament registration does), the others go to the server
+        /// The overlays' and popups' commands: CLOSETABLE closes the table, DEPOSIT opens the cashier (as tournament registration does), the others go to the server
         /// </summary>
         private void OnPopupCommand(params string[] command)
         {
@@ -146,10 +191,37 @@ namespace DalriRia.Views.GameTables
                         navigation.PushModalAsync(new Cashier.CashierHomePage("DEPOSIT"));
                     }
                     break;
+                case "MUTEPLAYER":
+                    // the player's own choice: his chat lines no longer show (the popup marks him muted)
+                    break;
                 default:
-                    vm.SendTableCommand(command[0]);
+                    vm.SendTableCommand(command[0], command.Skip(1).ToArray());
                     break;
             }
+        }
+
+        /// <summary>
+        /// Another player's seat opens his profile
+        /// </summary>
+        private void OnSeatTapped(GameUser user)
+        {
+            if (user.UserId == App.objMainUserViewModel.UserId)
+            {
+                return;
+            }
+            var profile = new ShowOtherProfileData(user);
+            profile.PopupCommand += OnPopupCommand;
+            PopupNavigation.Instance.PushAsync(profile);
+        }
+
+        private void OnHandHistory(object sender, EventArgs e)
+        {
+            PopupNavigation.Instance.PushAsync(new PlayerHandHistory(lastHand.Users, lastHand.PublicCards, lastHand.Logs, lastHand.HandNumber, lastHand.IsSplitWin));
+        }
+
+        private void OnHandReplayer(object sender, EventArgs e)
+        {
+            PopupNavigation.Instance.PushAsync(new SelectHandForVisualizer());
         }
 
         private void OnTourneyInfo(object sender, EventArgs e)
