@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using DalriRia;
 using DalriRia.StandIns;
 using DalriRia.UtilityClasses;
@@ -37,11 +38,12 @@ namespace DalriRia.Tests
         {
             CrossSettings.Current = new JsonFileSettings(Path.Combine(Path.GetTempPath(), "dalriria-tests", Guid.NewGuid() + ".json"));
             SettingsImplementationChanges.BaseURL = serverRunning ? "http://127.0.0.1:" + Server.HttpPort : "http://127.0.0.1:1";
-            SettingsImplementationChanges.LobbyServerPort = Server.TcpPort;
+            SettingsImplementationChanges.LobbyServerPort = SettingsImplementationChanges.GameServerPort = Server.TcpPort;
             Forms.Init();
             PopupNavigation.Instance.PopAllAsync();
             ModCommon.ActiveGameList.Clear();
             App = new App();
+            Device.Busy = () => Server.Busy;
             Device.LoadApplication(App);
             if (serverRunning)
                 Assert.True(Device.WaitFor(() => App.objMainUserViewModel.objAsyncSocketClient != null), "sign-in did not finish");
@@ -49,6 +51,8 @@ namespace DalriRia.Tests
 
         public virtual void Dispose()
         {
+            foreach (var key in ModCommon.ActiveGameList.Keys.ToList())
+                MessagingCenter.Send(App, "CloseTableFromActiveList", key);
             App.objMainUserViewModel.CloseSocketConnection();
             ModCommon.UnsubscribeMessage();
             lock (Server.Data)

@@ -159,15 +159,16 @@ namespace DalriRia.Tests
             var player = Server.FindPlayer("Dalia");
             try
             {
-                var screen = Do("tap lblChangeNickname");
-                Assert.Contains("This change is free.", screen);
+                Do("tap lblChangeNickname");
+                Assert.True(Device.WaitFor(() => Device.Show().Contains("This change is free.")));
                 Assert.Contains("NativeEntry #UserName \"Dalia_The_Gr\"", Do("type UserName Dalia_The_Great", "type UserName Dalia 2"));
-                screen = Do("type UserName Dalia_2", "tap Confirm");
+                var screen = Do("type UserName Dalia_2", "tap Confirm");
                 Assert.Contains("[toast] Nickname updated", screen);
                 Assert.Contains("Label #lblNickname \"Dalia_2\"", screen);
                 Assert.Equal("Dalia_2", (string)player["UserEmail"]);
 
-                Assert.Contains("This change costs 500 chips.", Do("tap lblChangeNickname"));
+                Do("tap lblChangeNickname");
+                Assert.True(Device.WaitFor(() => Device.Show().Contains("This change costs 500 chips.")));
                 Do("type UserName Dalia", "tap Confirm");
                 Assert.True(Device.WaitFor(() => App.objMainUserViewModel.PlayerChip == 2000.5));
             }

@@ -16,19 +16,6 @@ namespace DalriRia.Tests
     {
         static int nextTable = 900;
 
-        public TableTests()
-        {
-            SettingsImplementationChanges.GameServerPort = Server.TcpPort;
-        }
-
-        public override void Dispose()
-        {
-            foreach (var key in ModCommon.ActiveGameList.Keys.ToList())
-                MessagingCenter.Send(App, "CloseTableFromActiveList", key);
-            ModCommon.ActiveGameList.Clear();
-            base.Dispose();
-        }
-
         MultiGameTable Tables => (MultiGameTable)((MainTabPage)App.MainPage).Children[1];
 
         /// <summary>A cash table's lobby row, with the members the lobby's row hands over.</summary>

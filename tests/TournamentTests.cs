@@ -21,7 +21,6 @@ namespace DalriRia.Tests
         {
             while (App.MainPage.Navigation.ModalStack.Count > 0)
                 App.MainPage.Navigation.PopModalAsync();
-            ModCommon.ActiveGameList.Clear();
             lock (Server.Data)
             {
                 Server.Data["Tournaments"] = tournaments;

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -1144,6 +1145,7 @@ namespace DalriRia.StandIns
                 {
                     return;
                 }
+                Interlocked.Increment(ref busy);
                 _ = Task.Run(() => Answer(context));
             }
         }
@@ -1181,10 +1183,24 @@ namespace DalriRia.StandIns
             }
             Log?.Invoke(">> " + answer);
             var bytes = Encoding.UTF8.GetBytes(answer);
-            context.Response.ContentType = "application/json";
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            try
+            {
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+            finally
+            {
+                Interlocked.Decrement(ref busy);
+            }
         }
+
+        private int busy;
+
+        /// <summary>
+        /// Whether a call or a line is in hand (received and not yet answered)
+        /// </summary>
+        public bool Busy => Volatile.Read(ref busy) > 0;
 
         private async Task AcceptTcp()
         {
@@ -1204,7 +1220,8 @@ namespace DalriRia.StandIns
                 {
                     connections.Add(connection);
                 }
-                _ = Task.Run(() => Read(connection));
+                // a blocking reader per connection, on its own thread (not the pool's)
+                new Thread(() => Read(connection)) { IsBackground = true }.Start();
             }
         }
 
@@ -1216,29 +1233,37 @@ namespace DalriRia.StandIns
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
-                    lock (lines)
+                    Interlocked.Increment(ref busy);
+                    try
                     {
-                        lines.Add(line);
-                    }
-                    Log?.Invoke("<< " + line.Replace("\t", "\\t"));
-                    var fields = line.Split('\t');
-                    string answer = null;
-                    lock (Data)
-                    {
-                        // a line naming a known player (JOINTBL, REFILLPLAYMONEY ...) ties the connection to him
-                        if (fields.Length > 1 && FindPlayer(fields[1]) != null)
+                        lock (lines)
                         {
-                            connection.Player = FindPlayer(fields[1]);
+                            lines.Add(line);
                         }
-                        if (Commands.TryGetValue(fields[0], out var handler))
+                        Log?.Invoke("<< " + line.Replace("\t", "\\t"));
+                        var fields = line.Split('\t');
+                        string answer = null;
+                        lock (Data)
                         {
-                            answer = handler(connection, fields);
+                            // a line naming a known player (JOINTBL, REFILLPLAYMONEY ...) ties the connection to him
+                            if (fields.Length > 1 && FindPlayer(fields[1]) != null)
+                            {
+                                connection.Player = FindPlayer(fields[1]);
+                            }
+                            if (Commands.TryGetValue(fields[0], out var handler))
+                            {
+                                answer = handler(connection, fields);
+                            }
+                        }
+                        if (answer != null)
+                        {
+                            Log?.Invoke(">> " + answer.TrimEnd('\n').Replace("\t", "\\t"));
+                            connection.Send(answer);
                         }
                     }
-                    if (answer != null)
+                    finally
                     {
-                        Log?.Invoke(">> " + answer.TrimEnd('\n').Replace("\t", "\\t"));
-                        connection.Send(answer);
+                        Interlocked.Decrement(ref busy);
                     }
                 }
             }

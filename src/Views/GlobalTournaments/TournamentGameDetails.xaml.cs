@@ -20,7 +20,7 @@ namespace DalriRia.Views.GlobalTournaments
         bool IsTapped;
         bool IsTimerRunning;
         System.Timers.Timer TournamentLobbyRefreshTimer;
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
         bool disposed;
 
         /// <summary>

@@ -46,7 +46,19 @@ namespace Xamarin.Forms.Platform
             return condition();
         }
 
-        void Settle() => Wait(0.2);
+        /// <summary>Tells whether the other side (a server) still has the device's requests in hand.</summary>
+        public Func<bool> Busy { get; set; }
+
+        /// <summary>
+        /// Lets a command's work settle: until no queued work has come for a moment and nothing is in hand elsewhere (at most 3 s)
+        /// </summary>
+        void Settle()
+        {
+            var end = DateTime.UtcNow.AddSeconds(3);
+            Wait(0.2);
+            while (DateTime.UtcNow < end && (DateTime.UtcNow - Device.MainLoop.LastWork < TimeSpan.FromMilliseconds(150) || Busy?.Invoke() == true))
+                Wait(0.05);
+        }
 
         /// <summary>Reads commands from input until quit or end of input, writing each screen to output.</summary>
         public void Run(TextReader input, TextWriter output)

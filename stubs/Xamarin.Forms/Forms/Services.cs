@@ -114,7 +114,7 @@ namespace Xamarin.Forms
                 {
                     Action action;
                     while (queue.TryTake(out action))
-                        action();
+                        Run(action);
                     RunDueTimers();
                     if ((until != null && until()) || DateTime.UtcNow >= end)
                         return;
@@ -126,8 +126,17 @@ namespace Xamarin.Forms
                     if (wait < TimeSpan.Zero)
                         wait = TimeSpan.Zero;
                     if (queue.TryTake(out action, wait > TimeSpan.FromMilliseconds(50) && until != null ? TimeSpan.FromMilliseconds(50) : wait))
-                        action();
+                        Run(action);
                 }
+            }
+
+            /// <summary>When queued work last ran (timers aside).</summary>
+            internal static DateTime LastWork { get; private set; }
+
+            static void Run(Action action)
+            {
+                action();
+                LastWork = DateTime.UtcNow;
             }
 
             static void RunDueTimers()

@@ -29,7 +29,7 @@ namespace DalriRia.Views.Home
         private HtmlWebViewSource htmlSource = new HtmlWebViewSource();
 
         private bool disposed;
-        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         public HomeLobby()
         {

@@ -24,7 +24,7 @@ namespace DalriRia.Views.Lobby
         bool isBuyInAscDscClicked;
         bool isBlindsAscDscClicked;
         bool disposed;
-        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         protected override void OnAppearing()
         {

@@ -25,7 +25,7 @@ public partial class TourneyInfo : PopupPage, IDisposable
 	public string TourneyId = null;
 	public string MyRank = null;
 	ObservableCollection<TourneyListClass> TourneyDatalist = new ObservableCollection<TourneyListClass>();
-	SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+	SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
 	public TourneyInfo()
 	{

@@ -801,7 +801,7 @@ namespace DalriRia.Views.GameTables.SubViews
         }
 
         // Instantiate a SafeHandle instance.
-        SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, true);
+        SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
 
         // Track whether Dispose has been called.
         bool disposed = false;

@@ -19,7 +19,7 @@ namespace DalriRia.Views.GameTables.SubViews
                BindableProperty.Create("PlayerChatText", typeof(string), typeof(CSTChatBubble), "", defaultBindingMode: BindingMode.TwoWay);
 
 
-		private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+		private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
 		private bool disposed;
 

@@ -253,7 +253,7 @@ namespace DalriRia.Views.GameTables.SubViews
         #endregion
 
 
-        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
 
         private bool disposed;
       

@@ -217,7 +217,7 @@ namespace DalriRia.Views.GameTables.SubViews
             GC.SuppressFinalize(this);
         }
 
-        private SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, true);
+        private SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
         private bool disposed = false;
 
         protected virtual void Dispose(bool disposing)

@@ -243,7 +243,7 @@ namespace DalriRia.Views.GameTables.SubViews
 
         #region IDisposable Support
         private bool disposed;
-        private Microsoft.Win32.SafeHandles.SafeFileHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, true);
+        private Microsoft.Win32.SafeHandles.SafeFileHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
         ~CSTPrePlayButton()
         {
             Dispose();

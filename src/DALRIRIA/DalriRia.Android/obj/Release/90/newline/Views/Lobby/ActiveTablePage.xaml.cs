@@ -19,7 +19,7 @@ namespace DalriRia.Views.Lobby
         string ActiveTab = "Active";
         bool IsTapped = false;
         Microsoft.Win32.SafeHandles.SafeFileHandle handle =
-              new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, true);
+              new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
         public ActiveTablePage()
         {
             this.BindingContext = vm;
