@@ -205,6 +205,10 @@ namespace DalriRia.Tests
             Assert.Contains("Label \"Use Tickets\" (disabled)", screen);
             Assert.Equal("No ticket found", tvm.TicketName);
             Assert.Equal("Do you wish to pay 50-5 for this event?", tvm.RegisterTicketNote);
+
+            Device.Execute("tap Deposit");
+            Assert.True(Device.WaitFor(() => App.MainPage.Navigation.ModalStack.LastOrDefault() is CashierHomePage));
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
         }
 
         [Fact]
