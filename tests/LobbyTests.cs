@@ -179,7 +179,7 @@ namespace DalriRia.Tests
             Device.Execute("tap Haifa");
 
             Assert.True(Device.WaitFor(() => Tabs.CurrentPage == Tabs.Children[1]));
-            Assert.Equal(102, ((LobbyList)ModCommon.ImplemultiTable.LastTableRequest).TableID);
+            Assert.True(Device.WaitFor(() => ModCommon.ActiveGameList.ContainsKey("102")));
             Assert.False(Lobby.IsBusy);
         }
 
@@ -193,14 +193,14 @@ namespace DalriRia.Tests
             Device.Execute("type Password guess");
             Assert.Contains("[toast] Invalid password", Device.Execute("tap ImgOK"));
             Assert.IsType<PasswordProtectedPanel>(Top);
-            Assert.Null(ModCommon.ImplemultiTable.LastTableRequest);
+            Assert.Empty(ModCommon.ActiveGameList);
 
             Device.Execute("type Password secret");
             Device.Execute("tap ImgOK");
 
             Assert.Null(Top);
             Assert.True(Device.WaitFor(() => Tabs.CurrentPage == Tabs.Children[1]));
-            Assert.Equal(104, ((LobbyList)ModCommon.ImplemultiTable.LastTableRequest).TableID);
+            Assert.True(Device.WaitFor(() => ModCommon.ActiveGameList.ContainsKey("104")));
             var loader = Lobby.Children[1].FindByName<ActivityIndicator>("ActPageLoder");
             Assert.True(loader.IsVisible);
             Assert.True(Device.WaitFor(() => !loader.IsVisible));
@@ -223,7 +223,7 @@ namespace DalriRia.Tests
             {
                 ModCommon.MaxTableOpenCount = 4;
             }
-            Assert.Null(ModCommon.ImplemultiTable.LastTableRequest);
+            Assert.Empty(ModCommon.ActiveGameList);
             Assert.Same(Tabs.Children[0], Tabs.CurrentPage);
         }
 
@@ -266,7 +266,7 @@ namespace DalriRia.Tests
 
                 Device.Execute("tap 2/6");
                 Assert.True(Device.WaitFor(() => Tabs.CurrentPage == Tabs.Children[1]));
-                Assert.Equal(102, ((GameLobbyViewModel.ActiveTableTabModel)ModCommon.ImplemultiTable.LastTableRequest).tableid);
+                Assert.True(Device.WaitFor(() => ModCommon.ActiveGameList.ContainsKey("102")));
 
                 Device.Execute("tap Lobby");
                 MessagingCenter.Send(App, "AddTourneyWatcherTables", new TournamentInfo { Tournamentid = 501, TourName = "Sunday Special" });
