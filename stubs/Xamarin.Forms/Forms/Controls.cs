@@ -105,6 +105,19 @@ namespace Xamarin.Forms
         Single
     }
 
+    /// <summary>A list follows its items source: its rows are made again now and on each change of the collection.</summary>
+    internal static class ItemsSourceWatch
+    {
+        internal static void Follow(IEnumerable oldSource, IEnumerable newSource, NotifyCollectionChangedEventHandler changed, Action make)
+        {
+            if (oldSource is INotifyCollectionChanged oldCollection)
+                oldCollection.CollectionChanged -= changed;
+            if (newSource is INotifyCollectionChanged newCollection)
+                newCollection.CollectionChanged += changed;
+            make();
+        }
+    }
+
     public class ItemTappedEventArgs : EventArgs
     {
         public ItemTappedEventArgs(object group, object item)
@@ -173,14 +186,7 @@ namespace Xamarin.Forms
         /// <summary>The device shows each row's view.</summary>
         internal override IEnumerable<Element> VisualChildren => cells.Select(c => c is ViewCell v ? v.View : (Element)c).Where(e => e != null);
 
-        void OnItemsSourceChanged(IEnumerable oldSource, IEnumerable newSource)
-        {
-            if (oldSource is INotifyCollectionChanged oldCollection)
-                oldCollection.CollectionChanged -= OnCollectionChanged;
-            if (newSource is INotifyCollectionChanged newCollection)
-                newCollection.CollectionChanged += OnCollectionChanged;
-            MakeCells();
-        }
+        void OnItemsSourceChanged(IEnumerable oldSource, IEnumerable newSource) => ItemsSourceWatch.Follow(oldSource, newSource, OnCollectionChanged, MakeCells);
 
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => MakeCells();
 

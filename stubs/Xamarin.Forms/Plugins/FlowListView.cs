@@ -30,14 +30,7 @@ namespace DLToolkit.Forms.Controls
 
         internal override IEnumerable<Element> VisualChildren => items;
 
-        void OnSourceChanged(IEnumerable oldSource, IEnumerable newSource)
-        {
-            if (oldSource is INotifyCollectionChanged oldCollection)
-                oldCollection.CollectionChanged -= OnCollectionChanged;
-            if (newSource is INotifyCollectionChanged newCollection)
-                newCollection.CollectionChanged += OnCollectionChanged;
-            MakeItems();
-        }
+        void OnSourceChanged(IEnumerable oldSource, IEnumerable newSource) => ItemsSourceWatch.Follow(oldSource, newSource, OnCollectionChanged, MakeItems);
 
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => MakeItems();
 
