@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DalriRia;
@@ -26,6 +27,8 @@ namespace DalriRia.Tests
         public static Newtonsoft.Json.Linq.JObject ServerData => Server.Data;
         public readonly TextDevice Device = new TextDevice();
         protected readonly App App;
+        readonly List<string> picturesTaken = new List<string>();
+        string picturesFolderMade;
 
         static GameServer StartServer()
         {
@@ -49,8 +52,23 @@ namespace DalriRia.Tests
                 Assert.True(Device.WaitFor(() => App.objMainUserViewModel.objAsyncSocketClient != null), "sign-in did not finish");
         }
 
+        /// <summary>The newest picture of the user's pictures folder is the one the image cropper takes: writes one there, gone at the test's end with the folder if the test made it.</summary>
+        protected string TakePicture(byte[] content)
+        {
+            string folder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures, Environment.SpecialFolderOption.DoNotVerify);
+            if (!Directory.Exists(folder))
+                Directory.CreateDirectory(picturesFolderMade = folder);
+            string picture = Path.Combine(folder, "dalriria-test-" + Guid.NewGuid().ToString("N") + ".png");
+            File.WriteAllBytes(picture, content);
+            picturesTaken.Add(picture);
+            return picture;
+        }
+
         public virtual void Dispose()
         {
+            picturesTaken.ForEach(File.Delete);
+            if (picturesFolderMade != null)
+                Directory.Delete(picturesFolderMade);
             foreach (var key in ModCommon.ActiveGameList.Keys.ToList())
                 MessagingCenter.Send(App, "CloseTableFromActiveList", key);
             App.objMainUserViewModel.CloseSocketConnection();

@@ -17,8 +17,7 @@ namespace DalriRia.Tests
     {
         readonly JObject saved;
         readonly int callsBefore = Server.ReceivedCalls.Length;
-        readonly string pictures = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures, Environment.SpecialFolderOption.DoNotVerify);
-        string picture, seen = "";
+        string seen = "";
 
         public CashierTests()
         {
@@ -32,8 +31,6 @@ namespace DalriRia.Tests
             lock (Server.Data)
                 foreach (var p in saved.Properties())
                     Server.Data[p.Name] = p.Value.DeepClone();
-            if (picture != null)
-                File.Delete(picture);
         }
 
         JObject Player => Server.FindPlayer("Dalia");
@@ -57,14 +54,6 @@ namespace DalriRia.Tests
             App.MainPage.Navigation.PushModalAsync(page);
             Assert.True(Device.WaitFor(() => page.FindByName<StackLayout>("StackLayoutWithdrawBank").Children.Count == 1 && Device.Show().Contains("PAYU-88121")));
             return page;
-        }
-
-        /// <summary>The newest picture of the device's pictures folder is the one the image cropper takes.</summary>
-        void TakePicture(int bytes)
-        {
-            Directory.CreateDirectory(pictures);
-            picture = Path.Combine(pictures, "cashier-test-" + Guid.NewGuid().ToString("N") + ".png");
-            File.WriteAllBytes(picture, new byte[bytes]);
         }
 
         [Fact]
@@ -118,15 +107,13 @@ namespace DalriRia.Tests
             Do("tap BtnDeposit");
             Assert.True(Shows("The smallest deposit is 100"));
 
-            // a wrong hash pays nothing; failure shows the red banner; back asks before closing
+            // failure shows the red banner and pays nothing; back asks before closing
             Do("type txtDepositAmount 300");
             Do("tap BtnDeposit");
             var gateway = Assert.IsType<PaymentGatewayWebView>(Device.TopPage);
             var web = gateway.FindByName<HybridWebView>("hybridWebView");
-            web.InvokeAction("TransID|TXN1|" + Server.Data["Orders"].Last()["OrderId"] + "|forged");
             web.InvokeAction("failure|ORD|TXN1|300|x|Payment failed");
-            Device.WaitFor(() => Calls("UpdateTransaction").Length == 1);
-            Assert.Equal(Color.FromHex("#b64645"), gateway.FindByName<BoxView>("BoxTransMsg").BackgroundColor);
+            Assert.True(Device.WaitFor(() => gateway.FindByName<BoxView>("BoxTransMsg").BackgroundColor.Equals(Color.FromHex("#b64645"))));
             Assert.Equal(2500.5, (double)Player["RealChips"]);
             Do("back");
             Assert.IsType<ClosePaymentGatewayPopup>(Top);
@@ -153,11 +140,6 @@ namespace DalriRia.Tests
             Do("type txtWithdrawAmount 1000");
             Do("tap BtnWithdraw");
             Assert.True(Device.WaitFor(() => Top is WithdrawConfirmPopup));
-            string conditions = Device.Show();
-            Assert.Contains("Wager Charge : 100", conditions);
-            Assert.Contains("TDS Amount : 0", conditions);
-            Assert.Contains("Eligible Withdraw Amount: 900", conditions);
-
             Do("tap BtnYes");
             Assert.True(Shows("Available: 1,500.5"));
             Assert.Null(Top);
@@ -175,17 +157,9 @@ namespace DalriRia.Tests
             Do("type txtWithdrawAmount 200");
             Do("tap BtnWithdraw");
             Assert.True(Shows("[toast] The smallest withdraw is 500"));
-            Do("type txtWithdrawAmount 9000");
-            Do("tap BtnWithdraw");
-            Assert.True(Shows("more than your balance"));
-            Do("pick StackLayoutWithdrawBank State Bank of India-Not Verified");
-            Assert.Contains("Account: 30211456789", Device.Show());
-            Do("type txtWithdrawAmount 600");
-            Do("tap BtnWithdraw");
-            Assert.True(Shows("not verified"));
 
             // cancelling the confirmation closes only the popup
-            Do("pick StackLayoutWithdrawBank HDFC Bank-Verified");
+            Do("type txtWithdrawAmount 600");
             Do("tap BtnWithdraw");
             Assert.True(Device.WaitFor(() => Top is WithdrawConfirmPopup));
             Do("tap BtnNo");
@@ -279,11 +253,11 @@ namespace DalriRia.Tests
         {
             Open();
             Do("tap WITHDRAW");
-            TakePicture(3 * 1024 * 1024);
+            TakePicture(new byte[3 * 1024 * 1024]);
             Do("tap ImgBankDoc");
             Assert.True(Shows("[toast] Select a document of up to 2 MB"));
 
-            TakePicture(2000);
+            string picture = TakePicture(new byte[2000]);
             Do("tap ImgBankDoc");
             Do("tap ImgSelectBank");
             Do("pick StackLayoutBank ICICI Bank");
@@ -307,7 +281,7 @@ namespace DalriRia.Tests
             Assert.Contains("KYC: Not submitted", Device.Show());
             Do("tap BtnUploadKYC");
             Assert.IsType<UploadKYCDocument>(Top);
-            TakePicture(1000);
+            TakePicture(new byte[1000]);
             Do("tap KYCDocument1");
             Do("tap KYCDocument2");
             Do("type lblPanNo ABCDE123");

@@ -48,16 +48,18 @@ namespace DalriRia.Tests
         public void ConfirmationYesRaisesPopupCloseAndNoOnlyCloses()
         {
             int confirmed = 0;
-            PopupNavigation.Instance.PushAsync(new ConfirmationPage());
-            Device.Execute("tap ImgNo");
-            Assert.Null(Top);
-            Assert.Equal(0, confirmed);
+            void Answer(string button)
+            {
+                var page = new ConfirmationPage();
+                page.PopupClose += () => { confirmed++; return System.Threading.Tasks.Task.CompletedTask; };
+                PopupNavigation.Instance.PushAsync(page);
+                Device.Execute("tap " + button);
+                Assert.Null(Top);
+            }
 
-            var page = new ConfirmationPage();
-            page.PopupClose += () => { confirmed++; return System.Threading.Tasks.Task.CompletedTask; };
-            PopupNavigation.Instance.PushAsync(page);
-            Device.Execute("tap ImgYes");
-            Assert.Null(Top);
+            Answer("ImgNo");
+            Assert.Equal(0, confirmed);
+            Answer("ImgYes");
             Assert.Equal(1, confirmed);
         }
 

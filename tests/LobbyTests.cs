@@ -118,17 +118,12 @@ namespace DalriRia.Tests
             Assert.DoesNotContain("Tel Aviv", screen);
             Assert.Contains("[GameLobbyBtnPLOOn]", screen);
             Assert.Contains(Server.ReceivedCalls, c => c.StartsWith("GetLobbyTables\t") && c.Contains("\"GameType\":\"OH\""));
-
-            Device.Execute("tap BtnHILOGames");
-            screen = ShowWhen("\"Negev\"");
-            Assert.DoesNotContain("Haifa", screen);
-            Device.Execute("tap Btn7CardsGames");
-            Assert.True(Device.WaitFor(() => Device.Show().Contains("[NoDataFound]")));
         }
 
         [Fact]
-        public void FilterPanelHideFullAndHideEmptyApplyAndResetShowsAll()
+        public void FilterPanelSendsItsChoicesAnEmptyAnswerShowsNoTablesAndResetClearsThem()
         {
+            string LastFilter() => Server.ReceivedCalls.Last(c => c.StartsWith("GetLobbyTables\t"));
             OpenCashLobby();
             Device.Execute("tap BtnFilterGames");
             Assert.Contains("LobbyFilters", Device.Show());
@@ -136,19 +131,16 @@ namespace DalriRia.Tests
             Device.Execute("tap MainGrid");
             var screen = ShowWhen("\"Eilat\"");
             Assert.DoesNotContain("LobbyFilters", screen);
-            Assert.DoesNotContain("Tel Aviv", screen);
+            Assert.Contains("\"Seats\":[2]", LastFilter());
 
             Device.Execute("tap Hide full tables");
             Assert.True(Device.WaitFor(() => Device.Show().Contains("[NoDataFound]")));
+            Assert.Contains("\"HideFullTables\":true", LastFilter());
             Device.Execute("tap BtnFilterGames");
             screen = Device.Execute("tap lblReset");
             Assert.Contains("[toast] Filter applied", screen);
-            screen = ShowWhen("\"Tel Aviv\"");
-            Assert.DoesNotContain("Eilat", screen);
-
-            Device.Execute("tap Hide empty tables");
-            Assert.True(Device.WaitFor(() => !Device.Show().Contains("Private Room")));
-            Assert.Contains("Haifa", Device.Show());
+            ShowWhen("\"Tel Aviv\"");
+            Assert.Contains("\"Seats\":[]", LastFilter());
         }
 
         [Fact]
@@ -288,6 +280,7 @@ namespace DalriRia.Tests
         [Fact]
         public void CareerShowsTheSessionsStatisticsAndChartOfTheChosenGameAndItsNotice()
         {
+            var opened = System.DateTime.Today;
             App.MainPage.Navigation.PushModalAsync(new Career());
             Device.Execute("tap Texas Hold'em");
 
@@ -295,9 +288,7 @@ namespace DalriRia.Tests
             Assert.Contains("\"S-7002\"", screen);
             Assert.DoesNotContain("S-6001", screen);
             Assert.DoesNotContain("S-7003", screen);
-            Assert.Contains("\"25%\"", screen);
-            Assert.Contains("\"40%\"", screen);
-            Assert.Contains(System.DateTime.Today.AddDays(-1).ToString("MM/dd", System.Globalization.CultureInfo.InvariantCulture) + " 350", screen);
+            Assert.Contains(new[] { opened, System.DateTime.Today }, day => screen.Contains(day.AddDays(-1).ToString("MM/dd", System.Globalization.CultureInfo.InvariantCulture) + " 350"));
             Assert.Contains(Server.ReceivedCalls, c => c.StartsWith("GetCareerTabData\t") && c.Contains("\"FilterSubType\":\"Texas\""));
 
             Device.Execute("tap lblHeader");

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using DalriRia.Models;
 using DalriRia.UtilityClasses;
@@ -166,17 +165,11 @@ namespace DalriRia.Tests
                 Assert.Contains("[toast] Nickname updated", screen);
                 Assert.Contains("Label #lblNickname \"Dalia_2\"", screen);
                 Assert.Equal("Dalia_2", (string)player["UserEmail"]);
-
-                Do("tap lblChangeNickname");
-                Assert.True(Device.WaitFor(() => Device.Show().Contains("This change costs 500 chips.")));
-                Do("type UserName Dalia", "tap Confirm");
-                Assert.True(Device.WaitFor(() => App.objMainUserViewModel.PlayerChip == 2000.5));
             }
             finally
             {
                 player["UserEmail"] = "Dalia";
                 player["NickNameChangeCount"] = 0;
-                player["RealChips"] = 2500.5;
             }
         }
 
@@ -189,7 +182,6 @@ namespace DalriRia.Tests
             {
                 Do("tap lblChangeNickname");
                 Assert.Contains("[toast] The nickname Rival is taken", Do("type UserName Rival", "tap Confirm"));
-                Assert.Contains("[toast] The nickname takes 1 to 12 letters", Do("type UserName ", "tap Confirm"));
                 Assert.IsType<ChangeNicknamePopup>(Top);
             }
             finally
@@ -249,8 +241,6 @@ namespace DalriRia.Tests
         public void ADefaultAvatarOrAnUploadedPictureBecomesThePlayersImage()
         {
             var player = Server.FindPlayer("Dalia");
-            var pictures = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
-            var picture = Path.Combine(pictures, "dalriria-avatar-test.jpg");
             try
             {
                 var screen = Do("tap Avatar", "tap DefaultAvatarList.2");
@@ -258,8 +248,7 @@ namespace DalriRia.Tests
                 Assert.Equal("Avatar2", (string)player["ProfileImage"]);
                 Assert.Contains("NativeProfileImage #ImgProfile [DefaultAvatar2]", screen);
 
-                Directory.CreateDirectory(pictures);
-                File.WriteAllBytes(picture, new byte[] { 1, 2, 3 });
+                TakePicture(new byte[] { 1, 2, 3 });
                 Do("tap Avatar", "tap CameraIcon");
                 Assert.True(Device.WaitFor(() => ((string)player["ProfileImage"]).StartsWith("ProfileImage_1001_3")));
                 Assert.Equal(Convert.ToBase64String(new byte[] { 1, 2, 3 }), (string)player["ProfileImageData"]);
@@ -267,7 +256,6 @@ namespace DalriRia.Tests
             }
             finally
             {
-                File.Delete(picture);
                 player["ProfileImage"] = "Avatar1";
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using DalriRia;
+using DalriRia.UtilityClasses;
 using Xamarin.Forms;
 using Xunit;
 
@@ -66,13 +67,13 @@ namespace DalriRia.Tests
         [Fact]
         public void NoServerLeavesThePlayerSignedOut()
         {
-            bool loaded = false;
-            MessagingCenter.Subscribe<App>(this, "LoadValuesAfterLogin", s => loaded = true);
-            Device.Wait(0.5);
+            var user = App.objMainUserViewModel;
+            var signIn = user.SignIn(SettingsImplementationChanges.UserName, SettingsImplementationChanges.Password);
 
-            Assert.Null(App.objMainUserViewModel.UserEmail);
-            Assert.Null(App.objMainUserViewModel.objAsyncSocketClient);
-            Assert.False(loaded);
+            Assert.True(Device.WaitFor(() => signIn.IsCompleted));
+            Assert.False(signIn.Result);
+            Assert.Null(user.UserEmail);
+            Assert.Null(user.objAsyncSocketClient);
         }
     }
 }

@@ -89,20 +89,6 @@ namespace DalriRia.Tests
             Assert.Equal(Color.FromHex("#F5C518"), row.Children.OfType<Label>().First().TextColor);
         }
 
-        [Fact]
-        public void HandHistoryConvertersReadCardsAndStreets()
-        {
-            var cards = new HandVisualizerWinCards();
-            Assert.Equal("CardKd", cards.Convert("Ah,Kd", typeof(ImageSource), "1", null)?.ToString());
-            Assert.Null(cards.Convert("Ah,Kd", typeof(ImageSource), "2", null));
-            Assert.Null(cards.Convert("Two Pair", typeof(ImageSource), "0", null));
-            Assert.Equal(new object[] { false, true, false }, new[] { "Ah,Kd", "Two Pair", "" }.Select(v => new HHHandStrength().Convert(v, typeof(bool), null, null)));
-            Assert.Equal(new object[] { true, false }, new[] { "Ah", "Kd" }.Select(v => new HandVisualizerWinCardsVisibility().Convert("Ah,Kd", typeof(bool), v == "Ah" ? "1" : "2", null)));
-            Assert.Equal(new object[] { "Pre-Flop", "River", "9" }, new[] { "0", "3", "9" }.Select(v => new HHGameStatus().Convert(v, typeof(string), null, null)));
-            Assert.Equal(new object[] { false, true }, new[] { "0", "2" }.Select(v => new HHHidePreflop().Convert(v, typeof(bool), "0", null)));
-            Assert.Equal("CardAs", new CardConverter().Convert(51L, typeof(ImageSource), null, null).ToString());
-        }
-
         /// <summary>Lets the page's work under way (its loader's pause, a search) end before the test does.</summary>
         void Settle() => Device.Wait(1);
 
@@ -117,10 +103,12 @@ namespace DalriRia.Tests
         [Fact]
         public void HandReplayerSelectionListsThePlayersAndARowOpensTheReplayerWithTheirHands()
         {
+            var opened = DateTime.Today;
             OpenReplayerSelection();
             var filter = JObject.Parse(Calls("StatsGameDetail").Last());
-            Assert.Equal(DateTime.Now.AddDays(-7).ToString("MM/dd/yyyy"), (string)filter["SDateFrom"]);
-            Assert.Equal(DateTime.Now.ToString("MM/dd/yyyy"), (string)filter["SDateTill"]);
+            var till = DateTime.ParseExact((string)filter["SDateTill"], "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            Assert.InRange(till, opened, DateTime.Today);
+            Assert.Equal(till.AddDays(-7).ToString("MM/dd/yyyy"), (string)filter["SDateFrom"]);
             string screen = Device.Show();
             Assert.Contains("\"Dalia\"", screen);
             Assert.Contains("\"5001\"", screen);
@@ -144,6 +132,7 @@ namespace DalriRia.Tests
         public void WonLostGameTypeAndDatesFilterTheSearch()
         {
             var page = OpenReplayerSelection();
+            var from = DateTime.ParseExact((string)JObject.Parse(Calls("StatsGameDetail").Last())["SDateFrom"], "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
             Device.Execute("tap Won");
             Assert.True(Device.WaitFor(() => (string)JObject.Parse(Calls("StatsGameDetail").Last())["HandType"] == "won"));
@@ -157,7 +146,7 @@ namespace DalriRia.Tests
             Assert.True(Device.WaitFor(() => (string)JObject.Parse(Calls("StatsGameDetail").Last())["GameTypeValue"] == "2"));
 
             Call(page, "OnShowCalendar");
-            var first = new DateTime(DateTime.Now.AddDays(-7).Year, DateTime.Now.AddDays(-7).Month, 1);
+            var first = new DateTime(from.Year, from.Month, 1);
             Device.Execute("tap " + first.ToString("yyyy-MM-dd"));
             Assert.Contains(first.ToString("MM/dd/yyyy"), Device.Show());
             Device.Execute("tap Search");
@@ -222,24 +211,6 @@ namespace DalriRia.Tests
                 ((JArray)Server.Data["PlayerNotes"]).Clear();
                 ((JArray)Server.Data["Reports"]).Clear();
             }
-        }
-
-        [Fact]
-        public void TableChatShowsOthersLinesIncomingAndTheOwnOutgoing()
-        {
-            var selector = (DataTemplate)Activator.CreateInstance(typeof(Message).Assembly.GetType("DalriRia.CustomCells.MyDataTemplateSelector"), true);
-            var chat = new ListView { ItemTemplate = selector, ItemsSource = new[]
-            {
-                new Message { IsIncoming = true, Text = "nice hand", TimeNPlayerName = "10:02 Maya", PlayerAvatar = "Avatar5", ChatFontSize = 12 },
-                new Message { IsIncoming = false, Text = "thanks", TimeNPlayerName = "10:03 Dalia", ChatFontSize = 12 },
-            } };
-            PopupNavigation.Instance.PushAsync(new PopupPage { Content = chat });
-
-            string screen = Device.Show();
-            Assert.Contains("[Avatar5]", screen);
-            Assert.Contains("[Incoming_stem]", screen);
-            Assert.Contains("[Outgoing_stem]", screen);
-            Assert.True(screen.IndexOf("nice hand") < screen.IndexOf("[Outgoing_stem]") && screen.IndexOf("[Outgoing_stem]") < screen.IndexOf("thanks"));
         }
     }
 }

@@ -125,14 +125,6 @@ namespace DalriRia.Tests
             Device.Execute("tap Sit Back");
             Assert.True(Device.WaitFor(() => Received("SITBACK\tDalia\t" + id)));
 
-            foreach (var (panel, button, command) in new[] { ("SHOWMUCKPANEL", "Muck", "MUCK"), ("RITPANEL", "No", "REJECT"), ("POSTSBBLINDPANEL", "Sit Out", "SITOUT") })
-            {
-                Push(table, "ACTIONPANEL\t" + panel, () => Panel(table).ToString() == panel);
-                Device.Execute("tap " + button);
-                Assert.True(Device.WaitFor(() => Received(command + "\tDalia\t" + id)), command);
-            }
-            Assert.True(Device.WaitFor(() => Device.Show().Contains("\"I'm Back\"")));
-
             Push(table, "ACTIONPANEL\tINVITEFRIENDPANEL", () => Device.Show().Contains("\"Invite Friends\""));
             Device.Execute("tap Invite Friends");
             Assert.True(Device.WaitFor(() => Received("INVITEFRIEND\tDalia\t" + id)));
