@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using DalriRia.Models;
 using DalriRia.UtilityClasses;
+using DalriRia.Views.CommanPages;
 using DalriRia.Views.CocossharpGameTable.POPUPPAGES;
 using DalriRia.Views.Profile;
 using Newtonsoft.Json.Linq;
@@ -211,16 +212,33 @@ namespace DalriRia.Tests
         }
 
         [Fact]
-        public void PickingAnotherLanguageStoresItAndRestartsTheApp()
+        public void PickingAnotherLanguageStoresItAndRestartsTheAppOnlyWhenConfirmed()
         {
             Do("tap Settings", "tap Language", "tap English");
             Assert.IsType<LanguagePopup>(Top);
             var screen = Do("tap עברית");
-            Assert.Equal("he", SettingsImplementationChanges.Lang);
             Assert.Contains("The app will restart to change the language. Continue?", screen);
-            Do("tap ImgYes");
+            Do("tap ImgNo");
+            Assert.IsType<LanguagePopup>(Top);
+            Assert.Equal("en", SettingsImplementationChanges.Lang);
+            Do("tap עברית", "tap ImgYes");
             Assert.True(Device.WaitFor(() => DeviceServices.Closed == 1));
+            Assert.Equal("he", SettingsImplementationChanges.Lang);
             Assert.False((bool)Server.FindPlayer("Dalia")["LoggedIn"]);
+        }
+
+        [Fact]
+        public void EachSitePageRowOpensItsPageWithItsAddress()
+        {
+            foreach (var row in new[] { ("Privacy Policy", "/APP/privacy-policy.asp"), ("Fair Gaming", "/app/fair-gaming.asp"), ("Terms of Service", "/app/terms.asp"), ("My Account", "/myaccount/setSession2.asp?sid=") })
+            {
+                Do("tap " + row.Item1);
+                var browser = Assert.IsType<ProfileWebView>(Top).FindByName<WebView>("Browser");
+                Assert.True(Device.WaitFor(() => browser.Source is UrlWebViewSource));
+                Assert.StartsWith(ModCommon.BaseURL + row.Item2, ((UrlWebViewSource)browser.Source).Url);
+                Do("tap ImgClosePopup");
+                Assert.Null(Top);
+            }
         }
 
         [Fact]

@@ -117,7 +117,7 @@ namespace DalriRia.UtilityClasses
 
         public static bool IsMuteAll
         {
-            get => AppSettings.GetValueOrDefault(nameof(IsMuteAll), true);
+            get => AppSettings.GetValueOrDefault(nameof(IsMuteAll), false);
             set => AppSettings.AddOrUpdateValue(nameof(IsMuteAll), value);
         }
 

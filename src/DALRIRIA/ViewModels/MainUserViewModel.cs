@@ -99,6 +99,7 @@ namespace DalriRia.ViewModels
                 if (player["Error"] != null)
                 {
                     ModCommon.TraceLog("Error MainUserViewModel-SignIn " + (string)player["Error"]);
+                    CustomToast.LongMessage((string)player["Error"]);
                     return false;
                 }
                 if ((bool)player["IsMaintenance"] || new Version((string)player["AppVersion"]) > new Version(ModCommon.CurrentVersion))

@@ -1,5 +1,6 @@
 using System;
 using DalriRia.UtilityClasses;
+using DalriRia.Views.CommanPages;
 using DalriRia.Views.CocossharpGameTable.POPUPPAGES;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -9,7 +10,7 @@ using Xamarin.Forms.Xaml;
 namespace DalriRia.Views.Profile
 {
     /// <summary>
-    /// The player's profile, opened from the lobby's nickname: it opens the settings and the profile popups
+    /// The player's profile, opened from the lobby's nickname: it opens the settings, the profile popups and the site's pages
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProfilePage : ContentPage
@@ -49,6 +50,14 @@ namespace DalriRia.Views.Profile
         private void OnContactTapped(object sender, EventArgs args)
         {
             Open(new ContactPopup());
+        }
+
+        /// <summary>
+        /// The site's pages: the row's ClassId is the page's CallFrom
+        /// </summary>
+        private void OnWebPageTapped(object sender, EventArgs args)
+        {
+            Open(new ProfileWebView(((Element)sender).ClassId));
         }
 
         private async void Open(PopupPage popup)

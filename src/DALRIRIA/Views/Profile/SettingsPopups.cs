@@ -49,7 +49,7 @@ namespace DalriRia.Views.Profile
     }
 
     /// <summary>
-    /// The app's languages: picking another one stores it and asks to restart the app (ConfirmLanguageSetting)
+    /// The app's languages: picking another one asks to restart the app, which stores it (ConfirmLanguageSetting)
     /// </summary>
     public class LanguagePopup : PlainSettingPopup
     {
@@ -73,8 +73,7 @@ namespace DalriRia.Views.Profile
                 {
                     return;
                 }
-                SettingsImplementationChanges.Lang = lang;
-                await PopupNavigation.Instance.PushAsync(new ConfirmLanguageSetting());
+                await PopupNavigation.Instance.PushAsync(new ConfirmLanguageSetting(lang));
             }
             catch (Exception ex)
             {

@@ -10,8 +10,11 @@ namespace DalriRia.Views.Profile
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ConfirmLanguageSetting : PopupPage
     {
-        public ConfirmLanguageSetting()
+        private readonly string lang;
+
+        public ConfirmLanguageSetting(string lang)
         {
+            this.lang = lang;
             BindingContext = this;
             InitializeComponent();
         }
@@ -21,6 +24,7 @@ namespace DalriRia.Views.Profile
             try
             {
                 DisableButton(true);
+                SettingsImplementationChanges.Lang = lang;
                 try
                 {
                     // logout
