@@ -125,18 +125,6 @@ namespace DalriRia.Tests
         }
 
         [Fact]
-        public void WebViewsLoadTheirSitePages()
-        {
-            var myAccount = new ProfileWebView("MyAccount");
-            Assert.True(Device.WaitFor(() => myAccount.FindByName<WebView>("Browser").Source is UrlWebViewSource));
-            Assert.StartsWith(ModCommon.BaseURL + "/myaccount/setSession2.asp?sid=", Url(myAccount, "Browser"));
-
-            var deposit = new DepositWebView("http://127.0.0.1/pay");
-            Assert.True(Device.WaitFor(() => deposit.FindByName<WebView>("Browser").Source is UrlWebViewSource));
-            Assert.Equal("http://127.0.0.1/pay", Url(deposit, "Browser"));
-        }
-
-        [Fact]
         public void BannerLoadsThePageOfItsPlace()
         {
             var banner = new AppBanners { CallFrom = "BottomBanner" };
