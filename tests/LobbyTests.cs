@@ -253,22 +253,36 @@ namespace DalriRia.Tests
         }
 
         [Fact]
-        public void ActiveTablesShowTheSeatedTablesAndTheWatchedOnesTapReturnsCloseRemoves()
+        public void ActiveTablesShowTheJoinedTablesAndTheWatchedOnesTapOpensCloseRemoves()
         {
+            // a table joined in an earlier session: on the server's list, not open in this app
+            var earlier = new StandIns.GameServer.Connection(null) { Player = Server.FindPlayer("Dalia") };
             lock (Server.Data)
-                ((JArray)Server.Data["RingGameTables"][1]["Players"]).Add("Dalia");
+                Server.Commands["JOINTBL"](earlier, "JOINTBL\tDalia\t2\t102\t\t\t6\t\t1001".Split('\t'));
+            int Sent(string start) => Server.ReceivedLines.Count(l => l.StartsWith(start));
+            int joins = Sent("JOINTBL\tDalia\t2\t102\t"), closes = Sent("CLOSETABLE\tDalia\t101");
             try
             {
+                OpenCashLobby();
+                Device.Execute("tap Tel Aviv");
+                Assert.True(Device.WaitFor(() => ModCommon.ActiveGameList.ContainsKey("101")));
                 string closed = null;
                 MessagingCenter.Subscribe<App, string>(this, "CloseTableFromActiveList", (s, id) => closed = id);
+                Device.Execute("tap Lobby");
                 Device.Execute("tap Active Tables");
-                ShowWhen("\"Haifa\"");
+                Assert.Contains("\"Tel Aviv\"", ShowWhen("\"Haifa\""));
 
-                Device.Execute("tap 2/6");
-                Assert.True(Device.WaitFor(() => Tabs.CurrentPage == Tabs.Children[1]));
-                Assert.True(Device.WaitFor(() => ModCommon.ActiveGameList.ContainsKey("102")));
+                Device.Execute("tap 1/6");
+                Assert.True(Device.WaitFor(() => Sent("JOINTBL\tDalia\t2\t102\t\t\t6\t") > joins));
+                Assert.Equal("Haifa", ((Views.GameTables.GameTable)ModCommon.ActiveGameList["102"]).Title);
 
                 Device.Execute("tap Lobby");
+                Device.Execute("tap BtnCloseTable");
+                Assert.Equal("101", closed);
+                Assert.True(Device.WaitFor(() => Sent("CLOSETABLE\tDalia\t101") > closes));
+                Assert.True(Device.WaitFor(() => !Device.Show().Contains("Tel Aviv"), 8));
+                Assert.Contains("\"Haifa\"", Device.Show());
+
                 MessagingCenter.Send(App, "AddTourneyWatcherTables", new TournamentInfo { Tournamentid = 501, TourName = "Sunday Special" });
                 Device.Execute("tap lblWatcherTab");
                 ShowWhen("\"Sunday Special\"");
@@ -281,7 +295,7 @@ namespace DalriRia.Tests
             finally
             {
                 lock (Server.Data)
-                    ((JArray)Server.Data["RingGameTables"][1]["Players"]).Last.Remove();
+                    Server.Commands["CLOSETABLE"](earlier, null);
             }
         }
 

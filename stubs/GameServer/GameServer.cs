@@ -703,12 +703,13 @@ namespace DalriRia.StandIns
         }
 
         /// <summary>
-        /// The cash tables the player sits at: {"UserName"} -> {"RingGameTables"}
+        /// The cash tables the player joined (JOINTBL) and has not closed (CLOSETABLE): {"UserName"} -> {"RingGameTables"}
         /// </summary>
         private JToken GetActiveTables(JObject filter)
         {
             string user = (string)filter["UserName"];
-            return new JObject { ["RingGameTables"] = new JArray(Data["RingGameTables"].Children<JObject>().Where(t => t["Players"].Any(p => string.Equals((string)p, user, StringComparison.OrdinalIgnoreCase))).Select(RingTableRow)) };
+            return new JObject { ["RingGameTables"] = new JArray(Data["RingGameTables"].Children<JObject>().Where(t => tables.TryGetValue((string)t["TableID"], out var table)
+                && table.Joined.Contains(user, StringComparer.OrdinalIgnoreCase)).Select(RingTableRow)) };
         }
 
         private JObject RingTableRow(JObject t)
@@ -790,12 +791,12 @@ namespace DalriRia.StandIns
         }
 
         /// <summary>
-        /// The seats, the players who stood up and the wait list of each table joined
+        /// The players who joined it and have not closed it, the seats, the players who stood up and the wait list of each table joined
         /// </summary>
         private class TableState
         {
             public int MaxPlayers = int.MaxValue;
-            public readonly List<string> Seated = new List<string>(), StoodUp = new List<string>(), WaitList = new List<string>();
+            public readonly List<string> Joined = new List<string>(), Seated = new List<string>(), StoodUp = new List<string>(), WaitList = new List<string>();
         }
 
         private readonly Dictionary<string, TableState> tables = new Dictionary<string, TableState>();
@@ -823,6 +824,10 @@ namespace DalriRia.StandIns
                 return null;
             }
             table.MaxPlayers = int.TryParse(fields[6], out int max) ? max : table.MaxPlayers;
+            if (!table.Joined.Contains(connection.UserEmail))
+            {
+                table.Joined.Add(connection.UserEmail);
+            }
             if (table.StoodUp.Contains(connection.UserEmail))
             {
                 return "ACTIONPANEL\tSITBACKPANEL\n";
@@ -858,6 +863,10 @@ namespace DalriRia.StandIns
             if (watch)
             {
                 table.StoodUp.Add(connection.UserEmail);
+            }
+            else
+            {
+                table.Joined.Remove(connection.UserEmail);
             }
             return null;
         }

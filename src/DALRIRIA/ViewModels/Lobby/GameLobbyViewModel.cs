@@ -113,6 +113,9 @@ namespace DalriRia.ViewModels.Lobby
             {
                 IsTable = true,
                 tableid = t.TableID,
+                GameID = t.GameID,
+                TableName = t.TableName,
+                Maxplayers = t.Maxplayers,
                 DisplayTableName = t.TableName,
                 Blinds = t.Blinds,
                 TotalPlayers = t.TotalPlayers,
@@ -170,6 +173,9 @@ namespace DalriRia.ViewModels.Lobby
             public bool IsWatcher { get; set; }
             public long tableid { get; set; }
             public long Tournamentid { get; set; }
+            public int GameID { get; set; }
+            public string TableName { get; set; }
+            public int Maxplayers { get; set; }
             public double GLTViewRHeight { get; set; } = 135;
             public string ImageUrl { get; set; }
             public string DisplayTableName { get; set; }

@@ -69,7 +69,7 @@ namespace DalriRia.Views.GameTables
         }
 
         /// <summary>
-        /// Closes the table (CLOSETABLE) and takes it off the active list; the next one shows, or the lobby when none is left
+        /// Closes the table (CLOSETABLE) and takes it off the active list, and the Active Tables page reloads; the next one shows, or the lobby when none is left
         /// </summary>
         void CloseGameTable(string tableKey)
         {
@@ -85,6 +85,7 @@ namespace DalriRia.Views.GameTables
                 TableHost.Children.RemoveAt(index);
                 TableTabs.Children.RemoveAt(index);
                 table.CloseTable();
+                MessagingCenter.Send((App)Application.Current, "ActiveTableListAndCount");
                 if (Tables.Any())
                 {
                     ShowTable(Tables.First());
