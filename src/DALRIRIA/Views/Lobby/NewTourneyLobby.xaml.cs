@@ -47,6 +47,7 @@ namespace DalriRia.Views.Lobby
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            MenuOption_OnMenuClicked(false);
             LoadTourneyList();
         }
 

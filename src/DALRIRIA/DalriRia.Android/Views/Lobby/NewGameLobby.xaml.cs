@@ -21,6 +21,7 @@ namespace DalriRia.Views.Lobby
                 GameTableList2.FlowColumnTemplate = CreateGameTableTemplate();
                 vm.Filter = LobbyFilters.Filter;
                 MessagingCenter.Subscribe<App>(Application.Current, "SetMenuOptionTabActive", (sender) => MenuOption_OnMenuClicked(!(vm.IsMenuVisible || vm.IsIPhoneMenuVisible)));
+                MessagingCenter.Subscribe<App>(Application.Current, "LoadValuesAfterLogin", (sender) => CV_TopAdvertiseBanner.LoadContent(CV_TopAdvertiseBanner.CallFrom));
                 GLTViewControl.ParentPage = this;
                 if (Device.Idiom == TargetIdiom.Phone)
                 {

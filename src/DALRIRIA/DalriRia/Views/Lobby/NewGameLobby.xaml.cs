@@ -29,6 +29,7 @@ namespace DalriRia.Views.Lobby
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            MenuOption_OnMenuClicked(false);
             LoadLobbydata();
         }
 
@@ -555,6 +556,12 @@ namespace DalriRia.Views.Lobby
                 ModCommon.TraceLog("Error OnImageBGTap " + exp.Message);
             }
         }
+
+        void OnLegendInfo_Tapped(object sender, EventArgs e)
+        {
+            vm.IsLegendinfoVisible = true;
+        }
+
         public void ItemClicked_Reset(object sender, EventArgs e)
         {
             try

@@ -433,5 +433,49 @@ namespace DalriRia.Views.Menu
 
             ClubItemClicked("CashGameOmaha7Card");
         }
+
+        void OnCashGameOmahaRIT7CardClick(object sender, EventArgs args)
+        {
+            if (RB_ORIT7Card1.Opacity == 0D)
+            {
+                RB_ORIT7Card.Opacity = 0D;
+                RB_ORIT7Card1.Opacity = 1D;
+
+                RB_O7Card.Opacity = 1D;
+                RB_O7Card1.Opacity = 0D;
+
+                RB_O6Card.Opacity = 1D;
+                RB_O6Card1.Opacity = 0D;
+
+                RB_ORIT6Card.Opacity = 1D;
+                RB_ORIT6Card1.Opacity = 0D;
+
+                RB_O5Card.Opacity = 1D;
+                RB_O5Card1.Opacity = 0D;
+
+                RB_ORIT5Card.Opacity = 1D;
+                RB_ORIT5Card1.Opacity = 0D;
+
+                RB_ORIT.Opacity = 1D;
+                RB_ORIT1.Opacity = 0D;
+
+                RB_TRIT.Opacity = 1D;
+                RB_TRIT1.Opacity = 0D;
+
+                RB_OmahaImageLB.Opacity = 1D;
+                RB_OmahaImageLB1.Opacity = 0D;
+
+                RB_TexasImageLB.Opacity = 1D;
+                RB_TexasImageLB1.Opacity = 0D;
+
+                RB_MTTGTImage.Opacity = 1D;
+                RB_MTTGTImage1.Opacity = 0D;
+
+                RB_SNGGTImage.Opacity = 1D;
+                RB_SNGGTImage1.Opacity = 0D;
+            }
+
+            ClubItemClicked("CashGameOmahaRIT7Card");
+        }
     }
 }
