@@ -1119,7 +1119,7 @@ namespace DalriRia.StandIns
             {
                 return null;
             }
-            if (r["Balance"]?.Type == JTokenType.String)
+            if ((string)r["Balance"] != null)
             {
                 player[(string)r["Balance"]] = (double)player[(string)r["Balance"]] + (double)r["Paid"];
             }
