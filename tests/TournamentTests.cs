@@ -229,9 +229,7 @@ namespace DalriRia.Tests
             OpenRegistration(501);
             Assert.Equal("Congratulations!!! You already have a ticket for this tournament.", ((TournamentViewModel)Top.BindingContext).RegisterTicketNote);
             Device.Execute("tap T-7001 | Sunday Special seat");
-            var picker = (Picker)typeof(TournamentRegistration).GetField("TicketPicker", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Top);
-            Assert.True(picker.IsVisible);
-            picker.SelectedIndex = picker.Items.IndexOf("T-7002 | Generic 100 ticket");
+            Assert.Contains("\"T-7002 | Generic 100 ticket\"", Device.Execute("pick Choose Ticket T-7002 | Generic 100 ticket"));
             Device.Execute("tap OK");
             Assert.True(Device.WaitFor(() => System.Text.RegularExpressions.Regex.IsMatch(Server.ReceivedLines.Last(l => l.StartsWith("REGISTERPLAYER")), "^REGISTERPLAYER\t501\tDalia\tT-7002\tR\t[^\t]+\tTK\t")));
             Assert.True(Device.WaitFor(() => Registered(501)));

@@ -73,7 +73,7 @@ namespace Xamarin.Forms.Platform
             }) { IsBackground = true };
             reader.Start();
             output.WriteLine(Show());
-            output.WriteLine("commands: show | tap <name or text> | type <name> <text> | pick <name> <item> | rotate <name> | back | wait [seconds] | quit");
+            output.WriteLine("commands: show | tap <name or text> | type <name> <text> | pick <name or title> <item> | rotate <name> | back | wait [seconds] | quit");
             while (!quit)
             {
                 Device.MainLoop.Pump(TimeSpan.FromMilliseconds(200), () => lines.Count > 0 || lines.IsCompleted);
@@ -104,7 +104,7 @@ namespace Xamarin.Forms.Platform
                         break;
                     case "type":
                     case "pick":
-                        var args = rest.Split(new[] { ' ' }, 2);
+                        var args = verb == "pick" ? NameAndItem(rest) : rest.Split(new[] { ' ' }, 2);
                         var element = Find(args[0]);
                         if (element == null)
                             error = "nothing named '" + args[0] + "' on the screen";
@@ -173,6 +173,19 @@ namespace Xamarin.Forms.Platform
             return "'" + target + "' does not answer a rotation";
         }
 
+        /// <summary>A picker is named by its x:Name or its title, which may hold spaces: the longest leading words that name a view on the screen, then the item.</summary>
+        string[] NameAndItem(string rest)
+        {
+            var words = rest.Split(' ');
+            for (int n = words.Length - 1; n > 1; n--)
+            {
+                var name = string.Join(" ", words.Take(n));
+                if (Find(name) != null)
+                    return new[] { name, string.Join(" ", words.Skip(n)) };
+            }
+            return rest.Split(new[] { ' ' }, 2);
+        }
+
         static string Pick(Element element, string item)
         {
             // a picker made in code has no name: pick in the named view that holds it
@@ -217,7 +230,7 @@ namespace Xamarin.Forms.Platform
                 ?? visible.FirstOrDefault(e => (e as Image)?.Source?.ToString() == target);
         }
 
-        static string TextOf(Element e) => e.GetType().GetProperty("Text")?.GetValue(e)?.ToString();
+        static string TextOf(Element e) => e is Picker picker ? picker.Title : e.GetType().GetProperty("Text")?.GetValue(e)?.ToString();
 
         /// <summary>The page on top as an indented list of its visible elements.</summary>
         public string Show()
