@@ -79,15 +79,26 @@ namespace DalriRia.Tests
         [Fact]
         public void TournamentTableJoinsWithTheTournamentFormAndKeepsItsKey()
         {
-            var table = Open(TourneyTable(), null);
-            string key = "7-" + table.vm.tableid;
+            var players = (Newtonsoft.Json.Linq.JArray)Server.FindTournament(504)["Players"];
+            lock (Server.Data)
+                players.Add(new Newtonsoft.Json.Linq.JObject { ["UserEmail"] = "Dalia", ["Chips"] = 2200, ["TableId"] = 1 });
+            try
+            {
+                var table = Open(new TournamentTableData { Tournamentid = 504, tableid = ++nextTable }, null);
+                string key = "504-" + table.vm.tableid;
 
-            Assert.True(Device.WaitFor(() => Server.ReceivedLines.Any(l => l.StartsWith("JOINTBL\tDalia\t7\t" + table.vm.tableid + "\t127.0.0.1\t") && l.EndsWith("\t1001"))));
-            Assert.Same(table, ModCommon.ActiveGameList[key]);
+                Assert.True(Device.WaitFor(() => Server.ReceivedLines.Any(l => l.StartsWith("JOINTBL\tDalia\t504\t" + table.vm.tableid + "\t127.0.0.1\t") && l.EndsWith("\t1001"))));
+                Assert.Same(table, ModCommon.ActiveGameList[key]);
 
-            Device.Execute("tap ImgTourneyInfo");
-            var info = Assert.IsType<TourneyInfo>(PopupNavigation.Instance.PopupStack.Last());
-            Assert.Equal("7", info.TourneyId);
+                Device.Execute("tap ImgTourneyInfo");
+                Assert.True(Device.WaitFor(() => System.Text.RegularExpressions.Regex.IsMatch(Device.Show(), "\"My Position : \"\\s+Label \"2\"")), Device.Show());
+                Assert.Equal("504", Assert.IsType<TourneyInfo>(PopupNavigation.Instance.PopupStack.Last()).TourneyId);
+            }
+            finally
+            {
+                lock (Server.Data)
+                    players.Remove(players.Last());
+            }
         }
 
         [Fact]
@@ -324,6 +335,12 @@ namespace DalriRia.Tests
             var table = Open(Row());
             Push(table, "GPS", () => PopupNavigation.Instance.PopupStack.LastOrDefault() is GPSPopup);
             Device.Execute("tap ImgCancel");
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            Assert.DoesNotContain(Server.ReceivedLines, l => l.StartsWith("SITOUT\tDalia\t" + table.vm.tableid));
+
+            Push(table, "SEATS\t1001,Dalia,Avatar3", () => Device.Show().Contains("\"Dalia\""));
+            Push(table, "GPS", () => PopupNavigation.Instance.PopupStack.LastOrDefault() is GPSPopup);
+            Device.Execute("tap ImgCancel");
             Assert.True(Device.WaitFor(() => Received("SITOUT\tDalia\t" + table.vm.tableid)));
             Assert.True(Device.WaitFor(() => Panel(table) == GameActionPanel.IAMBACKPANEL));
         }
@@ -347,6 +364,7 @@ namespace DalriRia.Tests
             Assert.True(Device.WaitFor(() => Received("SENDEMOJI\tDalia\t" + id + "\t1002\t\U0001F44D")));
             Assert.DoesNotContain(Server.ReceivedLines, l => l.StartsWith("MUTEPLAYER"));
             Push(table, "HANDHISTORY\t{\"Users\":[{\"UserId\":1001,\"UserName\":\"Dalia\",\"PlayerCards\":[12,25]}],\"PublicCards\":[0,13,26],\"Logs\":[{\"GameStatus\":\"0\",\"GHH\":[{\"Userid\":\"1001\",\"Nickname\":\"Dalia\",\"ActionType\":\"RAISE\",\"ActionAmount\":6}]}],\"HandNumber\":\"77032\"}", () => true);
+            Push(table, "SEATS\t1001,Dalia,Avatar3\t1002,Maya,Avatar5", () => true);
             Push(table, "CHAT\tMaya\tmuted now", () => true);
             Push(table, "CHAT\tDalia\tseen", () => Device.Show().Contains("seen"));
             Assert.DoesNotContain("muted now", Device.Show());

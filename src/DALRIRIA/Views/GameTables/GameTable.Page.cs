@@ -7,6 +7,7 @@ using DalriRia.CustomCells;
 using DalriRia.Models;
 using DalriRia.UtilityClasses;
 using DalriRia.ViewModels.GameTables;
+using DalriRia.ViewModels.Tournament;
 using DalriRia.Views.CocossharpGameTable.POPUPPAGES;
 using DalriRia.Views.CommanPages;
 using Newtonsoft.Json;
@@ -87,11 +88,13 @@ namespace DalriRia.Views.GameTables
                         ChatMessages.Add(new Message { IsIncoming = d[0] != App.objMainUserViewModel.UserEmail, Text = d[1], TimeNPlayerName = DateTime.Now.ToString("HH:mm") + " " + d[0], PlayerAvatar = from?.PlayerAvatar, ChatFontSize = Convert.ToDouble(SettingsImplementationChanges.ChatFontSize, CultureInfo.InvariantCulture) });
                         break;
                     case "SEATS":
+                        var seated = Users.ToList();
                         Users.Clear();
                         Seats.Children.Clear();
                         foreach (var seat in d.Select(s => s.Split(',')))
                         {
                             var user = new GameUser { UserId = Convert.ToInt32(seat[0]), UserName = seat[1], PlayerAvatar = seat.Length > 2 ? seat[2] : "" };
+                            user.IsMuted = seated.Any(u => u.UserId == user.UserId && u.IsMuted);
                             Users.Add(user);
                             var name = new Label { Text = user.UserName, TextColor = Color.White, Margin = new Thickness(5) };
                             var tap = new TapGestureRecognizer();
@@ -138,7 +141,7 @@ namespace DalriRia.Views.GameTables
                         WinnerPanel.AddMessage(d[0], d[1], d[2]);
                         break;
                     case "GPS":
-                        var gpsPopup = new GPSPopup(false, true);
+                        var gpsPopup = new GPSPopup(false, Users.Any(u => u.UserId == App.objMainUserViewModel.UserId));
                         gpsPopup.OnGpsDisallowClicked += command => vm.SendTableCommand(command);
                         await PopupNavigation.Instance.PushAsync(gpsPopup);
                         break;
@@ -224,9 +227,22 @@ namespace DalriRia.Views.GameTables
             PopupNavigation.Instance.PushAsync(new SelectHandForVisualizer());
         }
 
-        private void OnTourneyInfo(object sender, EventArgs e)
+        /// <summary>
+        /// The tournament's information, with the player's rank among the tournament's players
+        /// </summary>
+        private async void OnTourneyInfo(object sender, EventArgs e)
         {
-            PopupNavigation.Instance.PushAsync(new TourneyInfo { TourneyId = vm.TourneyID });
+            try
+            {
+                var tournament = new TournamentViewModel(Convert.ToInt32(vm.TourneyID));
+                await tournament.GetTournamentLobby();
+                var me = tournament.TournamentPlayers?.FirstOrDefault(p => p.Players == App.objMainUserViewModel.UserEmail);
+                await PopupNavigation.Instance.PushAsync(new TourneyInfo { TourneyId = vm.TourneyID, MyRank = me == null ? null : "Rank:" + me.Sr });
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error GameTable-OnTourneyInfo " + ex.Message);
+            }
         }
 
         /// <summary>
