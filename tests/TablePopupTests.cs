@@ -110,7 +110,7 @@ namespace DalriRia.Tests
         {
             var page = new SelectHandForVisualizer();
             PopupNavigation.Instance.PushAsync(page);
-            Assert.True(Device.WaitFor(() => Device.Show().Contains("\"Maya\"")), Device.Show());
+            Assert.True(Device.WaitFor(() => Device.Show().Contains("\"5001\"")), Device.Show());
             return page;
         }
 
@@ -122,19 +122,18 @@ namespace DalriRia.Tests
             Assert.Equal(DateTime.Now.AddDays(-7).ToString("MM/dd/yyyy"), (string)filter["SDateFrom"]);
             Assert.Equal(DateTime.Now.ToString("MM/dd/yyyy"), (string)filter["SDateTill"]);
             string screen = Device.Show();
-            Assert.Contains("\"Dalia\"", screen);
-            Assert.Contains("\"5001\"", screen);
-            Assert.DoesNotContain("Noa", screen);
-            Assert.DoesNotContain("Anonymous", screen);
+            Assert.Matches("\"5001\"\\s+Label \"Dalia\"\\s+Label \"20\"\\s+Image \\[CardAs\\]\\s+Image \\[Card7s\\]", screen);
+            Assert.DoesNotContain("\"5003\"", screen);
+            Assert.DoesNotContain("\"5002\"", screen);
 
-            Device.Execute("tap Maya");
+            Device.Execute("tap 5001");
 
             var replayer = Assert.IsType<HandVisualizer>(Top);
             screen = Device.Show();
             Assert.Contains("Hand 5001", screen);
             Assert.Contains("Hand 5002", screen);
             Assert.Contains("Maya wins 12", screen);
-            Assert.Equal(1002, HandsHistory.ReplayerPlayerUserId);
+            Assert.Equal(1001, HandsHistory.ReplayerPlayerUserId);
             Device.Execute("back");
             Assert.IsType<SelectHandForVisualizer>(Top);
             Settle();
@@ -150,7 +149,11 @@ namespace DalriRia.Tests
             Device.Execute("tap Lost");
             Assert.True(Device.WaitFor(() => (string)JObject.Parse(Calls("StatsGameDetail").Last())["HandType"] == "lost"));
             Assert.True(Device.WaitFor(() => !Device.Show().Contains("\"5001\"")));
-            Assert.Contains("\"5002\"", Device.Show());
+            Assert.Matches("\"5002\"\\s+Label \"Maya\"\\s+Label \"12\"", Device.Show());
+            Device.Execute("tap 5002");
+            Assert.Contains("Hand 5002", Device.Show());
+            Assert.DoesNotContain("Hand 5001", Device.Show());
+            Device.Execute("back");
 
             Device.Execute("tap All");
             Device.Execute("tap Omaha");
@@ -173,8 +176,8 @@ namespace DalriRia.Tests
             try
             {
                 OpenReplayerSelection();
-                Assert.True(Device.WaitFor(() => Device.Show().Contains("\"Anonymous\"")));
-                Assert.Contains("\"Noa\"", Device.Show());
+                Assert.True(Device.WaitFor(() => Device.Show().Contains("\"5002\"")));
+                Assert.Contains("\"5003\"", Device.Show());
                 Settle();
             }
             finally

@@ -591,7 +591,7 @@ namespace DalriRia.StandIns
 
         /// <summary>
         /// Hands played: {"GameTypeValue" (0 all), "SDateFrom", "SDateTill" (MM/dd/yyyy), "HandType" (won, lost, else all), "UserId"}
-        /// -> {"UserGame": one row a player of each hand of the asker (of any player for an all-access user), its history encrypted}
+        /// -> {"UserGame": one row a player of each hand of the asker (of any player for an all-access user), its history encrypted, the hand's winner, pot and winner's cards}
         /// </summary>
         private JToken StatsGameDetail(JObject filter)
         {
@@ -620,7 +620,8 @@ namespace DalriRia.StandIns
                     {
                         ["DT"] = dt, ["UserID"] = p["UserId"], ["History"] = EncryptHistory((string)hand["History"], (int)p["UserId"] + "|" + dt), ["GameIdCol"] = hand["GameId"],
                         ["UserName"] = p["UserName"], ["Avatar"] = p["Avatar"], ["AvatarUrl"] = p["Avatar"], ["Country"] = p["Country"], ["CountryName"] = p["Country"],
-                        ["Buyin"] = hand["Buyin"], ["CL"] = hand["CL"], ["MinBet"] = hand["MinBet"], ["Blind"] = hand["Blind"], ["TableName"] = hand["TableName"], ["TableType"] = hand["TableType"], ["OpenTime"] = openTime
+                        ["Buyin"] = hand["Buyin"], ["CL"] = hand["CL"], ["MinBet"] = hand["MinBet"], ["Blind"] = hand["Blind"], ["TableName"] = hand["TableName"], ["TableType"] = hand["TableType"], ["OpenTime"] = openTime,
+                        ["WinnerName"] = players.FirstOrDefault(w => (int)w["UserId"] == (int)hand["Winner"])?["UserName"], ["PotValue"] = hand["Pot"], ["WinnerCards"] = hand["WinnerCards"]
                     });
                 }
             }

@@ -73,6 +73,9 @@ namespace DalriRia.Models
         public string TableName { get; set; }
         public int TableType { get; set; }
         public DateTime OpenTime { get; set; }
+        public string WinnerName { get; set; }
+        public string PotValue { get; set; }
+        public string WinnerCards { get; set; }
     }
 
     public class User
@@ -97,6 +100,9 @@ namespace DalriRia.Models
         public string TableName { get; set; }
         public int TableType { get; set; }
         public DateTime OpenTime { get; set; }
+        public string WinnerName { get; set; }
+        public string PotValue { get; set; }
+        public string WinnerCards { get; set; }
     }
 
     /// <summary>A row of the hand replayer's list: a player and his last hand</summary>
@@ -120,7 +126,7 @@ namespace DalriRia.Models
         public string GravatarUrl { get; set; }
         public string AvatarImage { get; set; }
         public long HandID => GameId;
-        public string WinnerName => NamePlayer;
+        public string WinnerName { get; set; }
         public string PotValue { get; set; }
         public string WinnerCards { get; set; }
     }

@@ -49,12 +49,15 @@ namespace DalriRia.Services
     /// <summary>The server's hand statistics</summary>
     public class GatewayService
     {
+        /// <summary>The hands of the last search, the ones the replayer shows</summary>
+        public static StatsGameDetailResult LastSearch { get; private set; }
+
         /// <summary>The players' hands of the filter's game type and dates (of the won / lost / all filter in HandsHistory.HandType); null on error</summary>
         public async Task<StatsGameDetailResult> StatsGameDetail(RequestStatsGameDetail request)
         {
             string result = await WebServiceCall.GetDataFromAPI("StatsGameDetail", new { request.GameTypeValue, request.SDateFrom, request.SDateTill, HandsHistory.HandType, App.objMainUserViewModel.UserId });
             ServerResponse.Code = string.IsNullOrEmpty(result) ? HttpStatusCode.InternalServerError : HttpStatusCode.OK;
-            return string.IsNullOrEmpty(result) ? null : JsonConvert.DeserializeObject<StatsGameDetailResult>(result);
+            return LastSearch = string.IsNullOrEmpty(result) ? null : JsonConvert.DeserializeObject<StatsGameDetailResult>(result);
         }
     }
 
@@ -138,11 +141,11 @@ namespace DalriRia.Services
 
     public class Service
     {
-        /// <summary>The saved hand histories (Utils.SaveHandVisualizer), of the replayer's player (HandReplayerParams.UserId) when IsUserHands</summary>
+        /// <summary>The saved hand histories (Utils.SaveHandVisualizer) of the last search's hands, of the replayer's player (HandReplayerParams.UserId) when IsUserHands</summary>
         public static async Task<HandsHistory> GetHandsHistoryResult(bool IsUserHands)
         {
-            var userGames = await App.DbSingletonStatic.GetTableDataAsync<UserGame>(false);
-            var gameIds = userGames.Where(g => !IsUserHands || g.UserId == HandReplayerParams.UserId).Select(g => g.GameId).ToList();
+            var userGames = GatewayService.LastSearch?.UserGame ?? new List<UserGameHistory>();
+            var gameIds = userGames.Where(g => !IsUserHands || g.UserID == HandReplayerParams.UserId).Select(g => g.GameIdCol).ToList();
             var histories = await App.DbSingletonStatic.GetTableDataAsync<HandHistoryAPIDetail>(false);
             return new HandsHistory { lstHistoryAPIDetail = histories.Where(h => gameIds.Contains(h.GameId)).ToList() };
         }

@@ -267,7 +267,10 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                                             GameId = objRecord.GameIdCol,
                                             TableName = objRecord.TableName,
                                             TableType = objRecord.TableType,
-                                            OpenTime = objRecord.OpenTime
+                                            OpenTime = objRecord.OpenTime,
+                                            WinnerName = objRecord.WinnerName,
+                                            PotValue = objRecord.PotValue,
+                                            WinnerCards = objRecord.WinnerCards
                                         });
                                     }
                                     catch (Exception e)
@@ -322,6 +325,9 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                                             GameType = clsVisualizerFilter.GameTypeValue.ToString(),
                                             TableName = gameId.TableName,
                                             TableType = gameId.TableType,
+                                            WinnerName = gameId.WinnerName,
+                                            PotValue = gameId.PotValue,
+                                            WinnerCards = gameId.WinnerCards,
                                             Level = 0,
                                             LocalHistoryTime = UtilityClasses.Utils.PokerRecord.Get_LocalHistoryTime(gameId.OpenTime.ToString()),
                                             GravatarUrl = !string.IsNullOrEmpty(firstOrDefault.Gravatar) &&
