@@ -86,22 +86,20 @@ namespace DalriRia.Tests
             Do("tap 5000");
             Do("tap ImgPayTM");
             Do("tap BtnDeposit");
-            var gateway = Assert.IsType<PaymentGatewayWebView>(Device.TopPage);
-            var order = (JObject)Server.Data["Orders"].Last();
-            Assert.Equal(5000, (double)order["Amount"]);
-            Assert.Equal("PayTM", (string)order["PaymentGatewayType"]);
+            Assert.IsType<PaymentGatewayWebView>(Device.TopPage);
+            Assert.True(Shows("PayTM: pay 5000 for order ORD1001"));
 
-            var web = gateway.FindByName<HybridWebView>("hybridWebView");
-            web.InvokeAction("TransID|TXN77|" + order["OrderId"] + "|" + order["hash"]);
+            Do("tap Pay");
+            Assert.True(Shows("Label #lblTransMsg \"Payment successful\""));
+            string receipt = Device.Show();
+            Assert.Contains("\": ORD1001\"", receipt);
+            Assert.Contains("\": TXN1001\"", receipt);
+            Assert.Contains("\": 5000\"", receipt);
             Assert.True(Device.WaitFor(() => (double)Player["RealChips"] == 7500.5));
-            web.InvokeAction("success|" + order["OrderId"] + "|TXN77|5000|x|Payment successful");
-            string receipt = Do("show");
-            Assert.Contains("Label #lblTransMsg \"Payment successful\"", receipt);
-            Assert.Contains("\": TXN77\"", receipt);
 
             Do("tap ImgClosePage");
             Assert.Same(cashier, Device.TopPage);
-            Assert.True(Shows("Deposit reference: TXN77"));
+            Assert.True(Shows("Deposit reference: TXN1001"));
             Assert.Contains("Balance: 7,500.5", Device.Show());
             Assert.Equal(7500.5, App.objMainUserViewModel.PlayerChip);
         }

@@ -581,6 +581,26 @@ namespace DalriRia.StandIns
             answer.Remove("hash");
             return answer;
         }
+
+        /// <summary>
+        /// The payment gateway's page at an order's PaymentUrl (an outside service, not rebuilt), plain text: its heading, then a "name|address" line
+        /// for each way to finish it. Finished (result success or failure), the lines its script posts to the app: a payment posts
+        /// "TransID|payment id|order id|hash" then "success|order id|payment id|amount|gateway|message"; a failure posts only "failure|..."
+        /// </summary>
+        private string GatewayPage(string gateway, string orderId, string result)
+        {
+            var order = Data["Orders"].Children<JObject>().FirstOrDefault(o => (string)o["OrderId"] == orderId && (string)o["PaymentGatewayType"] == gateway);
+            if (order == null)
+                return "Unknown order";
+            string paymentId = "TXN" + orderId.Substring(3);
+            string details = orderId + "|" + paymentId + "|" + Number(order["Amount"]) + "|" + gateway;
+            if (result == "success")
+                return "TransID|" + paymentId + "|" + orderId + "|" + order["hash"] + "\nsuccess|" + details + "|Payment successful";
+            if (result == "failure")
+                return "failure|" + details + "|Payment failed";
+            string page = (string)order["PaymentUrl"] + "&result=";
+            return gateway + ": pay " + Number(order["Amount"]) + " for order " + orderId + "\nPay|" + page + "success\nCancel payment|" + page + "failure";
+        }
         #endregion
 
         #region Table popup methods
@@ -1162,7 +1182,14 @@ namespace DalriRia.StandIns
                     calls.Add(method + "\t" + body);
                 }
                 Log?.Invoke("<< " + method + " " + body);
-                if (Methods.TryGetValue(method, out var handler))
+                if (method.StartsWith("pay/"))
+                {
+                    lock (Data)
+                    {
+                        answer = GatewayPage(method.Substring(4), context.Request.QueryString["order"], context.Request.QueryString["result"]);
+                    }
+                }
+                else if (Methods.TryGetValue(method, out var handler))
                 {
                     var filter = string.IsNullOrWhiteSpace(body) ? new JObject() : JObject.Parse(body);
                     lock (Data)
