@@ -166,6 +166,30 @@ namespace DalriRia.Tests
         }
 
         [Fact]
+        public void EachBankPickerSetsItsOwnValuesAndAnAddedBankIsAtOnceInTheWithdrawPicker()
+        {
+            Open();
+            Do("tap WITHDRAW");
+            Do("pick StackLayoutBank State Bank of India");
+            Assert.Contains("Account: 50100234567", Device.Show());
+            Do("tap ImgSelectBank");
+            Do("pick StackLayoutWithdrawBank State Bank of India-Not Verified");
+            Assert.Contains("Account: 30211456789", Device.Show());
+            Do("type txtWithdrawAmount 600");
+            Do("tap BtnWithdraw");
+            Assert.True(Device.WaitFor(() => Calls("GetWithdrawConditions").Length == 1));
+            Assert.Contains("\"BankID\":\"2\"", Calls("GetWithdrawConditions").Single());
+
+            Do("pick StackLayoutBank ICICI Bank");
+            Do("type txtAccountNo 77889900");
+            TakePicture(2000);
+            Do("tap ImgBankDoc");
+            Do("tap BtnAddBank");
+            Assert.True(Device.WaitFor(() => Calls("GetAllBanks").Length == 2));
+            Assert.Contains("Account: 77889900", Do("pick StackLayoutWithdrawBank ICICI Bank-Not Verified"));
+        }
+
+        [Fact]
         public void WithdrawRulesRefuseWithTheirMessage()
         {
             Open();

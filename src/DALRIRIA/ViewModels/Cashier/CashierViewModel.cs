@@ -66,7 +66,7 @@ namespace DalriRia.ViewModels.Cashier
         public bool IsShowLoadrPage { get => isShowLoadrPage; set => SetProperty(ref isShowLoadrPage, value); }
 
         /// <summary>
-        /// The all-banks picker is open (its arrow was tapped): a picked index names the bank to add, else the saved bank to withdraw to
+        /// The all-banks picker's arrow is up (it was tapped to open the picker)
         /// </summary>
         public bool DroupDownStatus { get; set; }
 
@@ -103,6 +103,11 @@ namespace DalriRia.ViewModels.Cashier
         /// The page shows the server's reckoning of a withdraw for confirmation
         /// </summary>
         public Action<WithdrawConditionsData> ShowWithdrawConditions { get; set; }
+
+        /// <summary>
+        /// The page shows the saved banks in its withdraw picker each time they are loaded
+        /// </summary>
+        public Action<List<string>> ShowWithdrawBanks { get; set; }
 
         static string NickName => App.objMainUserViewModel.UserEmail;
 
@@ -144,6 +149,7 @@ namespace DalriRia.ViewModels.Cashier
                 {
                     WithdrawBanks = banks.ToObject<List<ItemDataSource>>();
                     WithdrawBanksList = banks.Select(b => (string)b["BankName"] + ";" + (string)b["AccountNumber"] + ";" + (string)b["Status"]).ToList();
+                    ShowWithdrawBanks?.Invoke(WithdrawBanksList);
                     if (WithdrawBanks.Count > 0)
                     {
                         GetValueDependOnSelectedDropDownIndex(new List<int> { 0 });
@@ -171,13 +177,6 @@ namespace DalriRia.ViewModels.Cashier
         {
             try
             {
-                if (DroupDownStatus)
-                {
-                    DroupDownStatus = false;
-                    AddBankSelBankName = AllBanksList[LstIndex[0]].DisplayString;
-                    AddBankSelBankID = AllBanksList[LstIndex[0]].Value;
-                    return;
-                }
                 var bank = WithdrawBanks[LstIndex[0]];
                 PlayerFirstName = bank.FirstName;
                 PlayerLastName = bank.LastName;

@@ -35,6 +35,7 @@ namespace DalriRia.Views.Cashier
         {
             BindingContext = vm;
             vm.ShowWithdrawConditions = OnShowWithdrawConfirmPopup;
+            vm.ShowWithdrawBanks = LoadWithdrawBankMenuSlide;
             inputDataTemplate = new DataTemplate(() => new ViewCell { View = (View)new CashierItemTemplate(this).LoadDataTemplate() });
             InitData(vm);
             SetTabs(Header);
@@ -46,7 +47,6 @@ namespace DalriRia.Views.Cashier
         private async void GetPaymentgatewayNotes()
         {
             await vm.GetBanksAndPendingRequests();
-            LoadWithdrawBankMenuSlide(vm.WithdrawBanksList);
             LoadBankMenuSlide(vm.AllBanksList);
             DroupDownBanks.ItemDataSource = vm.AllBanksList?.Select(b => new ItemDataSource { DisplayString = b.DisplayString, Value = b.Value }).ToList();
             DroupDownBanks.BindingContext = DroupDownBanks;
@@ -611,8 +611,8 @@ namespace DalriRia.Views.Cashier
                 if (BankPicker.SelectedIndex != -1)
                 {
                     //to pass the values and trigger the event
-                    List<int> LstIndex = new List<int> { BankPicker.SelectedIndex };
-                    vm.GetValueDependOnSelectedDropDownIndex(LstIndex);
+                    vm.AddBankSelBankName = vm.AllBanksList[BankPicker.SelectedIndex].DisplayString;
+                    vm.AddBankSelBankID = vm.AllBanksList[BankPicker.SelectedIndex].Value;
                 }
             }
             catch (Exception ex)
