@@ -53,7 +53,7 @@ namespace DalriRia.ViewModels.Cashier
         public string PANCardNumber { get => panCardNumber; set => SetProperty(ref panCardNumber, value); }
         public string AdharCardNumber { get => adharCardNumber; set => SetProperty(ref adharCardNumber, value); }
         public string KYCStatus { get => kycStatus; set => SetProperty(ref kycStatus, value); }
-        public string KYCNote => "Upload clear pictures of your PAN card and Aadhaar card, each up to 2 MB. The names must be those on the bank account.";
+        public string KYCNote => "Upload clear pictures of your PAN card and Aadhaar card. The names must be those on the bank account.";
         public string CashierLogo => "logo.png";
 
         public bool IsShowWithdrawMsg { get => isShowWithdrawMsg; set => SetProperty(ref isShowWithdrawMsg, value); }
