@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using DalriRia.NativeControls;
 using DalriRia.UtilityClasses;
 using DalriRia.Views.Cashier;
 using DalriRia.Views.CommanPages;
@@ -75,22 +74,20 @@ namespace DalriRia.Tests
             Do("tap 5000");
             Do("tap ImgPayTM");
             Do("tap BtnDeposit");
-            var gateway = Assert.IsType<PaymentGatewayWebView>(Device.TopPage);
-            var order = (JObject)Server.Data["Orders"].Last();
-            Assert.Equal(5000, (double)order["Amount"]);
-            Assert.Equal("PayTM", (string)order["PaymentGatewayType"]);
+            Assert.IsType<PaymentGatewayWebView>(Device.TopPage);
+            Assert.True(Shows("PayTM: pay 5000 for order ORD1001"));
 
-            var web = gateway.FindByName<HybridWebView>("hybridWebView");
-            web.InvokeAction("TransID|TXN77|" + order["OrderId"] + "|" + order["hash"]);
+            Do("tap Pay");
+            Assert.True(Shows("Label #lblTransMsg \"Payment successful\""));
+            string receipt = Device.Show();
+            Assert.Contains("\": ORD1001\"", receipt);
+            Assert.Contains("\": TXN1001\"", receipt);
+            Assert.Contains("\": 5000\"", receipt);
             Assert.True(Device.WaitFor(() => (double)Player["RealChips"] == 7500.5));
-            web.InvokeAction("success|" + order["OrderId"] + "|TXN77|5000|x|Payment successful");
-            string receipt = Do("show");
-            Assert.Contains("Label #lblTransMsg \"Payment successful\"", receipt);
-            Assert.Contains("\": TXN77\"", receipt);
 
             Do("tap ImgClosePage");
             Assert.Same(cashier, Device.TopPage);
-            Assert.True(Shows("Deposit reference: TXN77"));
+            Assert.True(Shows("Deposit reference: TXN1001"));
             Assert.Contains("Balance: 7,500.5", Device.Show());
             Assert.Equal(7500.5, App.objMainUserViewModel.PlayerChip);
         }
@@ -111,8 +108,8 @@ namespace DalriRia.Tests
             Do("type txtDepositAmount 300");
             Do("tap BtnDeposit");
             var gateway = Assert.IsType<PaymentGatewayWebView>(Device.TopPage);
-            var web = gateway.FindByName<HybridWebView>("hybridWebView");
-            web.InvokeAction("failure|ORD|TXN1|300|x|Payment failed");
+            Assert.True(Shows("PayUMoney: pay 300"));
+            Do("tap Cancel payment");
             Assert.True(Device.WaitFor(() => gateway.FindByName<BoxView>("BoxTransMsg").BackgroundColor.Equals(Color.FromHex("#b64645"))));
             Assert.Equal(2500.5, (double)Player["RealChips"]);
             Do("back");
@@ -147,6 +144,22 @@ namespace DalriRia.Tests
             Assert.Equal(2, Server.Data["WithdrawRequests"].Count());
             Assert.Contains("\"AccountNo\":\"50100234567\"", Calls("SubmitWithdrawRequest").Single());
             Assert.Equal(1500.5, App.objMainUserViewModel.PlayerChip);
+        }
+
+        [Fact]
+        public void EachBankPickerSetsItsOwnValues()
+        {
+            Open();
+            Do("tap WITHDRAW");
+            Do("pick StackLayoutBank State Bank of India");
+            Assert.Contains("Account: 50100234567", Device.Show());
+            Do("tap ImgSelectBank");
+            Do("pick StackLayoutWithdrawBank State Bank of India-Not Verified");
+            Assert.Contains("Account: 30211456789", Device.Show());
+            Do("type txtWithdrawAmount 600");
+            Do("tap BtnWithdraw");
+            Assert.True(Device.WaitFor(() => Calls("GetWithdrawConditions").Length == 1));
+            Assert.Contains("\"BankID\":\"2\"", Calls("GetWithdrawConditions").Single());
         }
 
         [Fact]
@@ -249,7 +262,7 @@ namespace DalriRia.Tests
         }
 
         [Fact]
-        public void BankIsAddedWithItsDocumentAndABigDocumentRefused()
+        public void BankIsAddedWithItsDocumentAndAtOnceInTheWithdrawPickerAndABigDocumentRefused()
         {
             Open();
             Do("tap WITHDRAW");
@@ -271,6 +284,8 @@ namespace DalriRia.Tests
             Assert.Equal("77889900", (string)bank["AccountNumber"]);
             Assert.Equal(Path.GetFileName(picture), (string)bank["DocumentName"]);
             Assert.Contains("\"Document\":\"" + Convert.ToBase64String(new byte[2000]) + "\"", Calls("AddBank").Single());
+            Assert.True(Device.WaitFor(() => Calls("GetAllBanks").Length == 2));
+            Assert.Contains("Account: 77889900", Do("pick StackLayoutWithdrawBank ICICI Bank-Not Verified"));
         }
 
         [Fact]
