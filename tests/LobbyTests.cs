@@ -5,7 +5,6 @@ using DalriRia.ViewModels.Lobby;
 using DalriRia.Views.Career;
 using DalriRia.Views.CommanPages;
 using DalriRia.Views.Lobby;
-using Newtonsoft.Json.Linq;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;

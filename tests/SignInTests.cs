@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using DalriRia;
 using DalriRia.UtilityClasses;
-using Xamarin.Forms;
 using Xunit;
 
 namespace DalriRia.Tests
