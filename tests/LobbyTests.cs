@@ -161,6 +161,18 @@ namespace DalriRia.Tests
         }
 
         [Fact]
+        public void InfoIconShowsTheIconLegendAndABackgroundTapHidesIt()
+        {
+            Assert.DoesNotContain("ICON LEGEND", OpenCashLobby());
+            var screen = Device.Execute("tap BtnLegendInfo");
+            Assert.Contains("\"ICON LEGEND\"", screen);
+            Assert.Contains("\"Bounty\"", screen);
+            Assert.Contains("[Icon_Bounty]", screen);
+
+            Assert.DoesNotContain("ICON LEGEND", Device.Execute("tap MainGrid"));
+        }
+
+        [Fact]
         public void RotateSwitchesListAndGridAndTappingATableHandsItToTheTableTab()
         {
             OpenCashLobby();

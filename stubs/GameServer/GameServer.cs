@@ -724,7 +724,7 @@ namespace DalriRia.StandIns
         }
 
         /// <summary>
-        /// The cash tables the player joined (JOINTBL) and has not closed (CLOSETABLE): {"UserName"} -> {"RingGameTables"}
+        /// The cash tables the player joined (JOINTBL) and has open (no CLOSETABLE, its connection not closed): {"UserName"} -> {"RingGameTables"}
         /// </summary>
         private JToken GetActiveTables(JObject filter)
         {
@@ -812,7 +812,7 @@ namespace DalriRia.StandIns
         }
 
         /// <summary>
-        /// The players who joined it and have not closed it, the seats, the players who stood up and the wait list of each table joined
+        /// The players who joined it and have it open, the seats, the players who stood up and the wait list of each table joined
         /// </summary>
         private class TableState
         {
@@ -1307,9 +1307,17 @@ namespace DalriRia.StandIns
             catch (Exception)
             {
             }
-            lock (connections)
+            lock (Data)
             {
-                connections.Remove(connection);
+                lock (connections)
+                {
+                    connections.Remove(connection);
+                    // the table connection is the join: its player leaves the table when no other connection of his has it open
+                    if (connection.Table != null && !connections.Any(c => c.Table == connection.Table && c.UserEmail == connection.UserEmail))
+                    {
+                        TableOf(connection).Joined.Remove(connection.UserEmail);
+                    }
+                }
             }
             connection.Client.Close();
         }

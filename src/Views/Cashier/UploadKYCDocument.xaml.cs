@@ -26,6 +26,8 @@ namespace DalriRia.Views.Cashier
         public UploadKYCDocument(CashierViewModel cashierViewModel)
         {
             vm = cashierViewModel;
+            // a new popup starts with what it shows: no documents
+            vm.PanDocImageArray = vm.AdharDocImageArray = null;
             BindingContext = vm;
             InitializeComponent();
         }
