@@ -120,7 +120,7 @@ namespace DalriRia.StandIns
                 ["SITOUT"] = (c, f) => Seat(c, "IAMBACKPANEL"),
                 ["BACK"] = (c, f) => Seat(c, "HIDEPANEL"),
                 ["SITBACK"] = (c, f) => Seat(c, "HIDEPANEL"),
-                ["STANDUP"] = (c, f) => LeaveTable(c, true),
+                ["STANDUP"] = StandUp,
                 ["CLOSETABLE"] = (c, f) => LeaveTable(c, false),
                 ["JOINWAITLIST"] = JoinWaitList,
                 ["UNJOINWAITLIST"] = (c, f) => { TableOf(c).WaitList.Remove(c.UserEmail); return "ACTIONPANEL\tJOINWAITLISTPANEL\n"; },
@@ -873,6 +873,19 @@ namespace DalriRia.StandIns
                 table.WaitList.Remove(connection.UserEmail);
             }
             return "ACTIONPANEL\t" + panel + "\n";
+        }
+
+        /// <summary>
+        /// STANDUP\tnick\ttable id: the player stands up and watches; the app joins again on a new connection, and one whose JOINTBL was read first is told (SITBACKPANEL)
+        /// </summary>
+        private string StandUp(Connection connection, string[] fields)
+        {
+            LeaveTable(connection, true);
+            lock (connections)
+            {
+                connections.Where(c => c != connection && c.Table == connection.Table && c.UserEmail == connection.UserEmail).ToList().ForEach(c => c.Send("ACTIONPANEL\tSITBACKPANEL\n"));
+            }
+            return null;
         }
 
         private string LeaveTable(Connection connection, bool watch)
