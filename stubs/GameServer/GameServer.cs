@@ -832,6 +832,14 @@ namespace DalriRia.StandIns
         }
 
         /// <summary>
+        /// The player's other open connections on this connection's table (the caller holds the connections' lock)
+        /// </summary>
+        private IEnumerable<Connection> OtherConnectionsAtTable(Connection connection)
+        {
+            return connections.Where(c => c != connection && c.Table == connection.Table && c.UserEmail == connection.UserEmail);
+        }
+
+        /// <summary>
         /// JOINTBL\tnick\tgame id\ttable id\tmoney\tstake\tmax players\tip\tuser id (cash table), JOINTBL\tnick\ttourney id\ttable id\tip\tip\tuser id (tournament):
         /// joins the table; a cash table seats the player if a seat is free (ACTIONPANEL POSTBBBLINDPANEL) or offers the wait list; one who stood up there watches (SITBACKPANEL)
         /// </summary>
@@ -883,7 +891,7 @@ namespace DalriRia.StandIns
             LeaveTable(connection, true);
             lock (connections)
             {
-                connections.Where(c => c != connection && c.Table == connection.Table && c.UserEmail == connection.UserEmail).ToList().ForEach(c => c.Send("ACTIONPANEL\tSITBACKPANEL\n"));
+                OtherConnectionsAtTable(connection).ToList().ForEach(c => c.Send("ACTIONPANEL\tSITBACKPANEL\n"));
             }
             return null;
         }
@@ -1326,7 +1334,7 @@ namespace DalriRia.StandIns
                 {
                     connections.Remove(connection);
                     // the table connection is the join: its player leaves the table when no other connection of his has it open
-                    if (connection.Table != null && !connections.Any(c => c.Table == connection.Table && c.UserEmail == connection.UserEmail))
+                    if (connection.Table != null && !OtherConnectionsAtTable(connection).Any())
                     {
                         TableOf(connection).Joined.Remove(connection.UserEmail);
                     }
