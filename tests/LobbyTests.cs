@@ -158,6 +158,11 @@ namespace DalriRia.Tests
             Assert.EndsWith("Haifa,Eilat,Galil", Names());
             Device.Execute("tap lblSortBlinds");
             Assert.StartsWith("Galil,Eilat,Haifa,", Names());
+
+            Device.Execute("rotate MainGrid");
+            Device.Execute("tap lblSortBuyIn");
+            var grid = ((NewGameLobby)Lobby.CurrentPage).FindByName<DLToolkit.Forms.Controls.FlowListView>("GameTableList2");
+            Assert.Equal("Private Room,Tel Aviv,Negev,Haifa,Eilat,Galil", string.Join(",", grid.FlowItemsSource.Cast<LobbyList>().Select(t => t.TableName)));
         }
 
         [Fact]

@@ -94,6 +94,8 @@ namespace DalriRia.Tests
             Do("tap IconReset");
             Assert.True(SettingsImplementationChanges.IsMuteAll);
             Assert.Equal("1", SettingsImplementationChanges.MaxVolume);
+            Do("tap Save");
+            Assert.True(SettingsImplementationChanges.IsMuteAll && SettingsImplementationChanges.IsPlayerBet);
         }
 
         [Fact]

@@ -263,6 +263,8 @@ namespace DalriRia.Tests
             var table = Open(TourneyTable(), null);
             var view = table.FindByName<TourneyAddOnRebuyView>("AddOnRebuyView");
             string tail = "\tDalia\t" + table.vm.tableid;
+            bool countedOffMainThread = false;
+            view.PropertyChanged += (s, e) => countedOffMainThread |= e.PropertyName == "TimerCount" && !Xamarin.Forms.Device.MainLoop.IsMainThread;
 
             Push(table, "REBUY\t30\t500\t100\t1000\t2\t0\t0", () => Device.Show().Contains("\"Rebuy\""));
             string screen = Device.Show();
@@ -285,6 +287,7 @@ namespace DalriRia.Tests
             Push(table, "REBUY\t2\t500\t100\t1000\t2\t1\t1", () => Device.Show().Contains("\"Rebuy period is over\""));
             Assert.Contains("#ImgRebuy1 (disabled)", Device.Show());
             Assert.True(Device.WaitFor(() => !view.IsVisible, 4));
+            Assert.False(countedOffMainThread);
         }
 
         [Fact]

@@ -166,7 +166,7 @@ namespace DalriRia.Views.GameTables.SubViews
 
                         tint = TimeSpan.ParseExact(time_span, @"hh\:mm\:ss", CultureInfo.InvariantCulture);
                         _timer.Interval = 1000;
-                        _timer.Elapsed += UpdateTime;
+                        _timer.Elapsed += (sender, e) => Device.BeginInvokeOnMainThread(() => UpdateTime(sender, e));
                         _timer.Start();
                     }
                     catch (Exception e)

@@ -45,7 +45,7 @@ namespace DalriRia.NativeControls
                 string[] lines = (await client.GetStringAsync(url)).Split('\n');
                 var page = new StackLayout();
                 page.Children.Add(new Label { Text = lines[0] });
-                foreach (string[] link in lines.Skip(1).Select(l => l.Split('|')))
+                foreach (string[] link in lines.Skip(1).Select(l => l.Split('|')).Where(l => l.Length > 1))
                 {
                     var tap = new TapGestureRecognizer();
                     tap.Tapped += (s, e) => SubmitPage(link[1]);

@@ -83,6 +83,7 @@ namespace DalriRia.UtilityClasses
 
         /// <summary>
         /// Raises OnCommandReceived with the whole lines received so far, keeps the rest for the next read
+        /// (all of it while nothing listens yet, as receiving starts before the caller subscribes)
         /// </summary>
         /// <param name="args"></param>
         private void Received(SocketAsyncEventArgs args)
@@ -96,7 +97,7 @@ namespace DalriRia.UtilityClasses
                     pending.Append(chars);
                     string text = pending.ToString();
                     int end = text.LastIndexOf('\n');
-                    if (end >= 0)
+                    if (end >= 0 && OnCommandReceived != null)
                     {
                         pending.Remove(0, end + 1);
                         OnCommandReceived?.Invoke(text.Substring(0, end + 1));

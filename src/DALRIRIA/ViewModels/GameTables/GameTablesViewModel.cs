@@ -43,8 +43,8 @@ namespace DalriRia.ViewModels.GameTables
 			{
 				if (objAsyncSocketClient != null)
 				{
-					objAsyncSocketClient.ObjSocket.Disconnect(false);
-					objAsyncSocketClient.ObjSocket.Close();
+					objAsyncSocketClient.ObjSocket?.Disconnect(false);
+					objAsyncSocketClient.ObjSocket?.Close();
 					objAsyncSocketClient.ObjSocket = null;
 					objAsyncSocketClient.Connected = false;
 					objAsyncSocketClient.OnCommandReceived -= async (obj) => await ObjAsyncSocketClient_CommandReceivedAsync(obj);
@@ -54,8 +54,9 @@ namespace DalriRia.ViewModels.GameTables
 				}
 				this.TokenSource.Cancel();
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				ModCommon.TraceLog("Error GameTables-CloseSocketConnection " + ex.Message);
 			}
 		}
 

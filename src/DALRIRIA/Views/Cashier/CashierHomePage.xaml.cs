@@ -389,7 +389,7 @@ namespace DalriRia.Views.Cashier
                     }
                 }
 
-                if (PopupNavigation.Instance.PopupStack.Last().ToString().Contains("CashierHomePage"))
+                if (PopupNavigation.Instance.PopupStack.Count > 0 && PopupNavigation.Instance.PopupStack.Last().ToString().Contains("CashierHomePage"))
                 {
                     if (WithdrawReceiptView.IsVisible)
                     {

@@ -38,6 +38,7 @@ namespace DalriRia.Views.Lobby
             }
             catch (Exception ex)
             {
+                ModCommon.TraceLog("Error NewGameLobby-NewGameLobby " + ex.Message);
             }
         }
 

@@ -113,6 +113,8 @@ namespace DalriRia.Views.Lobby
                     }
                     catch (Exception exp)
                     {
+                        vm.IsBusy = false;
+                        IsTapped = false;
                         ModCommon.TraceLog("Error Lobby-ProtectedBtnClicked " + exp.Message);
                     }
 
@@ -400,17 +402,16 @@ namespace DalriRia.Views.Lobby
                 if (isBuyInAscDscClicked == false)
                 {
                     isBuyInAscDscClicked = true;
-                    GameTableList.ItemsSource = null;
-                    GameTableList.ItemsSource = ObjLobbyTables
+                    ObjLobbyTables.RingGameTables = ObjLobbyTables
                         .RingGameTables.OrderBy(x => Convert.ToDouble(x.Max_Limit)).ToList();
                 }
                 else
                 {
                     isBuyInAscDscClicked = false;
-                    GameTableList.ItemsSource = null;
-                    GameTableList.ItemsSource = ObjLobbyTables
+                    ObjLobbyTables.RingGameTables = ObjLobbyTables
                         .RingGameTables.OrderByDescending(x => Convert.ToDouble(x.Max_Limit)).ToList();
                 }
+                SetDataToList();
             }
             catch (Exception) { }
         }
@@ -422,17 +423,16 @@ namespace DalriRia.Views.Lobby
                 if (isBlindsAscDscClicked == false)
                 {
                     isBlindsAscDscClicked = true;
-                    GameTableList.ItemsSource = null;
-                    GameTableList.ItemsSource = ObjLobbyTables
+                    ObjLobbyTables.RingGameTables = ObjLobbyTables
                         .RingGameTables.OrderBy(x => Convert.ToDouble(x.BigBlind)).ToList();
                 }
                 else
                 {
                     isBlindsAscDscClicked = false;
-                    GameTableList.ItemsSource = null;
-                    GameTableList.ItemsSource = ObjLobbyTables
+                    ObjLobbyTables.RingGameTables = ObjLobbyTables
                         .RingGameTables.OrderByDescending(x => Convert.ToDouble(x.BigBlind)).ToList();
                 }
+                SetDataToList();
             }
             catch (Exception) { }
         }

@@ -319,15 +319,18 @@ namespace DalriRia.Views.Profile
 
         }
 
-        public void OnReset(object sender, EventArgs args)
+        public async void OnReset(object sender, EventArgs args)
         {
             try
             {
                 vm.lblVolume = "1";
                 vm.IsMuteAll = true;
+                RB_MuteImage.Opacity = 1;
+                RB_MuteImage1.Opacity = 0;
 
-                vm.ShowSoundList();
+                await vm.ShowSoundList();
                 SoundList.ItemsSource = vm.SoundList;
+                allSoundType = vm.SoundList;
                 SaveSoundSetting();
                 UtilityClasses.CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgSoundSettingResetSucc").ToString());
             }
