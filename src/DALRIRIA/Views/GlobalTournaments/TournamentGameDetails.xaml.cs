@@ -1,147 +1,220 @@
-using DalriRia.UtilityClasses;
-using DalriRia.Models;
-using Rg.Plugins.Popup.Pages;
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Microsoft.Win32.SafeHandles;
 using Rg.Plugins.Popup.Services;
-using DalriRia.NativeControls;
+using TouchEffect.EventArgs;
+using System.Threading.Tasks;
+using DalriRia.UtilityClasses;
+using DalriRia.ViewModels;
+using DalriRia.ViewModels.Tournament;
+using DalriRia.Views.Lobby;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace DalriRia.Views.GlobalTournaments
 {
-    public partial class TournamentGameDetails : ContentPage
+    public partial class TournamentGameDetails : ContentPage, IDisposable
     {
-        #region LoadDataTemplate
+        TournamentViewModel tvm;
+        bool IsTapped;
+        bool IsTimerRunning;
+        System.Timers.Timer TournamentLobbyRefreshTimer;
+        SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
+        bool disposed;
 
-        private RippleViewCell LoadDataTemplate()
+        /// <summary>
+        /// The lobby of a tournament, as the lobbies open it (tournament id, from the lobby, its password)
+        /// </summary>
+        public TournamentGameDetails(object TourID, bool IsFromLobby, string Password)
         {
-            #region Grid Template Onload
+            tvm = new TournamentViewModel(Convert.ToInt32(TourID));
+            BindingContext = tvm;
+            InitializeComponent();
+            FlowDirection = Localization.Current.FlowDirection;
+            TablesList.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            PlayersList.ItemTemplate = new DataTemplate(new TournamentPlayerTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
+        }
 
-            var imgRunningTourney = new Image()
-            {
-                Source = "RunningTurney",
-                HorizontalOptions = LayoutOptions.End,
-                VerticalOptions = LayoutOptions.Start,
-                WidthRequest=AnimationCLS.Radiobtn1Width,
-                HeightRequest=AnimationCLS.Radiobtn1Height
-            };
-            imgRunningTourney.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsPlayerSeated"));
+        private sealed partial class TournamentPlayerTemplate
+        {
+            internal object[] parentValues;
+        }
 
-            var lblTableId = new Label()
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            try
             {
-                FontSize=App.DefaultFontSize10,
-                TextColor = Color.White,
-                VerticalTextAlignment = TextAlignment.Center,
-                HorizontalTextAlignment = TextAlignment.Center,
-                Margin = new Thickness(3, 0, 0, 5)
-            };
-            lblTableId.SetBinding(Label.TextProperty, new Binding("TableID"));
-
-            var lblCount = new Label()
-            {
-                FontSize=App.DefaultFontSize14,
-                TextColor = Color.White,
-                VerticalTextAlignment = TextAlignment.Center,
-                HorizontalTextAlignment = TextAlignment.Start,
-                Margin = new Thickness(4, 0, 0, 0)
-            };
-            lblCount.SetBinding(Label.TextProperty, new Binding("Cnt"));
-
-            var lblChips = new Label()
-            {
-                FontSize=App.DefaultFontSize14,
-                TextColor = Color.White,
-                VerticalTextAlignment = TextAlignment.Center,
-                HorizontalTextAlignment = TextAlignment.Start,
-                Margin = new Thickness(4, 2, 0, -2),
-                LineBreakMode=LineBreakMode.NoWrap
-            };
-            lblChips.SetBinding(Label.TextProperty, new Binding("TTChips"));
-
-            var lblCurrentLevel = new Label()
-            {
-                FontSize=App.DefaultFontSize14,
-                TextColor = Color.White,
-                VerticalTextAlignment = TextAlignment.Center,
-                HorizontalTextAlignment = TextAlignment.Start,
-                Margin = new Thickness(4, -2, 0, 2),
-                LineBreakMode=LineBreakMode.NoWrap
-            };
-            lblCurrentLevel.SetBinding(Label.TextProperty, new Binding("CurrentLevel"));
-
-            var grid = new Grid()
-            {
-                ColumnSpacing = 0,
-                RowSpacing = 0,
-                Padding = new Thickness(0),
-                BackgroundColor = Color.FromHex("#212121"),
-                Margin = new Thickness(0, 4, 0, 4),
-                ColumnDefinitions =
+                await tvm.GetTournamentLobby();
+                if (TournamentLobbyRefreshTimer == null)
                 {
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("2*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("25*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("8*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("8*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("25*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("20*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("5*")},
-                    new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("2*")}
-                },
-                RowDefinitions =
-                {
-                    new RowDefinition {Height=AnimationCLS.RowHeight70PX},
-                    new RowDefinition {Height=AnimationCLS.RowHeight70PX}
-                },
-
-                Children =
-                {
-                    {new Image()
+                    IsTimerRunning = true;
+                    TournamentLobbyRefreshTimer = new System.Timers.Timer(5000);
+                    TournamentLobbyRefreshTimer.Elapsed += (s, e) => Device.BeginInvokeOnMainThread(async () =>
                     {
-                        Source = "Tournamenttable",
-                        HorizontalOptions = LayoutOptions.CenterAndExpand,
-                        VerticalOptions = LayoutOptions.CenterAndExpand
-                    }, 1, 2, 0, 2},
-                    {imgRunningTourney, 1, 2, 0, 2},
-                    {lblTableId, 1, 2, 0, 2},
-                   {new Image()
-                    {
-                           Source = "ProfileTourney",
-                           HeightRequest=AnimationCLS.TUserIconHeight,
-                           WidthRequest=AnimationCLS.TUserIconWidth,
-                           HorizontalOptions=LayoutOptions.StartAndExpand,
-                           VerticalOptions=LayoutOptions.CenterAndExpand
-                    }, 2, 3, 0, 2},
-                    {lblCount, 3, 5, 0, 2},
-                    {new Image()
-                    {
-                        Source = "chip",
-                        HeightRequest = AnimationCLS.CommonIconHeight,
-                        WidthRequest = AnimationCLS.CommonIconWidth,
-                        HorizontalOptions = LayoutOptions.CenterAndExpand,
-                        VerticalOptions = LayoutOptions.CenterAndExpand,
-                        Margin = new Thickness(0, 2, 0, -2)
-                    }, 5, 0},
-                    {lblChips, 6, 8, 0, 1},
-                    {lblCurrentLevel, 5, 8, 1, 2},
-                    {new Image()
-                    {
-                        VerticalOptions = LayoutOptions.Center,
-                        HorizontalOptions = LayoutOptions.Center,
-                        Source = "IconrightArrow",
-                        HeightRequest = AnimationCLS.RArrowHeight,
-                        WidthRequest = AnimationCLS.RArrowWidth
-                    }, 8, 9, 0, 2}
+                        if (IsTimerRunning)
+                        {
+                            await tvm.GetTournamentLobby();
+                        }
+                    });
+                    TournamentLobbyRefreshTimer.Start();
                 }
-            };
-
-            #endregion
-
-            RippleViewCell t = new RippleViewCell
+            }
+            catch (Exception ex)
             {
-                View = grid
-            };
+                ModCommon.TraceLog("Error TournamentGameDetails-OnAppearing " + ex.Message);
+            }
+        }
 
-            return t;
+        /// <summary>
+        /// Ticks already queued do not reload the lobby once it is left
+        /// </summary>
+        void StopTournamentTimer()
+        {
+            IsTimerRunning = false;
+        }
+
+        async void OnTableTapped(object sender, ItemTappedEventArgs e)
+        {
+            try
+            {
+                if (e.Item != null && !IsTapped)
+                {
+                    IsTapped = true;
+                    tvm.IsEnableButton = false;
+                    await OpenGameTable(e.Item);
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TournamentGameDetails-OnTableTapped " + ex.Message);
+            }
+        }
+
+        async void OnBtnRegister(VisualElement sender, TouchCompletedEventArgs args)
+        {
+            var page = new TournamentRegistration { tournamentInfo = tvm.TourneyInfo };
+            page.TournyRegisterCommand += RefreshLobby;
+            await PopupNavigation.Instance.PushAsync(page);
+        }
+
+        async void OnBtnUnregister(VisualElement sender, TouchCompletedEventArgs args)
+        {
+            var page = new UnregisterTournament(tvm.TourID);
+            page.TournyRegisterCommand += RefreshLobby;
+            await PopupNavigation.Instance.PushAsync(page);
+        }
+
+        async void OnBtnBountyInfo(VisualElement sender, TouchCompletedEventArgs args)
+        {
+            await PopupNavigation.Instance.PushAsync(new BountyTournamentInfo(tvm.TourID));
+        }
+
+        void RefreshLobby()
+        {
+            Device.BeginInvokeOnMainThread(async () => await tvm.GetTournamentLobby());
+        }
+
+        async void OnBtnClose(object sender, EventArgs args)
+        {
+            await Navigation.PopModalAsync();
+        }
+
+        public async Task OpenGameTable(dynamic TableData)
+        {
+            try
+            {
+                if (SetOpenTableLimit(TableData.Tournamentid.ToString() + "-" + TableData.tableid.ToString()))
+                {
+                    await this.Navigation.PopModalAsync();
+                    ModCommon.ImplemultiTable.NotifyMultiGameTableControl(TableData);
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        IsTapped = false;
+                    });
+                    tvm.IsEnableButton = true;
+                }
+                else
+                {
+                    IsTapped = false;
+                    tvm.IsEnableButton = true;
+                    await ModCommon.ClosePopupPage();
+                    CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgYouPay")?.ToString() + ModCommon.MaxTableOpenCount.ToString() + App.translateExtension.TranslateTextValue("toastMsgTableAtFirst")?.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TourneyGameLobby-GetProtectedCommand " + ex.Message.ToString());
+            }
+        }
+
+        public bool SetOpenTableLimit(string TableId)
+        {
+            try
+            {
+                if (ModCommon.ActiveGameList.ContainsKey(TableId))
+                {
+                    return true;
+                }
+                else
+                {
+                    if (ModCommon.ActiveGameList.Count >= ModCommon.MaxTableOpenCount)
+                    {
+                        return false;
+                    }
+                    else
+                    {
+                        return true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit", ex.Message, ex.StackTrace));
+            }
+
+            return true;
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            StopTournamentTimer();
+            if (TournamentLobbyRefreshTimer != null)
+            {
+                TournamentLobbyRefreshTimer.Stop();
+                TournamentLobbyRefreshTimer.ReleaseMemory();
+                TournamentLobbyRefreshTimer = null;
+            }
+        }
+
+        #region Overrride Methods to Release Memory
+        /// <summary>
+        /// Release not only managed resources but also Unmanaged resources used.
+        /// </summary>
+        ~TournamentGameDetails()
+        {
+            Dispose();
+        }
+        //Public implementation of IDisposable class to free memory manually.
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        //your clean up code goes in this method.
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposed)
+                return;
+
+            if (disposing)
+            {
+                handle.Dispose();
+            }
+
+            disposed = true;
         }
         #endregion
     }
