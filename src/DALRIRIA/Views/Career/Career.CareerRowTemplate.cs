@@ -7,7 +7,7 @@ namespace DalriRia.Views.Career
 {
     public partial class Career
     {
-        private sealed partial class vw
+        private sealed partial class CareerRowTemplate
         {
             internal object LoadDataTemplate()
             {

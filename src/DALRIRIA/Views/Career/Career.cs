@@ -24,7 +24,7 @@ namespace DalriRia.Views.Career
             BindingContext = vm;
             InitializeComponent();
             lblDateRange.Text = StartDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + " - " + EndDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
-            LobbyGameHandList.ItemTemplate = new DataTemplate(new vw { parentValues = new object[] { this } }.LoadDataTemplate);
+            LobbyGameHandList.ItemTemplate = new DataTemplate(new CareerRowTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             CareerMenu.ClubItemClicked += OnClubTap;
         }
 
@@ -38,7 +38,7 @@ namespace DalriRia.Views.Career
             await PopupNavigation.Instance.PushAsync(new CareerNotice());
         }
 
-        private sealed partial class vw
+        private sealed partial class CareerRowTemplate
         {
             internal object[] parentValues;
         }

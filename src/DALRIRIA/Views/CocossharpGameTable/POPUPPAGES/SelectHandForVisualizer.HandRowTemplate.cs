@@ -25,7 +25,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
         {
         }
 
-        private sealed partial class ru
+        private sealed partial class HandRowTemplate
         {
             internal SelectHandForVisualizer root;
 

@@ -1094,7 +1094,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                 HorizontalOptions = LayoutOptions.Start,
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(new ru { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new HandRowTemplate { root = this }.LoadDataTemplate)
             };
             HandDetailList.ItemTapped += Handle_ItemTapped;
             gridContent.Children.Add(HandDetailList, 1, 5, 5, 6);
