@@ -44,7 +44,7 @@ namespace DalriRia.Tests
         [Fact]
         public void SettingsMenuListsItsRowsAndEachRowOpensItsPopup()
         {
-            var screen = Do("tap Settings");
+            Do("tap Settings");
             Assert.Equal(9, ((SettingPopup)Top).FindByName<ListView>("SettingsMenu").ItemsSource.Cast<object>().Count());
             foreach (var row in new[] { ("General Settings", typeof(GeneralSettingPopupPage)), ("Sound Settings", typeof(SoundSettingPopupPage)), ("Theme Settings", typeof(ThemeSettingPopupPage)),
                 ("Game Settings", typeof(GameSettingPopupPage)), ("Chat Settings", typeof(ChatSettingPopup)), ("Password", typeof(Changepassword)), ("Language", typeof(LanguagePopup)),

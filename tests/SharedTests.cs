@@ -15,7 +15,7 @@ namespace DalriRia.Tests
         public void UsedKeysTranslateInEveryFormTheCodeUses()
         {
             Assert.Equal("Coming soon", App.translateExtension.TranslateTextValue("toastMsgComingSoon"));
-            Assert.Equal("General Settings", (string)((IMarkupExtension)new TranslateExtension { Text = "lblGnrlSettHeader" }).ProvideValue(null));
+            Assert.Equal("General Settings", (string)new TranslateExtension { Text = "lblGnrlSettHeader" }.ProvideValue(null));
             Assert.Equal("noSuchKey", App.translateExtension.TranslateTextValue("noSuchKey"));
         }
     }

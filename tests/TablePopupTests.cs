@@ -116,7 +116,7 @@ namespace DalriRia.Tests
 
             Device.Execute("tap 5001");
 
-            var replayer = Assert.IsType<HandVisualizer>(Top);
+            Assert.IsType<HandVisualizer>(Top);
             screen = Device.Show();
             Assert.Contains("Hand 5001", screen);
             Assert.Contains("Hand 5002", screen);

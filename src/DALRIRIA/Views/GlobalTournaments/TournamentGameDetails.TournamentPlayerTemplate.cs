@@ -44,10 +44,10 @@ namespace DalriRia.Views.GlobalTournaments
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(38, GridUnitType.Star) });
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(44, GridUnitType.Star) });
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                grid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)AnimationCLS.RowHeight70PX });
-                grid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)AnimationCLS.RowHeight40PX });
-                grid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)AnimationCLS.RowHeight40PX });
-                grid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)AnimationCLS.RowHeight12PX });
+                grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.RowHeight70PX });
+                grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.RowHeight40PX });
+                grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.RowHeight40PX });
+                grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.RowHeight12PX });
 
                 Grid.SetRow(avatarBackground, 0);
                 Grid.SetRowSpan(avatarBackground, 4);

@@ -26,7 +26,7 @@ namespace DalriRia.Views.GlobalTournaments
 		{
 			string Translate(string key)
 			{
-				return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+				return (string)new TranslateExtension { Text = key }.ProvideValue(null);
 			}
 
 			void AddTap(View view, EventHandler handler)

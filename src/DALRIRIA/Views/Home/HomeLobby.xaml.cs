@@ -374,8 +374,7 @@ namespace DalriRia.Views.Home
 
         internal Animation GiftAnimation()
         {
-            Animation ani = new Animation();
-            return ani;
+            return new Animation();
         }
 
         private void OnNickname_Tapped(object sender, EventArgs e)

@@ -94,7 +94,7 @@ namespace DalriRia.Views.Profile
             lblGnrlSettHeader.SetDynamicResource(Label.StyleProperty, "CommonLabelColor");
             lblGnrlSettHeader.HorizontalOptions = LayoutOptions.CenterAndExpand;
             lblGnrlSettHeader.VerticalOptions = LayoutOptions.Center;
-            lblGnrlSettHeader.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblGnrlSettHeader" }).ProvideValue(null);
+            lblGnrlSettHeader.Text = (string)new TranslateExtension { Text = "lblGnrlSettHeader" }.ProvideValue(null);
             lblGnrlSettHeader.FontSize = App.DefaultFontSize20;
 
             SampleCustomAlerCollectionLayout.Children.Add(lblGnrlSettHeader);
@@ -189,7 +189,7 @@ namespace DalriRia.Views.Profile
 
             lbllogout = new Label()
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lbllogout" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lbllogout" }.ProvideValue(null),
                 FontSize = App.DefaultFontSize15,
             };
             lbllogout.SetValue(Grid.RowProperty, 0);
@@ -238,7 +238,7 @@ namespace DalriRia.Views.Profile
 
             lblExit = new Label()
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lbllogoutconsider" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lbllogoutconsider" }.ProvideValue(null),
                 FontSize = App.DefaultFontSize14,
             };
             lblExit.SetValue(Grid.RowProperty, 1);
@@ -328,7 +328,7 @@ namespace DalriRia.Views.Profile
 
             lblPopuppg = new Label()
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblPopuppg" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lblPopuppg" }.ProvideValue(null),
                 FontSize = App.DefaultFontSize14,
             };
             lblPopuppg.SetValue(Grid.RowProperty, 0);
@@ -382,7 +382,7 @@ namespace DalriRia.Views.Profile
 
             lblEnblspsrlnk = new Label()
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblEnblspsrlnk" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lblEnblspsrlnk" }.ProvideValue(null),
                 FontSize = App.DefaultFontSize14,
             };
             lblEnblspsrlnk.SetValue(Grid.RowProperty, 1);
@@ -435,7 +435,7 @@ namespace DalriRia.Views.Profile
 
             lblBlkInvite = new Label()
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "lblBlkInvite" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "lblBlkInvite" }.ProvideValue(null),
                 FontSize = App.DefaultFontSize14,
             };
             lblBlkInvite.SetValue(Grid.RowProperty, 2);
@@ -477,7 +477,7 @@ namespace DalriRia.Views.Profile
             LblBack.SetValue(WidthRequestProperty, AnimationCLS.BtnBlankWidth);
             LblBack.SetValue(HeightRequestProperty, AnimationCLS.BtnBlankHeight);
             LblBack.SetValue(SubmitImage.LabelFontSizeProperty, "15");
-            LblBack.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "LblBack" }).ProvideValue(null);
+            LblBack.LabelText = (string)new TranslateExtension { Text = "LblBack" }.ProvideValue(null);
             LblBack.SetValue(SubmitImage.RegularScaleProperty, 1.0);
             LblBack.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             LblBack.Completed += CancelHandle_TouchCompleted;
@@ -492,7 +492,7 @@ namespace DalriRia.Views.Profile
             lblSaveButton.SetValue(WidthRequestProperty, AnimationCLS.BtnBlankWidth);
             lblSaveButton.SetValue(HeightRequestProperty, AnimationCLS.BtnBlankHeight);
             lblSaveButton.SetValue(SubmitImage.LabelFontSizeProperty, "15");
-            lblSaveButton.LabelText = (string)((IMarkupExtension)new TranslateExtension { Text = "lblSaveButton" }).ProvideValue(null);
+            lblSaveButton.LabelText = (string)new TranslateExtension { Text = "lblSaveButton" }.ProvideValue(null);
             lblSaveButton.SetValue(SubmitImage.RegularScaleProperty, 1.0);
             lblSaveButton.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             lblSaveButton.Completed += Handle_TouchCompleted;

@@ -28,7 +28,7 @@ namespace DalriRia.Views.Profile
 
         private static string Translate(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         private void InitializeComponent()

@@ -167,7 +167,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
             }
 
             string Translate(string key) =>
-                (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+                (string)new TranslateExtension { Text = key }.ProvideValue(null);
 
             var profileImageConverter = new ProfileImageFromURL();
             Resources = new ResourceDictionary();
