@@ -219,7 +219,7 @@ namespace DalriRia.ViewModels.Profile
         public double MinVolume { get; set; }
         public double MaxV { get; set; }
         public bool LoginStatus { get; set; }
-        public bool MuckPostBlindS { get; set; }
+        public bool AutoPostBlindS { get; set; }
         public bool MuckBlindS { get; set; }
         public bool IsAllIn { get; set; }
         #endregion

@@ -88,8 +88,8 @@ namespace DalriRia.Views.Profile
         {
             try
             {
-                var message = await vm.ShowChangeCount();
-                vm.ShowCostMessage = message.CostMessage;
+                var changeCount = await vm.ShowChangeCount();
+                vm.ShowCostMessage = changeCount.CostMessage;
             }
             catch (Exception ex)
             {

@@ -37,7 +37,7 @@ namespace DalriRia.Views.Profile
             BindingContext = vm;
             InitializeComponent();
             FlowDirection = Localization.Current.FlowDirection;
-            var scaleAnimation = new ScaleAnimation
+            this.Animation = new ScaleAnimation
             {
                 PositionIn = Rg.Plugins.Popup.Enums.MoveAnimationOptions.Right,
                 PositionOut = Rg.Plugins.Popup.Enums.MoveAnimationOptions.Left,
@@ -49,7 +49,6 @@ namespace DalriRia.Views.Profile
                 EasingOut = Easing.SinIn,
                 HasBackgroundAnimation = true
             };
-            this.Animation = scaleAnimation;
 
         }
 
@@ -171,8 +170,8 @@ namespace DalriRia.Views.Profile
             var resetIcon = new Image
             {
                 Source = "IconReset",
-                WidthRequest = 30,
-                HeightRequest = 30,
+                WidthRequest = AnimationCLS.CommonIconWidth,
+                HeightRequest = AnimationCLS.CommonIconHeight,
                 HorizontalOptions = LayoutOptions.EndAndExpand,
                 VerticalOptions = LayoutOptions.Center
             };

@@ -58,13 +58,13 @@ namespace DalriRia.Views.Profile
             }
         }
         #region nativeCheckbox
-        void OnDisableEmo(string arg1, bool arg2)
+        void OnDisableEmo(string checkId, bool isChecked)
         {
             try
             {
-                if (arg1 == "DisableEmo")
+                if (checkId == "DisableEmo")
                 {
-                    vm.DisableEmo = arg2;
+                    vm.DisableEmo = isChecked;
                 }
                 HideAllSlides(null, EventArgs.Empty);
             }
@@ -175,14 +175,14 @@ namespace DalriRia.Views.Profile
                     vm.ChatFontSizeText = SettingsImplementationChanges.Lang == "he" ? "גָדוֹל" : "Large";
                 }
 
-                HideRakeSlide();
+                HideFontSizeSlide();
             }
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error ChatSettingPopup FontSizeCommand " + ex.Message.ToString() + ex.StackTrace);
             }
         }
-        void HideRakeSlide()
+        void HideFontSizeSlide()
         {
             FontSizeSLide.IsVisible = false;
         }

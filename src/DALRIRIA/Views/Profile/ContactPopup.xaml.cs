@@ -16,8 +16,7 @@ namespace DalriRia.Views.Profile
             InitializeComponent();
             FlowDirection = Localization.Current.FlowDirection;
             lblVersionNumber.Text = "V " + ModCommon.CurrentVersion;
-            string detail = "Height= " + App.DisplayScreenHeight + " Width= " + App.DisplayScreenWidth + " Density= " + App.DSF + " ScaleX= " + App.DisplayScaleX + " ScaleY= " + App.DisplayScaleY + " BarHeight= " + App.BarHeight;
-            ModCommon.TraceLog(detail);
+            ModCommon.TraceLog("Height= " + App.DisplayScreenHeight + " Width= " + App.DisplayScreenWidth + " Density= " + App.DSF + " ScaleX= " + App.DisplayScaleX + " ScaleY= " + App.DisplayScaleY + " BarHeight= " + App.BarHeight);
         }
         
         void OnBtnClosePopup(object sender, EventArgs args)

@@ -15,12 +15,12 @@ namespace DalriRia.Views.Profile
     public partial class DetailedFeedbackMessage : PopupPage
     {
         ProfilePageViewModel vm = new ProfilePageViewModel();
-        public DetailedFeedbackMessage(dynamic obj)
+        public DetailedFeedbackMessage(dynamic feedback)
         {
             BindingContext = vm;
             InitializeComponent();
-            vm.FeedbackType = obj.FeedbackTypeDetail;
-            vm.FeedbackMessage = obj.Message;
+            vm.FeedbackType = feedback.FeedbackTypeDetail;
+            vm.FeedbackMessage = feedback.Message;
         }
         void OnBtnClosePopup(object sender, EventArgs args)
         {

@@ -51,14 +51,14 @@ namespace DalriRia.Views.Profile
         /// List item Tap
         /// </summary>
         /// <param name="sender"></param>
-        /// <param name="g"></param>
-        void OnItemTapFeedBack(object sender, ItemTappedEventArgs g)
+        /// <param name="e"></param>
+        void OnItemTapFeedBack(object sender, ItemTappedEventArgs e)
         {
            try
             {
-                if (g.Item == null) { return; }
+                if (e.Item == null) { return; }
 
-                OnFeedbackTap(g.Item);
+                OnFeedbackTap(e.Item);
 
             }
             catch(Exception ex)
@@ -66,14 +66,14 @@ namespace DalriRia.Views.Profile
 
             }
         }
-        public async void OnFeedbackTap(object TempObj)
+        public async void OnFeedbackTap(object feedback)
         {
             try
             {
                 if (!IsClicked)
                 {
                     IsClicked = true;
-                    await PopupNavigation.Instance.PushAsync(new DetailedFeedbackMessage((dynamic)TempObj));
+                    await PopupNavigation.Instance.PushAsync(new DetailedFeedbackMessage((dynamic)feedback));
                     IsClicked = false;
 
                 }

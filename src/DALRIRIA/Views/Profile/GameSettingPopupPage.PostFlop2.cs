@@ -49,14 +49,14 @@ namespace DalriRia.Views.Profile
                         lbelPostFlop2.IsVisible = true;
                     }
                 }
-                HideRakeSlide6();
+                HidePostFSlide2();
             }
             catch (Exception EX)
             {
                 ModCommon.TraceLog("Error Gamesetting-PostCommand2 " + EX.Message.ToString());
             }
         }
-        private void HideRakeSlide6()
+        private void HidePostFSlide2()
         {
             PostFSlide2.IsVisible = false;
         }

@@ -49,7 +49,7 @@ namespace DalriRia.Views.Profile
                         lbelPostFlop3.IsVisible = true;
                     }
                 }
-                HideRakeSlide7();
+                HidePostFSlide3();
             }
             catch (Exception ex)
             {
@@ -57,7 +57,7 @@ namespace DalriRia.Views.Profile
             }
 
         }
-        void HideRakeSlide7()
+        void HidePostFSlide3()
         {
             PostFSlide3.IsVisible = false;
         }

@@ -46,7 +46,7 @@ namespace DalriRia.Views.Profile
 					}
 				}
 
-				HideRakeSlide8();
+				HidePostFSlide4();
 			}
 			catch (Exception ex)
 			{
@@ -54,7 +54,7 @@ namespace DalriRia.Views.Profile
 			}
 		}
 
-		private void HideRakeSlide8()
+		private void HidePostFSlide4()
 		{
 			this.PostFSlide4.IsVisible = false;
 		}
@@ -108,8 +108,7 @@ namespace DalriRia.Views.Profile
 		{
 			try
 			{
-				int intPostFlop4Slider = Convert.ToInt32(args.NewValue);
-				vm.lblPostFlop4 = intPostFlop4Slider.ToString();
+				vm.lblPostFlop4 = Convert.ToInt32(args.NewValue).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -121,8 +120,7 @@ namespace DalriRia.Views.Profile
 		{
 			try
 			{
-				int intPostFlop3Slider = Convert.ToInt32(args.NewValue);
-				vm.lblPostFlop3 = intPostFlop3Slider.ToString();
+				vm.lblPostFlop3 = Convert.ToInt32(args.NewValue).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -134,8 +132,7 @@ namespace DalriRia.Views.Profile
 		{
 			try
 			{
-				int intPostFlop2Slider = Convert.ToInt32(args.NewValue);
-				vm.lblPostFlop2 = intPostFlop2Slider.ToString();
+				vm.lblPostFlop2 = Convert.ToInt32(args.NewValue).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -147,8 +144,7 @@ namespace DalriRia.Views.Profile
 		{
 			try
 			{
-				int intPostFlop1Slider = Convert.ToInt32(args.NewValue);
-				vm.lblPostFlop1 = intPostFlop1Slider.ToString();
+				vm.lblPostFlop1 = Convert.ToInt32(args.NewValue).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -156,12 +152,11 @@ namespace DalriRia.Views.Profile
 			}
 		}
 
-		private void BigBlind4SliderOnUpperValueChanged(object sender, ValueChangedEventArgs args4)
+		private void BigBlind4SliderOnUpperValueChanged(object sender, ValueChangedEventArgs args)
 		{
 			try
 			{
-				int intBigBlind4Slider = Convert.ToInt32(args4.NewValue);
-				vm.lblBigBlind4 = intBigBlind4Slider.ToString();
+				vm.lblBigBlind4 = Convert.ToInt32(args.NewValue).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -170,12 +165,11 @@ namespace DalriRia.Views.Profile
 		}
 
 
-		private void BigBlind3SliderValueChanged(object sender, ValueChangedEventArgs args3)
+		private void BigBlind3SliderValueChanged(object sender, ValueChangedEventArgs args)
 		{
 			try
 			{
-				BigBlind3Slider = Convert.ToInt32(args3.NewValue);
-				vm.lblBigBlind3 = BigBlind3Slider.ToString();
+				vm.lblBigBlind3 = Convert.ToInt32(args.NewValue).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -183,12 +177,11 @@ namespace DalriRia.Views.Profile
 			}
 		}
 
-		private void BigBlind2SliderValueChanged(object sender, ValueChangedEventArgs args2)
+		private void BigBlind2SliderValueChanged(object sender, ValueChangedEventArgs args)
 		{
 			try
 			{
-				BigBlindSlider2 = Convert.ToInt32(args2.NewValue);
-				vm.lblBigBlind2 = BigBlindSlider2.ToString();
+				vm.lblBigBlind2 = Convert.ToInt32(args.NewValue).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -197,12 +190,11 @@ namespace DalriRia.Views.Profile
 		}
 
 
-		private void BigBlind1SliderOnUpperValueChanged(object sender, ValueChangedEventArgs args1)
+		private void BigBlind1SliderOnUpperValueChanged(object sender, ValueChangedEventArgs args)
 		{
 			try
 			{
-				int intBigBlind1Slider = Convert.ToInt32(args1.NewValue);
-				vm.lblBigBlind1 = intBigBlind1Slider.ToString();
+				vm.lblBigBlind1 = Convert.ToInt32(args.NewValue).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -211,11 +203,11 @@ namespace DalriRia.Views.Profile
 		}
 
 
-		public void SetMinMaxBlinds(string MaxVolume)
+		public void SetMinMaxBlinds(string minMaxBlinds)
 		{
 			try
 			{
-				string[] stringArray = MaxVolume.Split('/');
+				string[] stringArray = minMaxBlinds.Split('/');
 				vm.MinVolume = Convert.ToDouble(stringArray[0].ToString());
 				vm.MaxV = Convert.ToDouble(stringArray[1].ToString());
 			}
@@ -294,7 +286,7 @@ namespace DalriRia.Views.Profile
 			{
 				DalriRia.UtilityClasses.SettingsImplementationChanges.APPLOGINSTATUS = vm.LoginStatus;
 				DalriRia.UtilityClasses.SettingsImplementationChanges.DefaultCreditSit = vm.DefaultCreditForSit;
-				DalriRia.UtilityClasses.SettingsImplementationChanges.IsAutopPostBlind = vm.MuckPostBlindS;
+				DalriRia.UtilityClasses.SettingsImplementationChanges.IsAutopPostBlind = vm.AutoPostBlindS;
 				DalriRia.UtilityClasses.SettingsImplementationChanges.AUTOMUCK = vm.MuckBlindS;
 				//Start  PreFlop Setting
 

@@ -32,7 +32,7 @@ namespace DalriRia.Views.Profile
                         lbelBigBlind4.IsVisible = true;
                     }
                 }
-                HideRakeSlide4();
+                HidePreFSlide4();
             }
             catch (Exception ex)
             {
@@ -40,7 +40,7 @@ namespace DalriRia.Views.Profile
             }
         }
 
-        private void HideRakeSlide4()
+        private void HidePreFSlide4()
         {
             PreFSlide4.IsVisible = false;
         }
@@ -83,7 +83,7 @@ namespace DalriRia.Views.Profile
                         lbelPostFlop1.IsVisible = true;
                     }
                 }
-                HideRakeSlide5();
+                HidePostFSlide1();
             }
             catch (Exception ex)
             {
@@ -91,7 +91,7 @@ namespace DalriRia.Views.Profile
             }
         }
 
-        private void HideRakeSlide5()
+        private void HidePostFSlide1()
         {
             PostFSlide1.IsVisible = false;
         }

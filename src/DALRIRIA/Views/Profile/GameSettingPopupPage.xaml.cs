@@ -16,8 +16,6 @@ namespace DalriRia.Views.Profile
     {
         public bool IsPageOpen;
         ProfilePageViewModel vm = new ProfilePageViewModel();
-        int BigBlindSlider2;
-        int BigBlind3Slider;
 
         public GameSettingPopupPage()
         {
@@ -32,7 +30,7 @@ namespace DalriRia.Views.Profile
             try
             {
                 vm.LoginStatus = SettingsImplementationChanges.APPLOGINSTATUS;
-                vm.MuckPostBlindS = SettingsImplementationChanges.IsAutopPostBlind;
+                vm.AutoPostBlindS = SettingsImplementationChanges.IsAutopPostBlind;
                 vm.MuckBlindS = SettingsImplementationChanges.AUTOMUCK;
                 vm.IsAllIn = SettingsImplementationChanges.IsAllIn;
                 SetTabs(SettingsImplementationChanges.DefaultCreditSit);
@@ -82,10 +80,10 @@ namespace DalriRia.Views.Profile
         void PrePostCommand1(object ObjParameter)
         {
             vm.PreFlop1 = PreFlopOption(ObjParameter, BigBlind1Slider, lbelBigBlind1) ?? vm.PreFlop1;
-            HideRakeSlide1();
+            HidePreFSlide1();
         }
 
-        void HideRakeSlide1()
+        void HidePreFSlide1()
         {
             PreFSlide1.IsVisible = false;
         }
@@ -93,10 +91,10 @@ namespace DalriRia.Views.Profile
         void PrePostCommand2(object ObjParameter)
         {
             vm.PreFlop2 = PreFlopOption(ObjParameter, BigBlind2Slider, lbelBigBlind2) ?? vm.PreFlop2;
-            HideRakeSlide2();
+            HidePreFSlide2();
         }
 
-        void HideRakeSlide2()
+        void HidePreFSlide2()
         {
             PreFSlide2.IsVisible = false;
         }
@@ -104,10 +102,10 @@ namespace DalriRia.Views.Profile
         void PrePostCommand3(object ObjParameter)
         {
             vm.PreFlop3 = PreFlopOption(ObjParameter, BigBlind3SliderView, lbelBigBlind3) ?? vm.PreFlop3;
-            HideRakeSlide3();
+            HidePreFSlide3();
         }
 
-        void HideRakeSlide3()
+        void HidePreFSlide3()
         {
             PreFSlide3.IsVisible = false;
         }

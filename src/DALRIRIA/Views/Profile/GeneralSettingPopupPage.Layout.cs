@@ -21,7 +21,7 @@ namespace DalriRia.Views.Profile
             this.HasKeyboardOffset = false;
             this.BackgroundColor = Color.FromRgba(7, 8, 10, 153);
             this.FlowDirection = App.FlowDirection;
-            ScaleAnimation scaleAnimation = new ScaleAnimation
+            Animation = new ScaleAnimation
             {
                 PositionIn = MoveAnimationOptions.Center,
                 PositionOut = MoveAnimationOptions.Center,
@@ -33,7 +33,6 @@ namespace DalriRia.Views.Profile
                 EasingOut = Easing.SinIn,
                 HasBackgroundAnimation = true
             };
-            Animation = scaleAnimation;
 
             RelativeLayout RootLayout = new RelativeLayout();
 
@@ -48,17 +47,17 @@ namespace DalriRia.Views.Profile
             MainLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(60, GridUnitType.Star) });
             MainLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(20, GridUnitType.Star) });
 
-            Grid SampleCustomAlerCollectionLayout = new Grid();
-            SampleCustomAlerCollectionLayout.SetValue(Grid.RowProperty, 1);
-            SampleCustomAlerCollectionLayout.SetValue(Grid.ColumnProperty, 1);
-            SampleCustomAlerCollectionLayout.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(5, GridUnitType.Star) });
-            SampleCustomAlerCollectionLayout.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(45, GridUnitType.Star) });
-            SampleCustomAlerCollectionLayout.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(45, GridUnitType.Star) });
-            SampleCustomAlerCollectionLayout.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(5, GridUnitType.Star) });
+            Grid popupGrid = new Grid();
+            popupGrid.SetValue(Grid.RowProperty, 1);
+            popupGrid.SetValue(Grid.ColumnProperty, 1);
+            popupGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(5, GridUnitType.Star) });
+            popupGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(45, GridUnitType.Star) });
+            popupGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(45, GridUnitType.Star) });
+            popupGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(5, GridUnitType.Star) });
 
-            SampleCustomAlerCollectionLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(AnimationCLS.PopupHederHeight) });
-            SampleCustomAlerCollectionLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(100, GridUnitType.Star) });
-            SampleCustomAlerCollectionLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(AnimationCLS.PopupHederHeight) });
+            popupGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(AnimationCLS.PopupHederHeight) });
+            popupGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(100, GridUnitType.Star) });
+            popupGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(AnimationCLS.PopupHederHeight) });
 
 
             //BackImg
@@ -73,7 +72,7 @@ namespace DalriRia.Views.Profile
             BackgroudnImage.SetValue(Grid.ColumnSpanProperty, 4);
             BackgroudnImage.SetBinding(Image.SourceProperty, new Binding(Binding.SelfPath, source: AnimationCLS.Icon_PopupBackground));
 
-            SampleCustomAlerCollectionLayout.Children.Add(BackgroudnImage);
+            popupGrid.Children.Add(BackgroudnImage);
 
             Image HeaderImage = new Image
             {
@@ -85,7 +84,7 @@ namespace DalriRia.Views.Profile
             HeaderImage.SetValue(Grid.ColumnSpanProperty, 4);
             HeaderImage.SetBinding(Image.SourceProperty, new Binding(Binding.SelfPath, source: AnimationCLS.Icon_PopupHeader));
 
-            SampleCustomAlerCollectionLayout.Children.Add(HeaderImage);
+            popupGrid.Children.Add(HeaderImage);
 
             lblGnrlSettHeader = new Label();
             lblGnrlSettHeader.SetValue(Grid.RowProperty, 0);
@@ -97,7 +96,7 @@ namespace DalriRia.Views.Profile
             lblGnrlSettHeader.Text = (string)new TranslateExtension { Text = "lblGnrlSettHeader" }.ProvideValue(null);
             lblGnrlSettHeader.FontSize = App.DefaultFontSize20;
 
-            SampleCustomAlerCollectionLayout.Children.Add(lblGnrlSettHeader);
+            popupGrid.Children.Add(lblGnrlSettHeader);
 
             ImgClosePopup = new Image();
             ImgClosePopup.SetValue(Grid.RowProperty, 0);
@@ -114,7 +113,7 @@ namespace DalriRia.Views.Profile
             ClosePopUpTap.Tapped += OnBtnClosePopup;
             ImgClosePopup.GestureRecognizers.Add(ClosePopUpTap);
 
-            SampleCustomAlerCollectionLayout.Children.Add(ImgClosePopup);
+            popupGrid.Children.Add(ImgClosePopup);
 
             #region "Main Layout"
 
@@ -453,7 +452,7 @@ namespace DalriRia.Views.Profile
             #endregion
 
             ScrollMain.Content = GrMainLayout;
-            SampleCustomAlerCollectionLayout.Children.Add(ScrollMain);
+            popupGrid.Children.Add(ScrollMain);
 
             #endregion
 
@@ -466,7 +465,7 @@ namespace DalriRia.Views.Profile
             ImgFooterBG.SetValue(Grid.ColumnSpanProperty, 4);
             ImgFooterBG.SetBinding(Image.SourceProperty, new Binding(Binding.SelfPath, source: AnimationCLS.Icon_PopupFooter));
             ImgFooterBG.SetValue(BiDi.MarginProperty, new Thickness(1));
-            SampleCustomAlerCollectionLayout.Children.Add(ImgFooterBG);
+            popupGrid.Children.Add(ImgFooterBG);
 
             LblBack = new SubmitImage();
             LblBack.SetValue(Grid.RowProperty, 2); 
@@ -481,7 +480,7 @@ namespace DalriRia.Views.Profile
             LblBack.SetValue(SubmitImage.RegularScaleProperty, 1.0);
             LblBack.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             LblBack.Completed += CancelHandle_TouchCompleted;
-            SampleCustomAlerCollectionLayout.Children.Add(LblBack);
+            popupGrid.Children.Add(LblBack);
 
             lblSaveButton = new SubmitImage();
             lblSaveButton.SetValue(Grid.RowProperty, 2);
@@ -496,9 +495,9 @@ namespace DalriRia.Views.Profile
             lblSaveButton.SetValue(SubmitImage.RegularScaleProperty, 1.0);
             lblSaveButton.SetValue(SubmitImage.PressedScaleProperty, 0.9);
             lblSaveButton.Completed += Handle_TouchCompleted;
-            SampleCustomAlerCollectionLayout.Children.Add(lblSaveButton);
+            popupGrid.Children.Add(lblSaveButton);
 
-            MainLayout.Children.Add(SampleCustomAlerCollectionLayout);
+            MainLayout.Children.Add(popupGrid);
 
             RootLayout.Children.Add(MainLayout);
 

@@ -62,9 +62,9 @@ namespace DalriRia.Views.Profile
                 SettingsMenu.ItemsSource = vm.SettingsMenuList;
 
             }
-            catch (Exception c)
+            catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Settings-BindDataToSettingsListView " + c.Message.ToString());
+                ModCommon.TraceLog("Error Settings-BindDataToSettingsListView " + ex.Message.ToString());
             }
         }
 
@@ -78,9 +78,9 @@ namespace DalriRia.Views.Profile
                     return;
                 OnSetttingTap(e.Item);
             }
-            catch (Exception c)
+            catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Settings-Handle_ItemTapped " + c.Message.ToString());
+                ModCommon.TraceLog("Error Settings-Handle_ItemTapped " + ex.Message.ToString());
             }
         }
 
@@ -198,9 +198,9 @@ namespace DalriRia.Views.Profile
                 }
 
             }
-            catch (Exception d)
+            catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Settings-OnSetttingTap " + d.Message.ToString());
+                ModCommon.TraceLog("Error Settings-OnSetttingTap " + ex.Message.ToString());
             }
         }
 

@@ -7,7 +7,7 @@ using Xamarin.Forms;
 namespace DalriRia.Views.Profile
 {
     /// <summary>
-    /// A settings popup whose content the code never describes: a header and a close button
+    /// A settings popup of a header and a close button
     /// </summary>
     public class PlainSettingPopup : PopupPage
     {

@@ -74,7 +74,7 @@ namespace DalriRia.Views.Profile
             {
                 if (e.Item == null)
                     return;
-                this.BankListItemTapped(e.Item);
+                this.SoundListItemTapped(e.Item);
             }
             catch (Exception ex)
             {
@@ -83,7 +83,7 @@ namespace DalriRia.Views.Profile
             }
         }
 
-        public async void BankListItemTapped(dynamic ObjTemp)
+        public async void SoundListItemTapped(dynamic ObjTemp)
         {
             try
             {
@@ -124,9 +124,7 @@ namespace DalriRia.Views.Profile
                 {
 
                     dynamic bc = ((Image)sender).BindingContext;
-                    var SoundId = bc.SoundID;
-
-                    PlaySound(SoundId);
+                    PlaySound(bc.SoundID);
                 }
 
 

@@ -17,14 +17,14 @@ namespace DalriRia.Views.Profile
     public partial class SwitchAccountPopup : Rg.Plugins.Popup.Pages.PopupPage
     {
         #region Declaration
-        string message;
+        string openedFrom;
         public bool IsPageOpen = false;
         #endregion
 
         #region Cosntructor
-        public SwitchAccountPopup(dynamic TempObj)
+        public SwitchAccountPopup(dynamic openedFrom)
         {
-            this.message = TempObj;
+            this.openedFrom = openedFrom;
             InitializeComponent();
 
             this.FlowDirection = Xamarin.Forms.Localization.Current.FlowDirection;
@@ -37,14 +37,14 @@ namespace DalriRia.Views.Profile
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            if (message == "SETTINGS")
+            if (openedFrom == "SETTINGS")
             {
                 if (SettingsImplementationChanges.Lang == "he")
                     AlertMessage.Text = "האם אתה באמת רוצה להחליף משתמש?";
                 else
                     AlertMessage.Text = "Do you really want to switch user?";
             }
-            else if (message == "LOGOUT")
+            else if (openedFrom == "LOGOUT")
             {
 
 

@@ -43,17 +43,17 @@ namespace DalriRia.Views.Profile
                 TableImage.Margin = new Thickness(10);
                 cardItemGrid.Children.Add(TableImage);
 
-                Image FaceCardImage = new Image();
-                FaceCardImage.Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("SelectedTableTheme");
-                FaceCardImage.HeightRequest = AnimationCLS.TheameTableRowHeight;
-                FaceCardImage.VerticalOptions = LayoutOptions.Start;
-                Grid.SetRow(FaceCardImage, 2);
-                Grid.SetColumn(FaceCardImage, 1);
-                Grid.SetColumnSpan(FaceCardImage, 2);
-                FaceCardImage.SetBinding(Image.IsVisibleProperty, "ImageOpacity2");
-                FaceCardImage.HorizontalOptions = LayoutOptions.Center;
-                FaceCardImage.Aspect = Aspect.AspectFit;
-                cardItemGrid.Children.Add(FaceCardImage);
+                Image selectedImage = new Image();
+                selectedImage.Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("SelectedTableTheme");
+                selectedImage.HeightRequest = AnimationCLS.TheameTableRowHeight;
+                selectedImage.VerticalOptions = LayoutOptions.Start;
+                Grid.SetRow(selectedImage, 2);
+                Grid.SetColumn(selectedImage, 1);
+                Grid.SetColumnSpan(selectedImage, 2);
+                selectedImage.SetBinding(Image.IsVisibleProperty, "ImageOpacity2");
+                selectedImage.HorizontalOptions = LayoutOptions.Center;
+                selectedImage.Aspect = Aspect.AspectFit;
+                cardItemGrid.Children.Add(selectedImage);
 
                 Label TableThemeLbl = new Label();
                 Grid.SetRow(TableThemeLbl, 3);

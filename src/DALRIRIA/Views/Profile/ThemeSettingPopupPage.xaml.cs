@@ -110,7 +110,7 @@ namespace DalriRia.Views.Profile
                 ModCommon.TraceLog("Error theme-ItemTapped " + ex.Message.ToString());
             }
         }
-        void BackItemTapped(dynamic ObjTemp)
+        void BackItemTapped(dynamic backCard)
         {
             try
             {
@@ -119,9 +119,9 @@ namespace DalriRia.Views.Profile
                     temp.ImageOpacity2 = 0;
                 }
 
-                ObjTemp.ImageOpacity2 = 1;
+                backCard.ImageOpacity2 = 1;
 
-                vm.SelectedBackCard = ObjTemp.BackCardName;
+                vm.SelectedBackCard = backCard.BackCardName;
 
             }
             catch (Exception ex)
@@ -130,7 +130,7 @@ namespace DalriRia.Views.Profile
             }
 
         }
-        void FaceItemTapped(dynamic ObjTemp)
+        void FaceItemTapped(dynamic faceCard)
         {
             try
             {
@@ -139,9 +139,9 @@ namespace DalriRia.Views.Profile
                     temp.ImageOpacity2 = 0;
                 }
 
-                ObjTemp.ImageOpacity2 = 1;
+                faceCard.ImageOpacity2 = 1;
 
-                vm.SelectedFaceCard = ObjTemp.CardName;
+                vm.SelectedFaceCard = faceCard.CardName;
 
             }
             catch (Exception ex)
@@ -150,7 +150,7 @@ namespace DalriRia.Views.Profile
             }
 
         }
-        void TableItemTapped(dynamic ObjTemp)
+        void TableItemTapped(dynamic table)
         {
             try
             {
@@ -159,9 +159,9 @@ namespace DalriRia.Views.Profile
                     temp.ImageOpacity2 = 0;
                 }
 
-                ObjTemp.ImageOpacity2 = 1;
+                table.ImageOpacity2 = 1;
 
-                vm.SelectedTable = ObjTemp.TableName;
+                vm.SelectedTable = table.TableName;
 
             }
             catch (Exception ex)
