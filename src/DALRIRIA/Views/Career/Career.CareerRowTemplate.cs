@@ -26,7 +26,7 @@ namespace DalriRia.Views.Career
 
                 var dateLabel = new Label
                 {
-                    TextColor = new Color(1, 1, 1, 1),
+                    TextColor = Color.White,
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Center,
                     FontSize = App.DefaultFontSize12
@@ -38,7 +38,7 @@ namespace DalriRia.Views.Career
 
                 var sessionLabel = new Label
                 {
-                    TextColor = new Color(1, 1, 1, 1),
+                    TextColor = Color.White,
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Center,
                     FontSize = App.DefaultFontSize12
@@ -50,7 +50,7 @@ namespace DalriRia.Views.Career
 
                 var handsLabel = new Label
                 {
-                    TextColor = new Color(1, 1, 1, 1),
+                    TextColor = Color.White,
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Center,
                     FontSize = App.DefaultFontSize14

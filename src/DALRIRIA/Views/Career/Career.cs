@@ -16,8 +16,6 @@ namespace DalriRia.Views.Career
         CareerTabData ObjCarrerTabData;
         DateTime EndDate = DateTime.Today;
         DateTime StartDate = DateTime.Today.AddDays(-6);
-        DateTime StartDay => StartDate;
-        DateTime EndDay => EndDate;
 
         public Career()
         {

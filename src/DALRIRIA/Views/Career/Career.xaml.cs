@@ -224,7 +224,7 @@ namespace DalriRia.Views.Career
                     zero_count.Animate("VIPIAnimation",
                                         new Animation(v2 => zero_count.Text = v2.ToString("0") + "%",
                                                       0,
-                                                      Convert.ToDouble(vm.Career_VIPI),
+                                                      vm.Career_VIPI,
                                                       Easing.CubicInOut),
                                                       16,
                                                       1000);
@@ -239,7 +239,7 @@ namespace DalriRia.Views.Career
                     zero_count_one.Animate("PFRAnimation",
                                         new Animation(v2 => zero_count_one.Text = v2.ToString("0") + "%",
                                                       0,
-                                                      Convert.ToDouble(vm.Career_PFR),
+                                                      vm.Career_PFR,
                                                       Easing.CubicInOut),
                                                       16,
                                                       1000);
@@ -254,7 +254,7 @@ namespace DalriRia.Views.Career
                     zero.Animate("WTSDAnimation",
                                         new Animation(v2 => zero.Text = v2.ToString("0") + "%",
                                                       0,
-                                                      Convert.ToDouble(vm.Career_WTSD),
+                                                      vm.Career_WTSD,
                                                       Easing.CubicInOut),
                                                       16,
                                                       1000);
@@ -270,7 +270,7 @@ namespace DalriRia.Views.Career
                     text3.Animate("WSSDAnimation",
                                         new Animation(v2 => text3.Text = v2.ToString("0") + "%",
                                                       0,
-                                                      Convert.ToDouble(vm.Career_WSSD),
+                                                      vm.Career_WSSD,
                                                       Easing.CubicInOut),
                                                       16,
                                                       1000);
@@ -286,7 +286,7 @@ namespace DalriRia.Views.Career
                     text4.Animate("Bet3Animation",
                                         new Animation(v2 => text4.Text = v2.ToString("0") + "%",
                                                       0,
-                                                      Convert.ToDouble(vm.Career_BET3),
+                                                      vm.Career_BET3,
                                                       Easing.CubicInOut),
                                                       16,
                                                       1000);
@@ -302,24 +302,24 @@ namespace DalriRia.Views.Career
                     text6.Animate("CBETAnimation",
                                         new Animation(v2 => text6.Text = v2.ToString("0") + "%",
                                                       0,
-                                                      Convert.ToDouble(vm.Career_CBET),
+                                                      vm.Career_CBET,
                                                       Easing.CubicInOut),
                                                       16,
                                                       1000);
-                    var entries = ViewModels.MicochartModel.ChartData.GetGraphData(ObjCarrerTabData.CareerGraphDataList, vm.ReportType, StartDay, EndDay);
-                    if (entries != null)
+                    var charts = ViewModels.MicochartModel.ChartData.GetGraphData(ObjCarrerTabData.CareerGraphDataList, vm.ReportType, StartDate, EndDate);
+                    if (charts != null)
                     {
                         if (vm.ReportType == "D")
                         {
-                            DayView.Chart = entries[0];
+                            DayView.Chart = charts[0];
                         }
                         else if (vm.ReportType == "M")
                         {
-                            MonthView.Chart = entries[0];
+                            MonthView.Chart = charts[0];
                         }
                         else if(vm.ReportType=="L")
                         {
-                            WeekView.Chart = entries[0];
+                            WeekView.Chart = charts[0];
                         }
                     }
 

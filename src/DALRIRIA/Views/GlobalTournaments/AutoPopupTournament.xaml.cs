@@ -116,21 +116,21 @@ namespace DalriRia.Views.GlobalTournaments
             try
             {
                 //Get all Selected Tournament
-                var TourneyList = ModCommon.RunningTourneyList.Where(m => m.IsTourneyChecked).Select(x => x.TournamentId).ToList();
+                var tourneyIds = ModCommon.RunningTourneyList.Where(m => m.IsTourneyChecked).Select(x => x.TournamentId).ToList();
 
-                if (TourneyList.Count > 0)
+                if (tourneyIds.Count > 0)
                 {
-                    if (SetOpenTableLimit(TourneyList.Count))
+                    if (IsWithinOpenTableLimit(tourneyIds.Count))
                     {
                         ClosePopup();
 
                         // Add Loading Page.
                         MessagingCenter.Send((App)Xamarin.Forms.Application.Current, "AddGameLoadingPage");
 
-                        for (int i = 0; i < TourneyList.Count; i++)
+                        for (int i = 0; i < tourneyIds.Count; i++)
                         {
                             // Get Running Tournament.
-                            vm.GetRunningTourneyData(TourneyList[i].ToString());
+                            vm.GetRunningTourneyData(tourneyIds[i].ToString());
                         }
                         // Close Current page.
                         if (Navigation.ModalStack.Count > 0)
@@ -155,7 +155,7 @@ namespace DalriRia.Views.GlobalTournaments
             }
         }
 
-        public bool SetOpenTableLimit(int tableCount)
+        public bool IsWithinOpenTableLimit(int tableCount)
         {
             try
             {

@@ -10,10 +10,10 @@ namespace DalriRia.Views.GlobalTournaments {
         
         public bool IsPageOpen;
 
-        public BountyTournamentInfo(dynamic TempObj) {
+        public BountyTournamentInfo(dynamic tourId) {
             
             tvm = new ViewModels.Tournament.TournamentViewModel(0);
-            tvm.TourID = global::System.Convert.ToInt32(TempObj);
+            tvm.TourID = global::System.Convert.ToInt32(tourId);
             this.BindingContext = tvm;
             InitializeComponent();
         }

@@ -136,12 +136,10 @@ namespace DalriRia.Views.GlobalTournaments
 
             #endregion
 
-            RippleViewCell t = new RippleViewCell
+            return new RippleViewCell
             {
                 View = grid
             };
-
-            return t;
         }
         #endregion
     }

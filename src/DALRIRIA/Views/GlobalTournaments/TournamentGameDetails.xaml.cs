@@ -125,7 +125,7 @@ namespace DalriRia.Views.GlobalTournaments
         {
             try
             {
-                if (SetOpenTableLimit(TableData.Tournamentid.ToString() + "-" + TableData.tableid.ToString()))
+                if (IsWithinOpenTableLimit(TableData.Tournamentid.ToString() + "-" + TableData.tableid.ToString()))
                 {
                     await this.Navigation.PopModalAsync();
                     ModCommon.ImplemultiTable.NotifyMultiGameTableControl(TableData);
@@ -149,7 +149,7 @@ namespace DalriRia.Views.GlobalTournaments
             }
         }
 
-        public bool SetOpenTableLimit(string TableId)
+        public bool IsWithinOpenTableLimit(string TableId)
         {
             try
             {

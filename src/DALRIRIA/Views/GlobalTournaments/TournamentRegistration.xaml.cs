@@ -23,7 +23,7 @@ namespace DalriRia.Views.GlobalTournaments
 
         TournamentViewModel tvm;
         public TournamentInfo tournamentInfo;
-        string TournamentType; // регистраци€ полна€, с€тэлитом, с помощью трнметовых фишек, 
+        string RegistrationType; // регистраци€ полна€, с€тэлитом, с помощью трнметовых фишек, 
         public bool IsPageOpen;
         bool IsTicketExists; // есть ли у пользовател€ билет на турнир или нет
 
@@ -51,7 +51,7 @@ namespace DalriRia.Views.GlobalTournaments
             {
                 tvm.GenericTicket = tournamentInfo.GenericTicket;
                 tvm.SpecificTicket = tournamentInfo.SpecificTicket;
-                tvm.TourID = Convert.ToInt32(tournamentInfo.Tournamentid);
+                tvm.TourID = tournamentInfo.Tournamentid;
                 tvm.BuyIn = tournamentInfo.BuyIn;
                 tvm.TourneyChips = tournamentInfo.TourneyChips;
                 tvm.VipPoints = tournamentInfo.VipPoints;
@@ -334,7 +334,7 @@ namespace DalriRia.Views.GlobalTournaments
                         this.VIPPointsBtn2.Opacity = 0.0;    //не кликатьельна€ кнопка
                         this.UseTicketsBtn1.Opacity = 1;     //кликатьельна€ кнопка
                         this.UseTicketsBtn2.Opacity = 0.0;   //не кликатьельна€ кнопка                                
-                        TournamentType = "R"; // registration
+                        RegistrationType = "R"; // registration
                         tvm.RegisterTicketNote = "Do you wish to pay " + tournamentInfo.BuyIn + " for this event?";
                         break;
                     case "TOURNEYCHIPS":
@@ -346,7 +346,7 @@ namespace DalriRia.Views.GlobalTournaments
                         this.VIPPointsBtn2.Opacity = 0.0;    //не кликатьельна€ кнопка
                         this.UseTicketsBtn1.Opacity = 1;     //кликатьельна€ кнопка
                         this.UseTicketsBtn2.Opacity = 0.0;   //не кликатьельна€ кнопка
-                        TournamentType = "TC"; // tournamentChips
+                        RegistrationType = "TC"; // tournamentChips
                         tvm.RegisterTicketNote = "Do you wish to pay by Tournament chips " + tournamentInfo.TourneyChips + " for this event?";
                         break;
                     case "VIPPOINTS":
@@ -358,7 +358,7 @@ namespace DalriRia.Views.GlobalTournaments
                         this.VIPPointsBtn2.Opacity = 1;      //кликатьельна€ кнопка
                         this.UseTicketsBtn1.Opacity = 1;     //кликатьельна€ кнопка
                         this.UseTicketsBtn2.Opacity = 0.0;   //не кликатьельна€ кнопка
-                        TournamentType = "VP"; // vip points
+                        RegistrationType = "VP"; // vip points
                         tvm.RegisterTicketNote = "Do you wish to pay by VIP Points " + tournamentInfo.VipPoints + " for this event?";
                         break;
                     case "TICKETS":
@@ -370,7 +370,7 @@ namespace DalriRia.Views.GlobalTournaments
                         this.VIPPointsBtn2.Opacity = 0.0;    //не кликатьельна€ кнопка
                         this.UseTicketsBtn1.Opacity = 0.0;   //не кликатьельна€ кнопка
                         this.UseTicketsBtn2.Opacity = 1;     //кликатьельна€ кнопка
-                        TournamentType = "TK"; // ticket
+                        RegistrationType = "TK"; // ticket
                         if (IsTicketExists)
                         {
                             tvm.RegisterTicketNote = "Congratulations!!! You already have a ticket for this tournament.";
@@ -399,22 +399,22 @@ namespace DalriRia.Views.GlobalTournaments
             //CASH
             if (PayCashBtn2.Opacity == 1)
             {
-                TournamentType = "R";
+                RegistrationType = "R";
             }
            //TOURNEYCHIPS
             else if (TourneyChipsBtn2.Opacity == 1)
             {
-                TournamentType = "TC";
+                RegistrationType = "TC";
             }
             //VIPPOINTS
             else if (VIPPointsBtn2.Opacity == 1)
             {
-                TournamentType = "VP";
+                RegistrationType = "VP";
             }
             //TICKETS
             else if (UseTicketsBtn2.Opacity == 1)
             {
-                TournamentType = "TK";
+                RegistrationType = "TK";
             }
         }
 
@@ -427,31 +427,31 @@ namespace DalriRia.Views.GlobalTournaments
                 {
                     string CMD = string.Empty; 
                     //FREE ROLL
-                    if (Convert.ToDouble(tvm.playerRegStatus.MinLimit) == 0 && tvm.WithOutTicket == "true")
+                    if (tvm.playerRegStatus.MinLimit == 0 && tvm.WithOutTicket == "true")
                     {                       
                         CMD = "REGISTERPLAYER" + "\t" + tvm.TourID + "\t" + App.objMainUserViewModel.UserEmail + "\tFREEROLLTICKET\t" + "R" + "\t" + ModCommon.MyIPAddress + "\t" + "O" + "\t" + ModCommon.CurrentDevice + "\n";
                         //Regsiter tournament through free role-ticket
                     }
                     //MONEY
-                    else if (Convert.ToDouble(tvm.playerRegStatus.MinLimit) >= 0 && TournamentType == "R" && App.objMainUserViewModel.PlayerChip >= Convert.ToDouble(tvm.playerRegStatus.MinLimit))
+                    else if (tvm.playerRegStatus.MinLimit >= 0 && RegistrationType == "R" && App.objMainUserViewModel.PlayerChip >= tvm.playerRegStatus.MinLimit)
                     {
                         CMD = "REGISTERPLAYER" + "\t" + tvm.TourID + "\t" + App.objMainUserViewModel.UserEmail + "\t\t" + "R" + "\t" + ModCommon.MyIPAddress + "\t" + "RM" + "\t" + ModCommon.CurrentDevice + "\n";
                         //Regsiter tournament through registration cash amount                         
                     }
                     //TOURNAMENT CHIPS
-                    else if (TournamentType == "TC" && App.objMainUserViewModel.PlayerTourneyChips >= Convert.ToDouble(tvm.playerRegStatus.MinLimit))
+                    else if (RegistrationType == "TC" && App.objMainUserViewModel.PlayerTourneyChips >= tvm.playerRegStatus.MinLimit)
                     {
                         CMD = "REGISTERPLAYER" + "\t" + tvm.TourID + "\t" + App.objMainUserViewModel.UserEmail + "\t\t" + "R" + "\t" + ModCommon.MyIPAddress + "\t" + "TC" + "\t" + ModCommon.CurrentDevice + "\n";
                         //Regsiter tournament through tournament chips                      
                     }
                     //VIP CHIPS
-                    else if (TournamentType == "VP" && App.objMainUserViewModel.VIPChips >= Convert.ToDouble(tvm.playerRegStatus.MinLimit))
+                    else if (RegistrationType == "VP" && App.objMainUserViewModel.VIPChips >= tvm.playerRegStatus.MinLimit)
                     {
                         CMD = "REGISTERPLAYER" + "\t" + tvm.TourID + "\t" + App.objMainUserViewModel.UserEmail + "\t\t" + "R" + "\t" + ModCommon.MyIPAddress + "\t" + "VP" + "\t" + ModCommon.CurrentDevice + "\n";
                         //Regsiter tournament through vip points                       
                     }
                     //TOURNAMENT TICKET
-                    else if (TournamentType == "TK" && tvm.TicketName != "Select Ticket")
+                    else if (RegistrationType == "TK" && tvm.TicketName != "Select Ticket")
                     {
                         if (tvm.TicketName != Convert.ToString(translateExtension.TranslateTextValue("lblNoTicketFound")) && !string.IsNullOrEmpty(tvm.TicketName))
                         {
@@ -474,15 +474,15 @@ namespace DalriRia.Views.GlobalTournaments
                     #endregion
                     else
                     {
-                        if (TournamentType == "TK" && (string.IsNullOrEmpty(tvm.TicketName) || tvm.TicketName == "Select Ticket" || tvm.TicketName == Convert.ToString(translateExtension.TranslateTextValue("lblNoTicketFound"))))
+                        if (RegistrationType == "TK" && (string.IsNullOrEmpty(tvm.TicketName) || tvm.TicketName == "Select Ticket" || tvm.TicketName == Convert.ToString(translateExtension.TranslateTextValue("lblNoTicketFound"))))
                         {
                             CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgDontHaveTicketTournament").ToString());
                         }
-                        else if (TournamentType == "TC" && App.objMainUserViewModel.PlayerTourneyChips < Convert.ToDouble(tvm.playerRegStatus.MinLimit))
+                        else if (RegistrationType == "TC" && App.objMainUserViewModel.PlayerTourneyChips < tvm.playerRegStatus.MinLimit)
                         {
                             CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgNotEnoughChipsReg").ToString());
                         }
-                        else if (TournamentType == "VP" && App.objMainUserViewModel.VIPChips < Convert.ToDouble(tvm.playerRegStatus.MinLimit))
+                        else if (RegistrationType == "VP" && App.objMainUserViewModel.VIPChips < tvm.playerRegStatus.MinLimit)
                         {
                             CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgNotEnoughVIPPointsReg").ToString());
                         }

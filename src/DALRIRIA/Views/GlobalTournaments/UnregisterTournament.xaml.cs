@@ -15,11 +15,11 @@ namespace DalriRia.Views.GlobalTournaments
         public event TournamentRegistration.RegisterCommandDelegate TournyRegisterCommand;
         public bool IsPageOpen;
 
-        public UnregisterTournament(object tempObj)
+        public UnregisterTournament(object tourId)
         {
             vm = new TournamentViewModel(0)
             {
-                TourID = (dynamic)tempObj
+                TourID = (dynamic)tourId
             };
             BindingContext = vm;
             InitializeComponent();

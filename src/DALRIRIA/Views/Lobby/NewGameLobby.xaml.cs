@@ -43,7 +43,7 @@ namespace DalriRia.Views.Lobby
                 }
                 TableData = e.Item;
                 var table = (LobbyList)e.Item;
-                if (!SetOpenTableLimit(table.TableID.ToString()))
+                if (!IsWithinOpenTableLimit(table.TableID.ToString()))
                 {
                     CustomToast.LongMessage(ModCommon.MaxTableOpenCount + App.translateExtension.TranslateTextValue("toastMsgTableAtFirst").ToString());
                     return;
@@ -128,7 +128,7 @@ namespace DalriRia.Views.Lobby
             }
         }
 
-        public bool SetOpenTableLimit(string TableId)
+        public bool IsWithinOpenTableLimit(string TableId)
         {
             try
             {
