@@ -21,15 +21,15 @@ namespace DalriRia.Views.Cashier
     public partial class CancelWithdrawRequest : PopupPage
     {
         #region Property
-        public static readonly BindableProperty TableDefaultBackgroundProperty = BindableProperty.Create(nameof(IsInProcess), typeof(bool), typeof(CancelWithdrawRequest), false, BindingMode.TwoWay);
+        public static readonly BindableProperty IsInProcessProperty = BindableProperty.Create(nameof(IsInProcess), typeof(bool), typeof(CancelWithdrawRequest), false, BindingMode.TwoWay);
         PendingTransList ObjPendingTransList;
         public bool IsPageOpen = false;
         DalriRia.Views.CommanPages.ConfirmationPage ObjConfirmationPage;
 
         public bool IsInProcess
         {
-            get { return (bool)GetValue(TableDefaultBackgroundProperty); }
-            set { SetValue(TableDefaultBackgroundProperty, value); }
+            get { return (bool)GetValue(IsInProcessProperty); }
+            set { SetValue(IsInProcessProperty, value); }
         }
         #endregion
 

@@ -14,11 +14,11 @@ namespace DalriRia.Views.Cashier
     public partial class CashierHomePage : ContentPage
     {
         /// <summary>
-        /// Get the total size of the file.
+        /// Whether a file of this size may be uploaded (above the limit a message shows).
         /// </summary>
         /// <param name="legnth">Pass the actual file size</param>
         /// <returns></returns>
-        public bool GetFileSize(double legnth)
+        public bool IsFileSizeAllowed(double legnth)
         {
             bool IsFileUpload = true;
             try

@@ -39,12 +39,12 @@ namespace DalriRia.Views.Cashier
             inputDataTemplate = new DataTemplate(() => new ViewCell { View = (View)new CashierItemTemplate(this).LoadDataTemplate() });
             InitData(vm);
             SetTabs(Header);
-            GetPaymentgatewayNotes();
+            LoadBanksAndPendingRequests();
             GetHistory();
         }
 
         // Loads the balances, the withdraw tab's saved banks, the banks to add and the pending requests
-        private async void GetPaymentgatewayNotes()
+        private async void LoadBanksAndPendingRequests()
         {
             await vm.GetBanksAndPendingRequests();
             LoadBankMenuSlide(vm.AllBanksList);
@@ -478,7 +478,7 @@ namespace DalriRia.Views.Cashier
         public void OnRefreshWithdrawTab()
         {
             SetTabs("WITHDRAW");
-            GetPaymentgatewayNotes();
+            LoadBanksAndPendingRequests();
         }
 
         // To Show Withdrawal Conf
@@ -692,9 +692,7 @@ namespace DalriRia.Views.Cashier
                                 if (Device.RuntimePlatform == "Android")
                                 {
                                     var bytes = System.IO.File.ReadAllBytes(imageFile);
-                                    double size_in_KB = bytes.Length ;
-
-                                    if (GetFileSize(size_in_KB))
+                                    if (IsFileSizeAllowed(bytes.Length))
                                     {
                                         vm.BankDocImg = ImageSource.FromFile(imageFile);
                                         string[] ImageName = imageFile.Split('/');

@@ -38,11 +38,11 @@ namespace DalriRia.Views.Cashier
         }
 
         //call from java script
-        public async void MakePayment(string temp)
+        public async void MakePayment(string response)
         {
             try
             {
-                var ObjGatewayResponse = temp.Split('|');
+                var ObjGatewayResponse = response.Split('|');
                 var ObjResp = new OnSuccesCall { Message = ObjGatewayResponse[0] };
 
 
@@ -55,7 +55,7 @@ namespace DalriRia.Views.Cashier
                         TxnId = ObjGatewayResponse[1],
                         hash = ObjGatewayResponse[3],
                     };
-                    var newData = JsonConvert.DeserializeObject<PayGatewayDetails>(await WebServiceCall.GetDataFromAPI("UpdateTransaction", objUpdateTxnId));
+                    JsonConvert.DeserializeObject<PayGatewayDetails>(await WebServiceCall.GetDataFromAPI("UpdateTransaction", objUpdateTxnId));
                 }
                 else if (ObjResp.Message.Trim().ToLower() == "success")
                 {

@@ -46,7 +46,7 @@ namespace DalriRia.Views.Cashier
                 lblExpectedVIP.Text = "Expected VIP Point : " + ObjWithdrawData.ExpectedVIPPoint;
                 lblAccumVIP.Text = "Accumulated VIP : " + ObjWithdrawData.AccumVIP;
                 lblTDS.Text = "TDS Amount : " + ObjWithdrawData.TDSAmount;
-                double formulavalue = Convert.ToDouble(ObjWithdrawData.TotalWithdrawal) - Convert.ToDouble(ObjWithdrawData.TotalDeposit);
+                double formulavalue = ObjWithdrawData.TotalWithdrawal - ObjWithdrawData.TotalDeposit;
                 lblFormulaValues.Text = string.Format("{0} = {1} - {2} ", formulavalue, ObjWithdrawData.TotalWithdrawal, ObjWithdrawData.TotalDeposit);
             }
             catch (Exception ex)
@@ -59,7 +59,7 @@ namespace DalriRia.Views.Cashier
         {
             
             try {
-                if(Convert.ToDouble(ObjWithdrawData.ActualWithdraw) > 0)
+                if(ObjWithdrawData.ActualWithdraw > 0)
                 {
                     await ClosePopup();
                     PopupConfirm?.Invoke();

@@ -9,7 +9,7 @@ namespace DalriRia.Views.CommanPages
     public partial class AppBanners : ContentView
     {
         public static readonly BindableProperty CallFromProperty =
-          BindableProperty.Create("CallFrom", typeof(string), typeof(AppBanners), "TopBanner", BindingMode.TwoWay, null, propertyChanged: OnPlayerChipValueChanged);
+          BindableProperty.Create("CallFrom", typeof(string), typeof(AppBanners), "TopBanner", BindingMode.TwoWay, null, propertyChanged: OnCallFromChanged);
         public event FromCallChangeEvent CallChange;
 
         UrlWebViewSource liveSource;
@@ -38,7 +38,7 @@ namespace DalriRia.Views.CommanPages
             set { SetValue(CallFromProperty, value); }
         }
 
-        private static void OnPlayerChipValueChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void OnCallFromChanged(BindableObject bindable, object oldValue, object newValue)
         {
             ((AppBanners)bindable).LoadContent((string)newValue);
         }

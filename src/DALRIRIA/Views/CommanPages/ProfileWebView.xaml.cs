@@ -130,8 +130,7 @@ namespace DalriRia.Views.CommanPages
         {
             try
             {
-                IReadOnlyList<PopupPage> ListPopupPage = Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack;
-                if (ListPopupPage.Count > 0)
+                if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
                 {
                     Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
                 }
