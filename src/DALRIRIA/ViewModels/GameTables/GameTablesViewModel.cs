@@ -47,7 +47,7 @@ namespace DalriRia.ViewModels.GameTables
 					objAsyncSocketClient.ObjSocket?.Close();
 					objAsyncSocketClient.ObjSocket = null;
 					objAsyncSocketClient.Connected = false;
-					objAsyncSocketClient.OnCommandReceived -= async (obj) => await ObjAsyncSocketClient_CommandReceivedAsync(obj);
+					objAsyncSocketClient.OnCommandReceived -= async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
 					objAsyncSocketClient.OnDisconnected -= ObjAsyncSocketClient_Disconnected;
 					objAsyncSocketClient.OnConnected -= ObjAsyncSocketClient_OnConnected;
 					objAsyncSocketClient = null;
@@ -63,8 +63,8 @@ namespace DalriRia.ViewModels.GameTables
 		/// <summary>
 		/// Object Async Socket Client On Connected
 		/// </summary>
-		/// <param name="obj"></param>
-		private void ObjAsyncSocketClient_OnConnected(bool obj)
+		/// <param name="connected"></param>
+		private void ObjAsyncSocketClient_OnConnected(bool connected)
 		{
 			objAsyncSocketClient.OnCommandReceived += async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
 			objAsyncSocketClient.OnDisconnected += ObjAsyncSocketClient_Disconnected;
@@ -74,8 +74,8 @@ namespace DalriRia.ViewModels.GameTables
 		/// <summary>
 		/// Object Async Socket Client Disconnected
 		/// </summary>
-		/// <param name="obj"></param>
-		private void ObjAsyncSocketClient_Disconnected(System.Net.Sockets.SocketAsyncEventArgs obj)
+		/// <param name="e"></param>
+		private void ObjAsyncSocketClient_Disconnected(System.Net.Sockets.SocketAsyncEventArgs e)
 		{
 			if (!isCloseApplication && !isStandup)
 			{
@@ -116,26 +116,26 @@ namespace DalriRia.ViewModels.GameTables
 						objAsyncSocketClient.ObjSocket = null;
 					}
 					objAsyncSocketClient.Connected = false;
-					objAsyncSocketClient.OnCommandReceived -= async (Newobj) => await ObjAsyncSocketClient_CommandReceivedAsync(Newobj);
+					objAsyncSocketClient.OnCommandReceived -= async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
 					objAsyncSocketClient.OnDisconnected -= ObjAsyncSocketClient_Disconnected;
 					objAsyncSocketClient.OnConnected -= ObjAsyncSocketClient_OnConnected;
 				}
 
-				string[] str;
+				string[] server;
 				if (!IsTourney)
 				{
-					str = ModCommon.GetServerIPPort((GameType)Convert.ToInt32(GameID));
+					server = ModCommon.GetServerIPPort((GameType)Convert.ToInt32(GameID));
 				}
 				else
 				{
-					str = new string[] { TourneyIP, TourneyPORT };
+					server = new string[] { TourneyIP, TourneyPORT };
 				}
 
 
-				objAsyncSocketClient = new AsyncSocketClient(IPAddress.Parse(str[0]), Convert.ToInt32(str[1]), true);
+				objAsyncSocketClient = new AsyncSocketClient(IPAddress.Parse(server[0]), Convert.ToInt32(server[1]), true);
 				if (objAsyncSocketClient.Connected)
 				{
-					objAsyncSocketClient.OnCommandReceived += async (obj) => await ObjAsyncSocketClient_CommandReceivedAsync(obj);
+					objAsyncSocketClient.OnCommandReceived += async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
 					objAsyncSocketClient.OnDisconnected += ObjAsyncSocketClient_Disconnected;
 					objAsyncSocketClient.OnConnected += ObjAsyncSocketClient_OnConnected;
 					Task.Delay(3000);
@@ -170,7 +170,7 @@ namespace DalriRia.ViewModels.GameTables
 				{
 					strcmd = strcmd.Replace("\r", "");
 
-					foreach (string s in strcmd.Split('\n').ToList().ToList())
+					foreach (string s in strcmd.Split('\n').ToList())
 					{
 						if (!string.IsNullOrWhiteSpace(s))
 						{

@@ -75,18 +75,18 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                         BindingMode.Default, (IValueConverter)Application.Current.Resources["HHHidePreflop"], "0"));
                     horzGrd.Children.Add(boxlineHP);
 
-                    Label lblGameStatusHP = new Label();
-                    lblGameStatusHP.SetValue(Grid.RowProperty, 0);
-                    lblGameStatusHP.SetValue(Grid.ColumnProperty, 1);
-                    lblGameStatusHP.SetValue(Grid.ColumnSpanProperty, 3);
-                    lblGameStatusHP.SetBinding(Label.TextProperty, new Binding("Nickname"));
-                    lblGameStatusHP.SetValue(IsVisibleProperty, true);
-                    lblGameStatusHP.SetValue(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);
-                    lblGameStatusHP.SetValue(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
-                    lblGameStatusHP.SetValue(Label.TextColorProperty, Color.White);
-                    lblGameStatusHP.SetValue(Label.FontSizeProperty, App.DefaultFontSize13);
-                    lblGameStatusHP.SetValue(View.MarginProperty, new Thickness(5,0,0,0));
-                    horzGrd.Children.Add(lblGameStatusHP);
+                    Label lblNicknameHP = new Label();
+                    lblNicknameHP.SetValue(Grid.RowProperty, 0);
+                    lblNicknameHP.SetValue(Grid.ColumnProperty, 1);
+                    lblNicknameHP.SetValue(Grid.ColumnSpanProperty, 3);
+                    lblNicknameHP.SetBinding(Label.TextProperty, new Binding("Nickname"));
+                    lblNicknameHP.SetValue(IsVisibleProperty, true);
+                    lblNicknameHP.SetValue(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);
+                    lblNicknameHP.SetValue(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
+                    lblNicknameHP.SetValue(Label.TextColorProperty, Color.White);
+                    lblNicknameHP.SetValue(Label.FontSizeProperty, App.DefaultFontSize13);
+                    lblNicknameHP.SetValue(View.MarginProperty, new Thickness(5,0,0,0));
+                    horzGrd.Children.Add(lblNicknameHP);
 
                     Image img1 = new Image();
                     img1.SetValue(Grid.RowProperty, 0);

@@ -38,7 +38,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(25, GridUnitType.Star) });
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20, GridUnitType.Star) });
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(42, GridUnitType.Star) });
-                grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+                grid.RowDefinitions.Add(new RowDefinition { Height = AnimationCLS.RowHeight40PX });
 
                 var handIDLabel = new Label { TextColor = Color.White, };
                 Grid.SetRow(handIDLabel, 0);

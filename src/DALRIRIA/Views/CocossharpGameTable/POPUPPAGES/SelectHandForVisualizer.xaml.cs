@@ -186,8 +186,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 
                 if (DeviceInfo.Idiom == DeviceIdiom.Tablet)
                 {
-                    HandVisualizerBGSize BGSize = new HandVisualizerBGSize();
-                    SetVisualizerCallingAPIDetail.GetScaleSize = BGSize.TabScaleSize;
+                    SetVisualizerCallingAPIDetail.GetScaleSize = new HandVisualizerBGSize().TabScaleSize;
                 }
                 else
                 {
@@ -210,7 +209,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
             {
                 await App.DbSingletonStatic.InsertOrReplaceDataAsync<GameType>(new GameType()
                 {
-                    GameTypeValue = Convert.ToInt32(clsVisualizerFilter.GameTypeValue),
+                    GameTypeValue = clsVisualizerFilter.GameTypeValue,
                     GameTypeName = clsVisualizerFilter.GameTypeName
                 }, false);
 
@@ -296,9 +295,9 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                             // Sort And get max 1000 records
                             var lstTemp = allUserGames.OrderByDescending(c => c.OpenTime).Take(1000).ToList();
 
-                            foreach (var gameId in lstTemp)
+                            foreach (var userGame in lstTemp)
                             {
-                                var userId = gameId.UserId;
+                                var userId = userGame.UserId;
 
                                 var players =
                                       (from record in allUsers
@@ -307,38 +306,38 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                                 
                                 if (players != null && players.Any())
                                 {
-                                    var firstOrDefault = players.FirstOrDefault();
-                                    if (firstOrDefault != null)
+                                    var player = players.FirstOrDefault();
+                                    if (player != null)
                                     {
                                         LstHandDetail.Add(new StatsGameTypeDetail()
                                         {
-                                            UserId = gameId.UserId,
-                                            NamePlayer = firstOrDefault.UserName,
-                                            PrivateHash = firstOrDefault.PrivateHash,
-                                            Gravatar = firstOrDefault.Gravatar,
-                                            CountryFlag = Utils.GetCountryFlag(firstOrDefault.Country),
-                                            BuyIn = gameId.BuyIn,
-                                            CL = gameId.CL,
-                                            MinBet = gameId.MinBet,
-                                            BigBlindMinBet = gameId.BigBlind + " / " + gameId.MinBet,
-                                            GameId = gameId.GameId,
+                                            UserId = userGame.UserId,
+                                            NamePlayer = player.UserName,
+                                            PrivateHash = player.PrivateHash,
+                                            Gravatar = player.Gravatar,
+                                            CountryFlag = Utils.GetCountryFlag(player.Country),
+                                            BuyIn = userGame.BuyIn,
+                                            CL = userGame.CL,
+                                            MinBet = userGame.MinBet,
+                                            BigBlindMinBet = userGame.BigBlind + " / " + userGame.MinBet,
+                                            GameId = userGame.GameId,
                                             GameType = clsVisualizerFilter.GameTypeValue.ToString(),
-                                            TableName = gameId.TableName,
-                                            TableType = gameId.TableType,
-                                            WinnerName = gameId.WinnerName,
-                                            PotValue = gameId.PotValue,
-                                            WinnerCards = gameId.WinnerCards,
+                                            TableName = userGame.TableName,
+                                            TableType = userGame.TableType,
+                                            WinnerName = userGame.WinnerName,
+                                            PotValue = userGame.PotValue,
+                                            WinnerCards = userGame.WinnerCards,
                                             Level = 0,
-                                            LocalHistoryTime = UtilityClasses.Utils.PokerRecord.Get_LocalHistoryTime(gameId.OpenTime.ToString()),
-                                            GravatarUrl = !string.IsNullOrEmpty(firstOrDefault.Gravatar) &&
+                                            LocalHistoryTime = UtilityClasses.Utils.PokerRecord.Get_LocalHistoryTime(userGame.OpenTime.ToString()),
+                                            GravatarUrl = !string.IsNullOrEmpty(player.Gravatar) &&
                                           Service.CheckImageCount(
-                                              firstOrDefault.Gravatar) > 0
-                                          ? firstOrDefault.Gravatar
+                                              player.Gravatar) > 0
+                                          ? player.Gravatar
                                           : "Avatar_Anon1.png",
-                                            AvatarImage = !string.IsNullOrEmpty(firstOrDefault.AvatarImage) &&
+                                            AvatarImage = !string.IsNullOrEmpty(player.AvatarImage) &&
                                           Service.CheckImageCount(
-                                              firstOrDefault.AvatarImage) > 0
-                                          ? firstOrDefault.AvatarImage : string.Empty
+                                              player.AvatarImage) > 0
+                                          ? player.AvatarImage : string.Empty
                                         });
                                     }
                                 }
@@ -427,15 +426,14 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                 if (gameTypes != null && gameTypes.Any())
                 {
                     var enumerable = gameTypes as GameTypeMasterRestResponse[] ?? gameTypes.ToArray();
-                    var firstOrDefault = enumerable.FirstOrDefault();
+                    var gameType = enumerable.FirstOrDefault();
 
-                    if (firstOrDefault != null)
+                    if (gameType != null)
 
                         clsVisualizerFilter.GameTypeValue =
-                        Convert.ToInt32(firstOrDefault
-                            .GameType); // Get Game type value on respective game type id
+                        gameType.GameType; // Get Game type value on respective game type id
 
-                    if (firstOrDefault != null) clsVisualizerFilter.GameTypeName = firstOrDefault.GameName; // Get Game name
+                    if (gameType != null) clsVisualizerFilter.GameTypeName = gameType.GameName; // Get Game name
                 }
             }
 
@@ -485,8 +483,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 
                 if (DeviceInfo.Idiom == DeviceIdiom.Tablet)
                 {
-                    HandVisualizerBGSize BGSize = new HandVisualizerBGSize();
-                    SetVisualizerCallingAPIDetail.GetScaleSize = BGSize.TabScaleSize;
+                    SetVisualizerCallingAPIDetail.GetScaleSize = new HandVisualizerBGSize().TabScaleSize;
                 }
                 else
                 {
@@ -498,10 +495,10 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                 if (!SelectHandType.NotInitParam)
                     GetServiceData.GetStatsGameDetailParam();
 
-                var selectedHandDetail = (ListView)sender;
-                var selectedHand = (StatsGameTypeDetail)selectedHandDetail.SelectedItem;
+                var handList = (ListView)sender;
+                var selectedHand = (StatsGameTypeDetail)handList.SelectedItem;
 
-                HandReplayerParams.UserId = selectedHand != null ? Convert.ToInt32(selectedHand.UserId) : 0;
+                HandReplayerParams.UserId = selectedHand != null ? selectedHand.UserId : 0;
 
                 UserTypeId = (Enums.UserType)await App.InstDataCache.GetData(CacheKeys.UserType);
                 if (UserTypeId != Enums.UserType.Aoa)
@@ -537,26 +534,26 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                     }
 
 
-                    var lstHandVisualizerDetail = await HandHistoryVisualizerExtension.GetHandVisualizer(lstHandHistories.lstHistoryAPIDetail, Convert.ToInt32(clsVisualizerFilter.GameTypeValue), objAttributes);
+                    var lstHandVisualizerDetail = await HandHistoryVisualizerExtension.GetHandVisualizer(lstHandHistories.lstHistoryAPIDetail, clsVisualizerFilter.GameTypeValue, objAttributes);
                      
                     if (HandsHistory.lstHandVisualizerDetail != null) HandsHistory.lstHandVisualizerDetail = new List<HandVisualizerDetail>();
 
-                    foreach (var getItems in lstHandVisualizerDetail)
+                    foreach (var hand in lstHandVisualizerDetail)
                     {
                         var lstTemp =
                             from record in HandsHistory.lstHandVisualizerDetail
-                            where record.GameId == getItems.GameId
+                            where record.GameId == hand.GameId
                             select record;
 
                         if (!lstTemp.Any())
-                            HandsHistory.lstHandVisualizerDetail.Add(getItems);
+                            HandsHistory.lstHandVisualizerDetail.Add(hand);
                     }
 
                     HandsHistory.ReplayerPlayerUserId = HandReplayerParams.UserId;
 
                     App.IsHandVisualizeOpen = true;
                    
-                    await PopupNavigation.PushAsync(new HandVisualizer(Convert.ToInt32(clsVisualizerFilter.GameTypeValue)));
+                    await PopupNavigation.PushAsync(new HandVisualizer(clsVisualizerFilter.GameTypeValue));
                 }
 
                 HandsHistory.lstHandVisualizerDetail = new List<HandVisualizerDetail>();

@@ -462,7 +462,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                 HasUnevenRows = true
             };
             Place(EmojiItemList, 8, 1, 2, 3);
-            EmojiItemList.SetValue(FlowListView.FlowColumnCountProperty, new int?(4));
+            EmojiItemList.SetValue(FlowListView.FlowColumnCountProperty, 4);
             EmojiItemList.FlowItemTapped += Handle_EmojiItemTapped;
 
             var emojiTemplate = new DataTemplate();

@@ -242,7 +242,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            btnIamBack.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnIamBack.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
 
             IMGBACKPNL.Children.Add(btnIamBack);
 
@@ -257,7 +257,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            btnStandUP.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnStandUP.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             IMGBACKPNL.Children.Add(btnStandUP);
 
             IMGBACKPNL.SetBinding(IsVisibleProperty, new Binding("ControlPNLType", converter: ObjStringToBoolConverter, converterParameter: "IAMBACKPANEL"));
@@ -285,7 +285,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            btnSitBack.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnSitBack.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             SITBACK.Children.Add(btnSitBack);
 
 
@@ -341,7 +341,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            btnShow.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnShow.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             SHOWMUCKPNL.Children.Add(btnShow);
 
             btnMuck = new CSTCustomButton
@@ -355,7 +355,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            btnMuck.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnMuck.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             SHOWMUCKPNL.Children.Add(btnMuck);
 
             SHOWMUCKPNL.SetBinding(IsVisibleProperty, new Binding("ControlPNLType", converter: ObjStringToBoolConverter, converterParameter: "SHOWMUCKPANEL"));
@@ -380,7 +380,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnRuntwiceAccept.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnRuntwiceAccept.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             RITPANEL.Children.Add(btnRuntwiceAccept);
 
 
@@ -404,7 +404,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnRuntwiceReject.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnRuntwiceReject.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             RITPANEL.Children.Add(btnRuntwiceReject);
 
             RITPANEL.SetBinding(IsVisibleProperty, new Binding("ControlPNLType", converter: ObjStringToBoolConverter, converterParameter: "RITPANEL"));
@@ -430,7 +430,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnPostSmallBlind.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnPostSmallBlind.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             POSTSBBLINDPANEL.Children.Add(btnPostSmallBlind);
 
             lblPostSmallBlind = new Label
@@ -452,7 +452,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnSitoutSB.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnSitoutSB.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             POSTSBBLINDPANEL.Children.Add(btnSitoutSB);
 
             POSTSBBLINDPANEL.SetBinding(IsVisibleProperty, new Binding("ControlPNLType", converter: ObjStringToBoolConverter, converterParameter: "POSTSBBLINDPANEL"));
@@ -477,7 +477,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnPostBigBlind.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnPostBigBlind.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             POSTBBBLINDPANEL.Children.Add(btnPostBigBlind);
 
 
@@ -502,7 +502,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnSitoutBB.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnSitoutBB.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             POSTBBBLINDPANEL.Children.Add(btnSitoutBB);
 
 
@@ -528,7 +528,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnPostMissedBlind.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnPostMissedBlind.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             POSTMISSBLINDPANEL.Children.Add(btnPostMissedBlind);
 
             lblPostMissedBlind = new Label
@@ -551,7 +551,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnSitoutMSBB.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnSitoutMSBB.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             POSTMISSBLINDPANEL.Children.Add(btnSitoutMSBB);
 
 
@@ -577,7 +577,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(330),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnPostMissedBBlind.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnPostMissedBBlind.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             POSTMISBBLINDPANEL.Children.Add(btnPostMissedBBlind);
 
 
@@ -601,7 +601,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 WidthRequest = App.ConvertWidthPixelsToDp(310),
                 HeightRequest = App.ConvertHeightPixelsToDp(115),
             };
-            btnSitoutMSBBB.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnSitoutMSBBB.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             POSTMISBBLINDPANEL.Children.Add(btnSitoutMSBBB);
 
             POSTMISBBLINDPANEL.SetBinding(IsVisibleProperty, new Binding("ControlPNLType", converter: ObjStringToBoolConverter, converterParameter: "POSTMISBBLINDPANEL"));
@@ -630,7 +630,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            btnJoinWaitList.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnJoinWaitList.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
 
             JOINWAITLISTPANEL.Children.Add(btnJoinWaitList);
 
@@ -660,7 +660,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            btnInviteFriend.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnInviteFriend.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
 
             INVITEFRNDPANEL.Children.Add(btnInviteFriend);
 
@@ -691,7 +691,7 @@ namespace DalriRia.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
-            btnUnJoinWaitList.OnButtonClickClicked += (obj, obj2) => btn_OnButtonClickClicked(obj, obj2);
+            btnUnJoinWaitList.OnButtonClickClicked += (actionType, actionValue) => btn_OnButtonClickClicked(actionType, actionValue);
             WAITRANKPANEL.Children.Add(btnUnJoinWaitList);
 
             lblWaitRank = new Label

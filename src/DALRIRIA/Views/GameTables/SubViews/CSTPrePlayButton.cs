@@ -35,28 +35,28 @@ namespace DalriRia.Views.GameTables.SubViews
 
             PREPLAYBUTTONS = new StackLayout() { Spacing = 6, Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand };
             chkFold = new CSTPrePlayCheckbox { ButtonType = "FOLD", ButtonText = Convert.ToString(App.translateExtension.TranslateTextValue("lblFOLD")), ImageSource1 = "btnpreplayhover.png", ImageSource2 = "btnpreplay.png", WidthRequest = App.ConvertWidthPixelsToDp(260), HeightRequest = App.ConvertHeightPixelsToDp(110) };
-            chkFold.OnRadioCheckedChanged += (obj, obj2) => { OnRadioCheckedChanged(obj, obj2); };
+            chkFold.OnRadioCheckedChanged += (actionType, actionValue) => { OnRadioCheckedChanged(actionType, actionValue); };
             PREPLAYBUTTONS.Children.Add(chkFold);
 
             chkCheck = new CSTPrePlayCheckbox { ButtonType = "CHECK", ButtonText = Convert.ToString(App.translateExtension.TranslateTextValue("lblCHECK")), ImageSource1 = "btnpreplayhover.png", ImageSource2 = "btnpreplay.png", WidthRequest = App.ConvertWidthPixelsToDp(260), HeightRequest = App.ConvertHeightPixelsToDp(110) };
             chkCheck.SetBinding(CSTPrePlayCheckbox.IsVisibleProperty, new Binding("ActionRadioButtons", converter: stringToBooleanConverter2, converterParameter: "K"));
 
-            chkCheck.OnRadioCheckedChanged += (obj, obj2) => { OnRadioCheckedChanged(obj, obj2); };
+            chkCheck.OnRadioCheckedChanged += (actionType, actionValue) => { OnRadioCheckedChanged(actionType, actionValue); };
             PREPLAYBUTTONS.Children.Add(chkCheck);
 
             chkCall = new CSTPrePlayCheckbox { ButtonType = "CALL", ButtonText = Convert.ToString(App.translateExtension.TranslateTextValue("lblCALL")), ImageSource1 = "btnpreplayhover.png", ImageSource2 = "btnpreplay.png", WidthRequest = App.ConvertWidthPixelsToDp(260), HeightRequest = App.ConvertHeightPixelsToDp(110) };
             chkCall.SetBinding(CSTPrePlayCheckbox.IsVisibleProperty, new Binding("ActionRadioButtons", converter: stringToBooleanConverter2, converterParameter: "L"));
 
-            chkCall.OnRadioCheckedChanged += (obj, obj2) => { OnRadioCheckedChanged(obj, obj2); };
+            chkCall.OnRadioCheckedChanged += (actionType, actionValue) => { OnRadioCheckedChanged(actionType, actionValue); };
             PREPLAYBUTTONS.Children.Add(chkCall);
 
             chkCheckFold = new CSTPrePlayCheckbox { ButtonType = "C/F", ButtonText = Convert.ToString(App.translateExtension.TranslateTextValue("lblCF")), ImageSource1 = "btnpreplayhover.png", ImageSource2 = "btnpreplay.png", WidthRequest = App.ConvertWidthPixelsToDp(260), HeightRequest = App.ConvertHeightPixelsToDp(110) };
             chkCheckFold.SetBinding(CSTPrePlayCheckbox.IsVisibleProperty, new Binding("ActionRadioButtons", converter: stringToBooleanConverter2, converterParameter: "K"));
-            chkCheckFold.OnRadioCheckedChanged += (obj, obj2) => { OnRadioCheckedChanged(obj, obj2); };
+            chkCheckFold.OnRadioCheckedChanged += (actionType, actionValue) => { OnRadioCheckedChanged(actionType, actionValue); };
             PREPLAYBUTTONS.Children.Add(chkCheckFold);
 
             chkCallAny = new CSTPrePlayCheckbox { ButtonType = "CALL ANY", ButtonText = Convert.ToString(App.translateExtension.TranslateTextValue("lblCALLANY")), ImageSource1 = "btnpreplayhover.png", ImageSource2 = "btnpreplay.png", WidthRequest = App.ConvertWidthPixelsToDp(260), HeightRequest = App.ConvertHeightPixelsToDp(110), ChkTextFontSize = App.DefaultFontSize13 };
-            chkCallAny.OnRadioCheckedChanged += (obj, obj2) => { OnRadioCheckedChanged(obj, obj2); };
+            chkCallAny.OnRadioCheckedChanged += (actionType, actionValue) => { OnRadioCheckedChanged(actionType, actionValue); };
             PREPLAYBUTTONS.Children.Add(chkCallAny);
             PREPLAYBUTTONS.SetBinding(IsVisibleProperty, new Binding("ActionType", converter: stringToBooleanConverter, converterParameter: "PREPLAY"));
             this.Children.Add(PREPLAYBUTTONS);
@@ -112,7 +112,7 @@ namespace DalriRia.Views.GameTables.SubViews
 
         public void SetBaseTableEvent(BaseGameTable baseGameTable)
         {
-            baseGameTable.UpdatePlayerControl += async (obj) => { await BaseGameTable_UpdatePlayerControl(obj); };
+            baseGameTable.UpdatePlayerControl += async (e) => { await BaseGameTable_UpdatePlayerControl(e); };
         }
 
         private Task BaseGameTable_UpdatePlayerControl(CmdEventArgs e)

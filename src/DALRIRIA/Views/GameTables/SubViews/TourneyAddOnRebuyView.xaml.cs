@@ -13,7 +13,7 @@ namespace DalriRia.Views.GameTables.SubViews
     {
         public event PopupCommandDelegate PopupCommand;
 
-        TimeSpan tint;
+        TimeSpan timeLeft;
 
         public static readonly BindableProperty TimerCountProperty = BindableProperty.Create("TimerCount", typeof(string), typeof(TourneyAddOnRebuyView), "0");
         public string TimerCount
@@ -76,7 +76,7 @@ namespace DalriRia.Views.GameTables.SubViews
             IsVisibleAddOn = false;
         }
 
-        public void LoadTourneyAddonRebuyInfo(TournamentRebuyAddOnData ObjTempDataData)
+        public void LoadTourneyAddonRebuyInfo(TournamentRebuyAddOnData rebuyAddOnData)
         {
             try
             {
@@ -87,7 +87,7 @@ namespace DalriRia.Views.GameTables.SubViews
                         IsVisibleRebuy = false;
                         IsVisibleAddOn = false;
 
-                        ObjTourneyRebuyData = ObjTempDataData;
+                        ObjTourneyRebuyData = rebuyAddOnData;
                         if (_timer == null)
                         {
                             _timer = new System.Timers.Timer();
@@ -162,9 +162,7 @@ namespace DalriRia.Views.GameTables.SubViews
                             Ts = TimeSpan.FromSeconds(Convert.ToInt32(ObjTourneyRebuyData.TotalTime));
                         }
 
-                        string time_span = Ts.ToString(@"hh\:mm\:ss");
-
-                        tint = TimeSpan.ParseExact(time_span, @"hh\:mm\:ss", CultureInfo.InvariantCulture);
+                        timeLeft = TimeSpan.ParseExact(Ts.ToString(@"hh\:mm\:ss"), @"hh\:mm\:ss", CultureInfo.InvariantCulture);
                         _timer.Interval = 1000;
                         _timer.Elapsed += (sender, e) => Device.BeginInvokeOnMainThread(() => UpdateTime(sender, e));
                         _timer.Start();
@@ -185,32 +183,32 @@ namespace DalriRia.Views.GameTables.SubViews
         {
             try
             {
-                tint = tint.Subtract(TimeSpan.FromSeconds(1));
+                timeLeft = timeLeft.Subtract(TimeSpan.FromSeconds(1));
                 if (ObjTourneyRebuyData.HeaderText == "Rebuy")
                 {
                     if (SettingsImplementationChanges.Lang == "he")
                     {
-                        TimerCount = tint.ToString(@"ss") + " שניה";
+                        TimerCount = timeLeft.ToString(@"ss") + " שניה";
                     }
                     else
                     {
-                        TimerCount = tint.ToString(@"ss") + " sec";
+                        TimerCount = timeLeft.ToString(@"ss") + " sec";
                     }
                 }
                 else
                 {
                     if (SettingsImplementationChanges.Lang == "he")
                     {
-                        TimerCount = tint.ToString(@"mm\:ss") + " שניה";
+                        TimerCount = timeLeft.ToString(@"mm\:ss") + " שניה";
                     }
                     else
                     {
-                        TimerCount = tint.ToString(@"mm\:ss") + " sec";
+                        TimerCount = timeLeft.ToString(@"mm\:ss") + " sec";
                     }
                 }
                 
 
-                if (tint.Minutes == 0 && tint.Seconds == 0)
+                if (timeLeft.Minutes == 0 && timeLeft.Seconds == 0)
                 {
                     ClosePopup();
                 }

@@ -14,7 +14,7 @@ namespace DalriRia.Views.GameTables.SubViews
 	public partial class TourneyDealDetailsView : ContentView
 	{
 		public event PopupCommandDelegate PopupCommand;
-		TimeSpan tint;
+		TimeSpan timeLeft;
 
 		public static readonly BindableProperty TimerCountProperty =
 			BindableProperty.Create(
@@ -44,7 +44,7 @@ namespace DalriRia.Views.GameTables.SubViews
 			set { SetValue(ReadyToDealProperty, value); }
 		}
 
-		ObservableCollection<DealDataClass> TourneyDealPlayerlist = new ObservableCollection<DealDataClass>();
+		ObservableCollection<DealDataClass> DealPlayers = new ObservableCollection<DealDataClass>();
 		Timer DealPopupOpenTimer = new Timer();
 		public TourneyDealDetailsView()
 		{
@@ -59,20 +59,20 @@ namespace DalriRia.Views.GameTables.SubViews
                                             {
                                                 try
                                                 {
-                                                    TourneyDealPlayerlist.Clear();
+                                                    DealPlayers.Clear();
                                                     if (DealData != "")
                                                     {
                                                         string[] arrDealDetailData = DealData.Split('|');
                                                         if (arrDealDetailData.Length > 0)
                                                         {
-                                                            for (int getDealDetailsdata = 0; getDealDetailsdata < arrDealDetailData.Length; getDealDetailsdata++)
+                                                            for (int i = 0; i < arrDealDetailData.Length; i++)
                                                             {
-                                                                string[] tbtTournametnPlayer = arrDealDetailData[getDealDetailsdata].Split(']', '-');
+                                                                string[] tbtTournametnPlayer = arrDealDetailData[i].Split(']', '-');
                                                                 string PlayerColor = tbtTournametnPlayer[1].Trim() == App.objMainUserViewModel.UserEmail ? "#FFFF00" : "#FFFFFF";
-                                                                TourneyDealPlayerlist.Add(new DealDataClass() { PlayerSrNo = tbtTournametnPlayer[0].Trim(), PlayerName = tbtTournametnPlayer[1].Trim(), PlayerPayout = tbtTournametnPlayer[2].Trim(), PlayerColor = PlayerColor });
+                                                                DealPlayers.Add(new DealDataClass() { PlayerSrNo = tbtTournametnPlayer[0].Trim(), PlayerName = tbtTournametnPlayer[1].Trim(), PlayerPayout = tbtTournametnPlayer[2].Trim(), PlayerColor = PlayerColor });
                                                             }
                                                         }
-                                                        TourneyDealPlayerList.ItemsSource = TourneyDealPlayerlist;
+                                                        TourneyDealPlayerList.ItemsSource = DealPlayers;
                                                     }
                                                 }
                                                 catch (Exception Err)
@@ -86,9 +86,8 @@ namespace DalriRia.Views.GameTables.SubViews
                                                         DealPopupOpenTimer = new Timer();
 
                                                     TimerCount = string.Format("{0} sec", updatetime);
-                                                    TimeSpan TS = TimeSpan.FromSeconds(Convert.ToInt32(updatetime));
-                                                    string TSFormat = TS.ToString(@"hh\:mm\:ss");
-                                                    tint = TimeSpan.ParseExact(TSFormat, @"hh\:mm\:ss", CultureInfo.InvariantCulture);
+                                                    TimeSpan TS = TimeSpan.FromSeconds(updatetime);
+                                                    timeLeft = TimeSpan.ParseExact(TS.ToString(@"hh\:mm\:ss"), @"hh\:mm\:ss", CultureInfo.InvariantCulture);
 
                                                     DealPopupOpenTimer.Interval = 1000;
                                                     DealPopupOpenTimer.Elapsed += UpdateTime;
@@ -104,9 +103,9 @@ namespace DalriRia.Views.GameTables.SubViews
 		{
 			try
 			{
-				tint = tint.Subtract(TimeSpan.FromSeconds(1));
-				TimerCount = tint.ToString(@"mm\:ss") + " sec";
-				if (tint.Minutes == 0 && tint.Seconds == 0)
+				timeLeft = timeLeft.Subtract(TimeSpan.FromSeconds(1));
+				TimerCount = timeLeft.ToString(@"mm\:ss") + " sec";
+				if (timeLeft.Minutes == 0 && timeLeft.Seconds == 0)
 					ClosePopup();
 			}
 			catch (Exception Err)
