@@ -135,14 +135,14 @@ namespace DalriRia.ViewModels.Lobby
         /// <summary>
         /// A tournament table the player watches
         /// </summary>
-        public void AddWatcherTourney(TournamentInfo ObjData)
+        public void AddWatcherTourney(TournamentInfo tournament)
         {
-            var tournamentid = Convert.ToInt64(ObjData.Tournamentid);
+            var tournamentid = Convert.ToInt64(tournament.Tournamentid);
             if (WatcherItems.Any(w => w.Tournamentid == tournamentid))
             {
                 return;
             }
-            WatcherItems.Add(new ActiveTableTabModel { IsTourney = true, IsWatcher = true, Tournamentid = tournamentid, DisplayTournamentName = ObjData.TourName });
+            WatcherItems.Add(new ActiveTableTabModel { IsTourney = true, IsWatcher = true, Tournamentid = tournamentid, DisplayTournamentName = tournament.TourName });
             UpdateActiveTableLobby?.Invoke();
         }
 

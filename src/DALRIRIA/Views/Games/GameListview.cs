@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace DalriRia.Views.Games
 {
     /// <summary>
-    /// The list of games (src/ never describes its content): a plain page that opens and closes
+    /// The list of games: a plain page that opens and closes
     /// </summary>
     public class GameListview : ContentPage
     {

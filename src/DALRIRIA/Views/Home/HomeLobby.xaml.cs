@@ -50,7 +50,7 @@ namespace DalriRia.Views.Home
             this.BindingContext = vm;
             InitializeComponent();
             FlowDirection = Localization.Current.FlowDirection;
-            MessagingCenter.Subscribe<App>((App)Application.Current, "LoadValuesAfterLogin", (sender) =>
+            MessagingCenter.Subscribe<App>(Application.Current, "LoadValuesAfterLogin", (sender) =>
             {
                 try
                 {
@@ -65,9 +65,9 @@ namespace DalriRia.Views.Home
                     }
                     if (App.objMainUserViewModel != null)
                     {
-                        App.objMainUserViewModel.DisplayAdminMessages += (obj) =>
+                        App.objMainUserViewModel.DisplayAdminMessages += (message) =>
                         {
-                            this.DisplayAdminMSG(obj);
+                            this.DisplayAdminMSG(message);
                         };
                     }
                 }
@@ -76,7 +76,7 @@ namespace DalriRia.Views.Home
                     ModCommon.TraceLog("Error HomePage MessagingCenter LoadValuesAfterLogin " + ex.Message);
                 }
             });
-            MessagingCenter.Subscribe<App>((App)Application.Current, "SetMenuOptionTabActive", (sender) =>
+            MessagingCenter.Subscribe<App>(Application.Current, "SetMenuOptionTabActive", (sender) =>
             {
                 Menuoption();
             });
@@ -299,13 +299,13 @@ namespace DalriRia.Views.Home
         }
 
 
-        void DisplayAdminMSG(string obj)
+        void DisplayAdminMSG(string message)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
                 try
                 {
-                    CustomToast.ShortMessage(obj);
+                    CustomToast.ShortMessage(message);
                 }
                 catch (Exception ex)
                 {

@@ -41,8 +41,8 @@ namespace DalriRia.Views.Lobby
                 this.GetActiveTablesCount();
             });
 
-            MessagingCenter.Subscribe<App, TournamentInfo>(Application.Current, "AddTourneyWatcherTables", (App sender, TournamentInfo ObjData) => {
-                vm.AddWatcherTourney(ObjData);
+            MessagingCenter.Subscribe<App, TournamentInfo>(Application.Current, "AddTourneyWatcherTables", (App sender, TournamentInfo tournament) => {
+                vm.AddWatcherTourney(tournament);
             });
 
             MessagingCenter.Subscribe<App, string>(Application.Current, "RemoveTourneyWatcherTables", (App sender, string TableId) => {
@@ -54,7 +54,7 @@ namespace DalriRia.Views.Lobby
                 {
                     try
                     {
-                        this.UpdateActivePlayerList();
+                        this.UpdateActiveTableList();
                     }
                     catch (Exception)
                     {
@@ -65,7 +65,7 @@ namespace DalriRia.Views.Lobby
             });
         }
 
-        public async void UpdateActivePlayerList()
+        public async void UpdateActiveTableList()
         {
             try
             {
@@ -156,19 +156,19 @@ namespace DalriRia.Views.Lobby
             {
                 ActiveTableList.IsEnabled = false;
                 vm.IsBusy = true;
-                var itemTabbedArgs = ((ActiveTableTabModel)((BoxView)sender).BindingContext);
-                if (itemTabbedArgs.IsTable)
+                var table = ((ActiveTableTabModel)((BoxView)sender).BindingContext);
+                if (table.IsTable)
                 {
-                    TableID = itemTabbedArgs.tableid.ToString();
+                    TableID = table.tableid.ToString();
                 }
                 else
                 {
-                    TableID = itemTabbedArgs.Tournamentid.ToString() + "-" + itemTabbedArgs.tableid.ToString();
+                    TableID = table.Tournamentid.ToString() + "-" + table.tableid.ToString();
 
                 }
                 MessagingCenter.Send<App, string>((App)Application.Current, "CloseTableFromActiveList", TableID);
                 ActiveTableList.IsEnabled = true;
-                vm.RemoveWatcherTourney(itemTabbedArgs);
+                vm.RemoveWatcherTourney(table);
             }
             catch (Exception ex)
             {

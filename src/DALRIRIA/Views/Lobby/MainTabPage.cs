@@ -20,9 +20,9 @@ namespace DalriRia.Views.Lobby
             this.Children.Add(new MultiGameTable(ModCommon.ImplemultiTable));
             this.CurrentPage = this.Children[0];
 
-            MessagingCenter.Subscribe<App, bool>(Application.Current, "ShowTableGameTable", (sender, TableInfo) =>
+            MessagingCenter.Subscribe<App, bool>(Application.Current, "ShowTableGameTable", (sender, isGameTable) =>
                  {
-                     OpenTableFromActive(TableInfo);
+                     ShowGameTable(isGameTable);
                  });
         }
 
@@ -32,7 +32,7 @@ namespace DalriRia.Views.Lobby
             return true;
         }
 
-        void OpenTableFromActive(bool isGameTable)
+        void ShowGameTable(bool isGameTable)
         {
             try
             {

@@ -52,13 +52,13 @@ namespace DalriRia.Views.Lobby
                 if (table.IsPassword)
                 {
                     var passwordPanel = new PasswordProtectedPanel(table.Password);
-                    passwordPanel.ProtectedTableCommand += GetProtectedCommand;
+                    passwordPanel.ProtectedTableCommand += OnProtectedTableCommand;
                     await PopupNavigation.Instance.PushAsync(passwordPanel);
                 }
                 else
                 {
                     await ModCommon.ShowGamePageLoading();
-                    OpenTableFromActive(table);
+                    OpenGameTable(table);
                     IsTapped = false;
                 }
             }
@@ -82,7 +82,7 @@ namespace DalriRia.Views.Lobby
             LoadLobbydata();
         }
 
-        async Task GetProtectedCommand(bool IsPasswordOK)
+        async Task OnProtectedTableCommand(bool IsPasswordOK)
         {
             try
             {
@@ -177,7 +177,7 @@ namespace DalriRia.Views.Lobby
                             this.vm.Image6CardsSource = "GameLobbyBtn6CardsOff";
                             this.vm.Image7CardsSource = "GameLobbyBtn7CardsOff";
                             LobbyFilters.GameType = "AT";
-                            LobbyFilters.SetGameType();
+                            LobbyFilters.SetAllTab();
                         }
                         break;
                     case "NLH":
@@ -403,13 +403,13 @@ namespace DalriRia.Views.Lobby
                 {
                     isBuyInAscDscClicked = true;
                     ObjLobbyTables.RingGameTables = ObjLobbyTables
-                        .RingGameTables.OrderBy(x => Convert.ToDouble(x.Max_Limit)).ToList();
+                        .RingGameTables.OrderBy(x => x.Max_Limit).ToList();
                 }
                 else
                 {
                     isBuyInAscDscClicked = false;
                     ObjLobbyTables.RingGameTables = ObjLobbyTables
-                        .RingGameTables.OrderByDescending(x => Convert.ToDouble(x.Max_Limit)).ToList();
+                        .RingGameTables.OrderByDescending(x => x.Max_Limit).ToList();
                 }
                 SetDataToList();
             }
@@ -424,13 +424,13 @@ namespace DalriRia.Views.Lobby
                 {
                     isBlindsAscDscClicked = true;
                     ObjLobbyTables.RingGameTables = ObjLobbyTables
-                        .RingGameTables.OrderBy(x => Convert.ToDouble(x.BigBlind)).ToList();
+                        .RingGameTables.OrderBy(x => x.BigBlind).ToList();
                 }
                 else
                 {
                     isBlindsAscDscClicked = false;
                     ObjLobbyTables.RingGameTables = ObjLobbyTables
-                        .RingGameTables.OrderByDescending(x => Convert.ToDouble(x.BigBlind)).ToList();
+                        .RingGameTables.OrderByDescending(x => x.BigBlind).ToList();
                 }
                 SetDataToList();
             }
@@ -592,7 +592,7 @@ namespace DalriRia.Views.Lobby
         {
         }
 
-        public void OpenTableFromActive(object TableInfo)
+        public void OpenGameTable(object TableInfo)
         {
             try
             {

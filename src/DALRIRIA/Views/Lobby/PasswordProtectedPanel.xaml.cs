@@ -20,9 +20,9 @@ namespace DalriRia.Views.Lobby
 
         #endregion
 
-        public PasswordProtectedPanel(dynamic ObjLobbyData)
+        public PasswordProtectedPanel(dynamic tablePassword)
         {
-            _Password = ObjLobbyData;
+            _Password = tablePassword;
             BindingContext = vm;
             InitializeComponent();
             this.FlowDirection = Xamarin.Forms.Localization.Current.FlowDirection;

@@ -15,14 +15,14 @@ namespace DalriRia.Views.Menu
         public MainLobbyFilters()
         {
             InitializeComponent();
-            SetGameType();
+            SetAllTab();
         }
 
         public LobbyFilter Filter { get; } = new LobbyFilter();
 
         public string GameType { get => Filter.GameType; set => Filter.GameType = value; }
 
-        public void SetGameType() => lblGameType.Text = App.translateExtension.TranslateTextValue("lblAll");
+        public void SetAllTab() => lblGameType.Text = App.translateExtension.TranslateTextValue("lblAll");
         public void SetTexasTab() => lblGameType.Text = App.translateExtension.TranslateTextValue("lblTexasHoldem");
         public void SetOmahaTab() => lblGameType.Text = App.translateExtension.TranslateTextValue("lblOmaha");
         public void SetOmahaHILOTab() => lblGameType.Text = App.translateExtension.TranslateTextValue("lblOmahaHiLo");

@@ -41,7 +41,7 @@ namespace DalriRia.Views.Menu
             }
         }
 
-        void ColorTapped(Object ObjTemp)
+        void ColorTapped(Object tappedColor)
         {
             try
             {
@@ -49,12 +49,12 @@ namespace DalriRia.Views.Menu
                 {
                     item.ImageOpacity2 = 0;
                 }
-                ((dynamic)ObjTemp).ImageOpacity2 = 1;
-                List<string> _TempID = vm._ChooseWinningTextColor.Where(x => x.ImageOpacity2 == 1).Select(x => x.SoundID).ToList();
-                List<string> _TempColorCode = vm._ChooseWinningTextColor.Where(x => x.ImageOpacity2 == 1).Select(x => x.BackColor).ToList();
-                if (_TempID.Count > 0)
+                ((dynamic)tappedColor).ImageOpacity2 = 1;
+                List<string> selectedIds = vm._ChooseWinningTextColor.Where(x => x.ImageOpacity2 == 1).Select(x => x.SoundID).ToList();
+                List<string> selectedColorCodes = vm._ChooseWinningTextColor.Where(x => x.ImageOpacity2 == 1).Select(x => x.BackColor).ToList();
+                if (selectedIds.Count > 0)
                 {
-                    vm.SelectedThemeColor = _TempColorCode[0];
+                    vm.SelectedThemeColor = selectedColorCodes[0];
                     WinningColorCommand?.Invoke(vm.SelectedThemeColor);
                 }
             }
