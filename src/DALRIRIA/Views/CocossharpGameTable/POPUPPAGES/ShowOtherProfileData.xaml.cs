@@ -215,7 +215,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
             contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = Star(32) });
             contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = Star(32) });
             contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = Star(2) });
-            contentGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(50) });
+            contentGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(AnimationCLS.PopupHederHeight) });
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = Star(2) });
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = Star(12) });
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = Star(6) });
@@ -249,8 +249,8 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 
             ImgClosePopup = new Image
             {
-                WidthRequest = 32,
-                HeightRequest = 32,
+                WidthRequest = AnimationCLS.PopupClosebtnWidth,
+                HeightRequest = AnimationCLS.PopupClosebtnHeight,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.StartAndExpand,
                 Margin = new Thickness(5, 5, 5, 9)
