@@ -52,7 +52,7 @@ namespace DalriRia.ViewModels.CommanPages
                     ModCommon.TraceLog("Error CommonPagesViewModel-GetRunningTourneyData " + (string)table["Error"]);
                     return;
                 }
-                ((dynamic)ModCommon.ImplemultiTable).NotifyMultiGameTableControl(table.ToObject<TournamentTableData>());
+                ModCommon.ImplemultiTable.NotifyMultiGameTableControl(table.ToObject<TournamentTableData>());
             }
             catch (Exception ex)
             {

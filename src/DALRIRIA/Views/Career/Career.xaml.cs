@@ -215,14 +215,14 @@ namespace DalriRia.Views.Career
                 {
                     LobbyGameHandList.ItemsSource = ObjCarrerTabData.CareerClubGameList;
                     ProgressBar.Animate("ProgressBarAnimation", 
-                                        new Animation(v2 => ProgressBar.ProgressValue = v2,
+                                        new Animation(v => ProgressBar.ProgressValue = v,
                                                       0,
                                                       vm.Career_ProgressVPIP,
                                                       Easing.CubicInOut),
                                                       16,
                                                       1000);
                     zero_count.Animate("VIPIAnimation",
-                                        new Animation(v2 => zero_count.Text = v2.ToString("0") + "%",
+                                        new Animation(v => zero_count.Text = v.ToString("0") + "%",
                                                       0,
                                                       vm.Career_VIPI,
                                                       Easing.CubicInOut),
@@ -230,14 +230,14 @@ namespace DalriRia.Views.Career
                                                       1000);
 
                     ProgressBar1.Animate("ProgressBa1rAnimation",
-                        new Animation(v2 => ProgressBar1.ProgressValue = v2,
+                        new Animation(v => ProgressBar1.ProgressValue = v,
                                       0,
                                       vm.Career_ProgressPFR,
                                       Easing.CubicInOut),
                                       16,
                                       1000);
                     zero_count_one.Animate("PFRAnimation",
-                                        new Animation(v2 => zero_count_one.Text = v2.ToString("0") + "%",
+                                        new Animation(v => zero_count_one.Text = v.ToString("0") + "%",
                                                       0,
                                                       vm.Career_PFR,
                                                       Easing.CubicInOut),
@@ -245,14 +245,14 @@ namespace DalriRia.Views.Career
                                                       1000);
 
                     ProgressBar2.Animate("ProgressBar2Animation",
-                        new Animation(v2 => ProgressBar2.ProgressValue = v2,
+                        new Animation(v => ProgressBar2.ProgressValue = v,
                                       0,
                                       vm.Career_ProgressWTSD,
                                       Easing.CubicInOut),
                                       16,
                                       1000);
                     zero.Animate("WTSDAnimation",
-                                        new Animation(v2 => zero.Text = v2.ToString("0") + "%",
+                                        new Animation(v => zero.Text = v.ToString("0") + "%",
                                                       0,
                                                       vm.Career_WTSD,
                                                       Easing.CubicInOut),
@@ -261,14 +261,14 @@ namespace DalriRia.Views.Career
 
 
                     ProgressBar3.Animate("ProgressBar3Animation",
-                        new Animation(v2 => ProgressBar3.ProgressValue = v2,
+                        new Animation(v => ProgressBar3.ProgressValue = v,
                                       0,
                                       vm.Career_ProgressWSSD,
                                       Easing.CubicInOut),
                                       16,
                                       1000);
                     text3.Animate("WSSDAnimation",
-                                        new Animation(v2 => text3.Text = v2.ToString("0") + "%",
+                                        new Animation(v => text3.Text = v.ToString("0") + "%",
                                                       0,
                                                       vm.Career_WSSD,
                                                       Easing.CubicInOut),
@@ -277,14 +277,14 @@ namespace DalriRia.Views.Career
 
 
                     ProgressBar4.Animate("ProgressBar4Animation",
-                        new Animation(v2 => ProgressBar4.ProgressValue = v2,
+                        new Animation(v => ProgressBar4.ProgressValue = v,
                                       0,
                                       vm.Career_ProgressBET3,
                                       Easing.CubicInOut),
                                       16,
                                       1000);
                     text4.Animate("Bet3Animation",
-                                        new Animation(v2 => text4.Text = v2.ToString("0") + "%",
+                                        new Animation(v => text4.Text = v.ToString("0") + "%",
                                                       0,
                                                       vm.Career_BET3,
                                                       Easing.CubicInOut),
@@ -293,14 +293,14 @@ namespace DalriRia.Views.Career
 
 
                     ProgressBar5.Animate("ProgressBar5Animation",
-                        new Animation(v2 => ProgressBar5.ProgressValue = v2,
+                        new Animation(v => ProgressBar5.ProgressValue = v,
                                       0,
                                       vm.Career_ProgressCBET,
                                       Easing.CubicInOut),
                                       16,
                                       1000);
                     text6.Animate("CBETAnimation",
-                                        new Animation(v2 => text6.Text = v2.ToString("0") + "%",
+                                        new Animation(v => text6.Text = v.ToString("0") + "%",
                                                       0,
                                                       vm.Career_CBET,
                                                       Easing.CubicInOut),

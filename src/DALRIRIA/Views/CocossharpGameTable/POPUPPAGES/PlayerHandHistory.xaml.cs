@@ -41,14 +41,14 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                 grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
                 grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
 
-                RepeaterView horzintallsl = new RepeaterView();
-                horzintallsl.SetValue(Grid.RowProperty, 1);
-                horzintallsl.SetValue(Grid.ColumnProperty, 1);
-                horzintallsl.SetValue(Grid.ColumnSpanProperty, 11);
-                horzintallsl.SetBinding(RepeaterView.ItemsSourceProperty, new Binding("GHH"));
-                horzintallsl.SetValue(RepeaterView.NoOfColumnsProperty, "1");
-                horzintallsl.SetValue(VisualElement.IsVisibleProperty, true);
-                horzintallsl.ItemTemplate = new DataTemplate(() =>
+                RepeaterView playersRepeater = new RepeaterView();
+                playersRepeater.SetValue(Grid.RowProperty, 1);
+                playersRepeater.SetValue(Grid.ColumnProperty, 1);
+                playersRepeater.SetValue(Grid.ColumnSpanProperty, 11);
+                playersRepeater.SetBinding(RepeaterView.ItemsSourceProperty, new Binding("GHH"));
+                playersRepeater.SetValue(RepeaterView.NoOfColumnsProperty, "1");
+                playersRepeater.SetValue(VisualElement.IsVisibleProperty, true);
+                playersRepeater.ItemTemplate = new DataTemplate(() =>
                 {
                     Grid horzGrd=new Grid();
                     horzGrd.RowDefinitions.Add(new RowDefinition() { Height = new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
@@ -177,7 +177,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
 
                     return horzView;
                 });
-                grd.Children.Add(horzintallsl);
+                grd.Children.Add(playersRepeater);
 
                 BoxView boxline = new BoxView();
                 boxline.SetValue(Grid.RowProperty, 0);

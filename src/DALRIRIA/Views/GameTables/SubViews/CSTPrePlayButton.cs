@@ -148,9 +148,9 @@ namespace DalriRia.Views.GameTables.SubViews
                                 break;
                         }
                     }
-                    catch (Exception el)
+                    catch (Exception ex)
                     {
-                        ModCommon.TraceLog("Error SetActionControl1[INNER] " + el.Message.ToString() + el.StackTrace);
+                        ModCommon.TraceLog("Error SetActionControl1[INNER] " + ex.Message.ToString() + ex.StackTrace);
                     }
                     this.Animate("PREPLAYBTNANIMATION", new Animation(v => this.IsVisible = true, 0, 1), 1, 1, Easing.Linear, (v, c) => { }, () => false);
                 }
