@@ -299,15 +299,9 @@ namespace Xamarin.Forms
         public abstract object ConvertFromInvariantString(string value);
     }
 
-    public abstract class GridLengthTypeConverterBase : TypeConverter
+    public sealed class GridLengthTypeConverter : TypeConverter
     {
         public override object ConvertFromInvariantString(string value) => GridLength.Parse(value);
-    }
-
-    /// <summary>Code reads the length as it is (assigned to a row's height without a cast); XAML through TypeConverter.</summary>
-    public sealed class GridLengthTypeConverter : GridLengthTypeConverterBase
-    {
-        public new GridLength ConvertFromInvariantString(string value) => GridLength.Parse(value);
     }
 
     public sealed class ImageSourceConverter : TypeConverter

@@ -26,20 +26,20 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                     RowSpacing = 0,
                     Margin = new Thickness(10, 5)
                 };
-                grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
-                grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("24*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("12*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
-                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
+                grd.RowDefinitions.Add(new RowDefinition() { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
+                grd.RowDefinitions.Add(new RowDefinition() { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("24*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("12*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("10*") });
+                grd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
 
                 RepeaterView playersRepeater = new RepeaterView();
                 playersRepeater.SetValue(Grid.RowProperty, 1);
@@ -51,20 +51,20 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                 playersRepeater.ItemTemplate = new DataTemplate(() =>
                 {
                     Grid horzGrd=new Grid();
-                    horzGrd.RowDefinitions.Add(new RowDefinition() { Height = new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.2*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
-                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
+                    horzGrd.RowDefinitions.Add(new RowDefinition() { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.2*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1.4*") });
+                    horzGrd.ColumnDefinitions.Add(new ColumnDefinition() { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("1*") });
 
                     BoxView boxlineHP = new BoxView();
                     boxlineHP.SetValue(Grid.RowProperty, 0);
