@@ -1,4 +1,5 @@
 using System.Globalization;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using DalriRia.LanguageHelpers;
 using DalriRia.Services;
@@ -20,13 +21,13 @@ namespace DalriRia
         /// <summary>
         /// The screen in pixels and its density; sizes in code are pixels of the design, shown in dp
         /// </summary>
-        public static double DisplayScreenWidth = Device.ScreenWidth * 2;
-        public static double DisplayScreenHeight = Device.ScreenHeight * 2;
+        public static double DisplayScreenWidth = DeviceDisplay.ScreenMetrics.Width;
+        public static double DisplayScreenHeight = DeviceDisplay.ScreenMetrics.Height;
         public static double DSF = 2;
         public static double DisplayScaleX = 1;
         public static double DisplayScaleY = 1;
         public static double BarHeight = 0;
-        public static double ScreenWidth = Device.ScreenWidth;
+        public static double ScreenWidth = DeviceDisplay.ScreenMetrics.Width / DSF;
 
         public static double DefaultFontSize8 = 8;
         public static double DefaultFontSize10 = 10;

@@ -37,8 +37,8 @@ namespace Xamarin.Forms
         public static TargetIdiom Idiom => TargetIdiom.Phone;
 
         /// <summary>The text device's screen, in device-independent units.</summary>
-        public static double ScreenWidth { get; set; } = 640;
-        public static double ScreenHeight { get; set; } = 360;
+        internal static double ScreenWidth { get; set; } = 640;
+        internal static double ScreenHeight { get; set; } = 360;
 
         public static void BeginInvokeOnMainThread(Action action) => MainLoop.Post(action);
 

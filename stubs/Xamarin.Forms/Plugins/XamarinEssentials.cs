@@ -24,11 +24,12 @@ namespace Xamarin.Essentials
     public struct ScreenMetrics
     {
         public double Width { get; set; }
+        public double Height { get; set; }
     }
 
     /// <summary>The screen in pixels, at the density of two pixels a unit.</summary>
     public static class DeviceDisplay
     {
-        public static ScreenMetrics ScreenMetrics => new ScreenMetrics { Width = Xamarin.Forms.Device.ScreenWidth * 2 };
+        public static ScreenMetrics ScreenMetrics => new ScreenMetrics { Width = Xamarin.Forms.Device.ScreenWidth * 2, Height = Xamarin.Forms.Device.ScreenHeight * 2 };
     }
 }
