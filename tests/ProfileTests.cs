@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using DalriRia.Models;
 using DalriRia.UtilityClasses;
@@ -6,6 +7,7 @@ using DalriRia.Views.CommanPages;
 using DalriRia.Views.CocossharpGameTable.POPUPPAGES;
 using DalriRia.Views.Profile;
 using Newtonsoft.Json.Linq;
+using Plugin.Settings;
 using Plugin.SimpleAudioPlayer;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -106,11 +108,18 @@ namespace DalriRia.Tests
             Assert.Equal(new[] { "GameTable2", "facecards3", "backcard1", "facecards3" },
                 new[] { SettingsImplementationChanges.TABLENAME, SettingsImplementationChanges.CARDDECK, SettingsImplementationChanges.BACKCARDNAME, ModCommon.FaceCard });
 
-            Do("tap Theme Settings", "tap IconReset");
+            Do("tap Theme Settings", "tap Deck 2", "tap IconReset");
             Assert.Equal("GameTable1", SettingsImplementationChanges.TABLENAME);
             Assert.Equal("facecards3", SettingsImplementationChanges.CARDDECK);
             Do("tap IconResetAll");
             Assert.Equal(new[] { "GameTable1", "facecards1", "backcard3" }, new[] { SettingsImplementationChanges.TABLENAME, SettingsImplementationChanges.CARDDECK, SettingsImplementationChanges.BACKCARDNAME });
+
+            // settings that can't be written: the save says so and the popup stays
+            CrossSettings.Current = new JsonFileSettings(Path.Combine(typeof(ProfileTests).Assembly.Location, "settings.json"));
+            screen = Do("tap Table 3", "tap Save");
+            Assert.Contains("[toast] Something went wrong", screen);
+            Assert.DoesNotContain("Theme settings saved", screen);
+            Assert.IsType<ThemeSettingPopupPage>(Top);
         }
 
         [Fact]

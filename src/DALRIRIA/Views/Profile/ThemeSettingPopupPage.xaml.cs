@@ -189,6 +189,7 @@ namespace DalriRia.Views.Profile
             catch (Exception e)
             {
                 ModCommon.TraceLog("Error Theme-Handle_TouchCompleted " + e.Message.ToString());
+                CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgSomethingWentWrong").ToString());
             }
         }
         public void SaveThemeSetting()
@@ -205,6 +206,7 @@ namespace DalriRia.Views.Profile
             catch (Exception e)
             {
                 ModCommon.TraceLog("Error Theme-SaveThemeSetting " + e.Message.ToString());
+                throw;
             }
 
         }
@@ -231,7 +233,7 @@ namespace DalriRia.Views.Profile
             try
             {
                 vm.SelectedTable = SettingsImplementationChanges.TABLENAME = "GameTable1";
-                SaveThemeSetting();
+                Xamarin.Forms.MessagingCenter.Send<App>(Xamarin.Forms.Application.Current as App, "ChangeTableTheme");
                 await vm.ShowTableList();
                 TableItemList.FlowItemsSource = vm.TableList;
                 CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgTableSettingResetSucc").ToString());
@@ -246,7 +248,8 @@ namespace DalriRia.Views.Profile
             try
             {
                 vm.SelectedFaceCard = SettingsImplementationChanges.CARDDECK = "facecards1";
-                SaveThemeSetting();
+                ModCommon.SetFaceCard();
+                Xamarin.Forms.MessagingCenter.Send<App>(Xamarin.Forms.Application.Current as App, "ChangeTableTheme");
                 await vm.ShowFaceCardList();
                 FaceCardItemList.FlowItemsSource = vm.CardList;
                 CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgFacecardSettingResetSucc").ToString());
@@ -261,7 +264,7 @@ namespace DalriRia.Views.Profile
             try
             {
                 vm.SelectedBackCard = SettingsImplementationChanges.BACKCARDNAME = "backcard3";
-                SaveThemeSetting();
+                Xamarin.Forms.MessagingCenter.Send<App>(Xamarin.Forms.Application.Current as App, "ChangeTableTheme");
                 await vm.ShowBackCardList();
                 BackCardItemList.FlowItemsSource = vm.BackCardList;
                 CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgBackcardSettingResetSucc").ToString());
