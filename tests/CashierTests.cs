@@ -212,6 +212,22 @@ namespace DalriRia.Tests
             Do("tap ImgYes");
             Assert.True(Shows("[toast] Something went wrong"));
             Assert.IsType<CancelWithdrawRequest>(Top);
+
+            // an answer that is no JSON: the same, and the popup is no longer busy
+            var cancel = Server.Methods["CancelPendingRequest"];
+            Server.Methods["CancelPendingRequest"] = f => new JRaw("Service Unavailable");
+            try
+            {
+                seen = "";
+                Do("tap Icon_CancelPendingReq.png");
+                Do("tap ImgYes");
+                Assert.True(Shows("[toast] Something went wrong"));
+                Assert.False(Assert.IsType<CancelWithdrawRequest>(Top).IsInProcess);
+            }
+            finally
+            {
+                Server.Methods["CancelPendingRequest"] = cancel;
+            }
         }
 
         [Fact]
@@ -308,6 +324,18 @@ namespace DalriRia.Tests
             Assert.IsType<UploadKYCDocument>(Top);
 
             Do("type lblPanNo ABCDE1234F");
+            var upload = Server.Methods["UploadKYCDocument"];
+            Server.Methods["UploadKYCDocument"] = f => new JRaw("Service Unavailable");
+            try
+            {
+                Do("tap LblSubmitButton");
+                Assert.True(Shows("[toast] Something went wrong"));
+                Assert.False(Top.FindByName<ActivityIndicator>("LoginPageLoder").IsVisible);
+            }
+            finally
+            {
+                Server.Methods["UploadKYCDocument"] = upload;
+            }
             Do("tap LblSubmitButton");
             Assert.True(Device.WaitFor(() => Top == null && Device.Show().Contains("KYC: Submitted")));
             Assert.Equal("ABCDE1234F", (string)Player["KYC"]["PANCardNumber"]);

@@ -117,7 +117,15 @@ namespace DalriRia.ViewModels.Cashier
         async Task<JToken> Call(string method, object filter)
         {
             string result = await WebServiceCall.GetDataFromAPI(method, filter);
-            JToken answer = string.IsNullOrEmpty(result) ? null : JToken.Parse(result);
+            JToken answer = null;
+            try
+            {
+                answer = string.IsNullOrEmpty(result) ? null : JToken.Parse(result);
+            }
+            catch (JsonReaderException ex)
+            {
+                ModCommon.TraceLog("Error CashierViewModel-" + method + " " + ex.Message);
+            }
             string error = answer == null ? App.translateExtension.TranslateTextValue("toastMsgSomethingWentWrong") : (string)(answer as JObject)?["Error"];
             if (error != null)
             {

@@ -131,6 +131,8 @@ namespace DalriRia.Views.Cashier
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error CancelWithdrawRequest OnConfirmCancel " + ex.Message.ToString() + ex.StackTrace);
+                IsInProcess = false;
+                CustomToast.LongMessage(App.translateExtension.TranslateTextValue("toastMsgSomethingWentWrong").ToString());
             }
         }
 
