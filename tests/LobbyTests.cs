@@ -199,6 +199,8 @@ namespace DalriRia.Tests
             Assert.IsType<PasswordProtectedPanel>(Top);
 
             Device.Execute("type Password guess");
+            Device.Execute("tap EyeOn");
+            Assert.Equal(5, Top.FindByName<Entry>("Password").CursorPosition);
             Assert.Contains("[toast] Invalid password", Device.Execute("tap ImgOK"));
             Assert.IsType<PasswordProtectedPanel>(Top);
             Assert.Empty(ModCommon.ActiveGameList);

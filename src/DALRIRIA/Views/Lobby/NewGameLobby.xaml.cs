@@ -147,9 +147,9 @@ namespace DalriRia.Views.Lobby
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit", ex.Message, ex.StackTrace));
+                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit {0} {1}", ex.Message, ex.StackTrace));
             }
-            return true;
+            return false;
         }
 
         public void SetGameType(string FilterType)
@@ -413,7 +413,7 @@ namespace DalriRia.Views.Lobby
                 }
                 SetDataToList();
             }
-            catch (Exception) { }
+            catch (Exception ex) { ModCommon.TraceLog("Error Lobby-OnBuyInAscDescTap " + ex.Message); }
         }
 
         public void OnBlindAscDescTap(object sender, EventArgs e)
@@ -434,7 +434,7 @@ namespace DalriRia.Views.Lobby
                 }
                 SetDataToList();
             }
-            catch (Exception) { }
+            catch (Exception ex) { ModCommon.TraceLog("Error Lobby-OnBlindAscDescTap " + ex.Message); }
         }
         public void SetDataToList()
         {

@@ -30,18 +30,19 @@ namespace DalriRia.Views.Lobby
 
         #region "Private Methods"
 
-        private void OnBtnClosePopup(object sender, EventArgs args)
+        private async void OnBtnClosePopup(object sender, EventArgs args)
         {
             try
             {
                 ProtectedTableCommand?.Invoke(false);
                 if (PopupNavigation.Instance.PopupStack.Count > 0)
                 {
-                    PopupNavigation.Instance.PopAsync(true);
+                    await PopupNavigation.Instance.PopAsync(true);
                 }
             }
             catch (Exception ex)
             {
+                ModCommon.TraceLog("Error PasswordProtectedPanel OnBtnClosePopup" + ex.Message);
             }
         }
 
@@ -63,9 +64,9 @@ namespace DalriRia.Views.Lobby
 
                     Password.IsPassword = false;
                 }
-                if (_Password != null)
+                if (Password.Text != null)
                 {
-                    Password.CursorPosition = _Password.Length + 1;
+                    Password.CursorPosition = Password.Text.Length;
                 }
 
             }
