@@ -72,6 +72,7 @@ namespace DalriRia.Views.CommanPages
             catch (Exception ex)
             {
                 ModCommon.TraceLog("ERROR LogoutPopup OnBtnYes " + "MESSAGE : " + ex.Message + " ," + "STACK TRACE : " + ex.StackTrace);
+                DisableButton(false);
             }
 
         }

@@ -65,7 +65,7 @@ namespace DalriRia.Views.CommanPages
 			}
 
 		}
-	void OnBtnUpdatePopup(VisualElement sender, TouchCompletedEventArgs args)
+	async void OnBtnUpdatePopup(VisualElement sender, TouchCompletedEventArgs args)
 		{
 			try {
 				ShowActivityIndicator(true);
@@ -78,7 +78,7 @@ namespace DalriRia.Views.CommanPages
 					try
 					{
 
-						App.objMainUserViewModel.SendLogout();
+						await App.objMainUserViewModel.SendLogout();
 						ModCommon.UnsubscribeMessage();
 					}
 					catch (Exception ex)
@@ -105,6 +105,7 @@ namespace DalriRia.Views.CommanPages
 				}
 			} catch (Exception Ex){
 				ModCommon.TraceLog("Error AppUpdate_OnBtnUpdatePopup" + Ex.Message);
+				ShowActivityIndicator(false);
 			}
 		}
 
@@ -167,7 +168,8 @@ namespace DalriRia.Views.CommanPages
 			}
 			catch (Exception ex)
 			{
-
+				ModCommon.TraceLog("Error AppUpdate_openURL " + ex.Message);
+				throw;
 			}
 		}
 
