@@ -1,5 +1,6 @@
 using System;
 using Xamarin.Forms;
+using DalriRia.UtilityClasses;
 
 namespace DalriRia.Views.Career
 {
@@ -328,7 +329,7 @@ namespace DalriRia.Views.Career
             }
             catch(Exception e)
             {
-                e.Message.ToString();
+                ModCommon.TraceLog("Error Career-OnClubTap " + e.Message);
             }
         }
 		

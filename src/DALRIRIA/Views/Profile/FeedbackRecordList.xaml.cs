@@ -44,7 +44,7 @@ namespace DalriRia.Views.Profile
             }
             catch (Exception ex)
             {
-
+                ModCommon.TraceLog("Error FeedbackRecordList-GetFeedBackList " + ex.Message);
             }
         }
         /// <summary>
@@ -80,7 +80,8 @@ namespace DalriRia.Views.Profile
             }
             catch(Exception ex)
             {
-
+                IsClicked = false;
+                ModCommon.TraceLog("Error FeedbackRecordList-OnFeedbackTap " + ex.Message);
             }
            
         }
