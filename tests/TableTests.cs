@@ -162,10 +162,13 @@ namespace DalriRia.Tests
         public void TimedPanelsHideAfterTenSecondsAndANewerPanelKeepsItsOwnTime()
         {
             var table = Open(Row());
+            var other = Open(Row());
             Push(table, "ACTIONPANEL\tIAMBACKPANEL", () => Panel(table) == GameActionPanel.IAMBACKPANEL);
             Push(table, "ACTIONPANEL\tSHOWMUCKPANEL", () => Panel(table) == GameActionPanel.SHOWMUCKPANEL);
             Device.Wait(6);
             Push(table, "ACTIONPANEL\tRITPANEL", () => Panel(table) == GameActionPanel.RITPANEL);
+            // another table's timed panel keeps its own time
+            Push(other, "ACTIONPANEL\tSHOWMUCKPANEL", () => Panel(other) == GameActionPanel.SHOWMUCKPANEL);
             Device.Wait(6);
             Assert.Equal(GameActionPanel.RITPANEL, Panel(table));
             Assert.True(Device.WaitFor(() => Panel(table) == GameActionPanel.HIDEPANEL, 6));

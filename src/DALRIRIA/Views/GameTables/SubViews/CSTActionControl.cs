@@ -190,7 +190,7 @@ namespace DalriRia.Views.GameTables.SubViews
 
         public event ButtonClickDelegate OnButtonClickEvent;
 
-        static CancellationTokenSource actionPanelCancel;
+        CancellationTokenSource actionPanelCancel;
 
         StringToBooleanConverter ObjStringToBoolConverter = new StringToBooleanConverter();
 
@@ -773,16 +773,16 @@ namespace DalriRia.Views.GameTables.SubViews
                     ((CSTActionControl)bindable).ControlPNLType == GameActionPanel.POSTMISSBLINDPANEL)
                 {
 
-                    actionPanelCancel?.Cancel();
-                    actionPanelCancel = new CancellationTokenSource();
-                    await Task.Delay(10000, actionPanelCancel.Token);
+                    ((CSTActionControl)bindable).actionPanelCancel?.Cancel();
+                    ((CSTActionControl)bindable).actionPanelCancel = new CancellationTokenSource();
+                    await Task.Delay(10000, ((CSTActionControl)bindable).actionPanelCancel.Token);
                     ((CSTActionControl)bindable).ControlPNLType = GameActionPanel.HIDEPANEL;
                 }
                 else
                 {
-                    if (actionPanelCancel != null)
+                    if (((CSTActionControl)bindable).actionPanelCancel != null)
                     {
-                        actionPanelCancel.Cancel();
+                        ((CSTActionControl)bindable).actionPanelCancel.Cancel();
                     }
                 }
             }
