@@ -300,8 +300,9 @@ namespace DalriRia.Tests
             var view = table.FindByName<TourneyDealDetailsView>("DealDetailsView");
             string tail = "\tDalia\t" + table.vm.tableid;
 
-            Push(table, "ICMDEAL\t1]Dalia-500|2]Bob-300\t30\t5", () => Device.Show().Contains("\"Bob\""));
+            Push(table, "ICMDEAL\t1]Dalia-500|2]Mary-Jane-300\t30\t5", () => Device.Show().Contains("\"Mary-Jane\""));
             Assert.Contains("\"25 sec\"", Device.Show());
+            Assert.Contains("\"300\"", Device.Show());
             Assert.Equal(new[] { "#FFFF00", "#FFFFFF" }, view.FindByName<ListView>("TourneyDealPlayerList").ItemsSource.Cast<DealDataClass>().Select(d => d.PlayerColor));
             Device.Execute("tap Accept");
             Assert.True(Device.WaitFor(() => Received("ICMACCEPT" + tail) && !view.IsVisible));
@@ -325,6 +326,9 @@ namespace DalriRia.Tests
             Push(table, "WINNER\tSunday Cup\t0\t4", () => Device.Show().Contains("better luck next time"));
             Assert.Equal("TourneyWinnerDefault.png", panel.WinnerImageSource);
             Assert.True(Device.WaitFor(() => !panel.IsVisible, 12));
+
+            SettingsImplementationChanges.Lang = "he";
+            Push(table, "WINNER\tSunday Cup\t1500\t2", () => Device.Show().Contains("יקירי Dalia"));
         }
 
         [Fact]

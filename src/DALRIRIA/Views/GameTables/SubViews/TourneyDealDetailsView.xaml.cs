@@ -2,6 +2,7 @@ using Rg.Plugins.Popup.Pages;
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Timers;
 using DalriRia.UtilityClasses;
 using Xamarin.Forms;
@@ -67,7 +68,7 @@ namespace DalriRia.Views.GameTables.SubViews
                                                         {
                                                             for (int i = 0; i < arrDealDetailData.Length; i++)
                                                             {
-                                                                string[] tbtTournametnPlayer = arrDealDetailData[i].Split(']', '-');
+                                                                string[] tbtTournametnPlayer = Regex.Split(arrDealDetailData[i], @"\]|-(?=[^-]*$)");
                                                                 string PlayerColor = tbtTournametnPlayer[1].Trim() == App.objMainUserViewModel.UserEmail ? "#FFFF00" : "#FFFFFF";
                                                                 DealPlayers.Add(new DealDataClass() { PlayerSrNo = tbtTournametnPlayer[0].Trim(), PlayerName = tbtTournametnPlayer[1].Trim(), PlayerPayout = tbtTournametnPlayer[2].Trim(), PlayerColor = PlayerColor });
                                                             }

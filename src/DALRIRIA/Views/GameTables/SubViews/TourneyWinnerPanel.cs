@@ -117,7 +117,7 @@ namespace DalriRia.Views.GameTables.SubViews
                     // First part of the text
                     formattedString.Spans.Add(new Span
                     {
-                        Text = ((SettingsImplementationChanges.Lang == "he") ? "יקירי " : ("Dear " + App.objMainUserViewModel.UserEmail + "\n\n")),
+                        Text = ((SettingsImplementationChanges.Lang == "he") ? "יקירי " : "Dear ") + App.objMainUserViewModel.UserEmail + "\n\n",
                         TextColor = Color.FromHex("#FFD00A"),
                         FontSize = App.DefaultFontSize11
                     });
