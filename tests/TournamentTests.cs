@@ -183,6 +183,20 @@ namespace DalriRia.Tests
             Assert.Equal(12, rows.Count);
             Device.Execute("tap ImgClosePopup");
             Assert.Null(Top);
+
+            // an answer that is not the tournament's data shows no rows
+            var answer = Server.Methods["GetTourneyInfoData"];
+            Server.Methods["GetTourneyInfoData"] = f => "busy";
+            try
+            {
+                PopupNavigation.Instance.PushAsync(new TourneyInfo { TourneyId = "503" });
+                Device.Wait(1);
+                Assert.DoesNotContain("Tournament ID", Device.Show());
+            }
+            finally
+            {
+                Server.Methods["GetTourneyInfoData"] = answer;
+            }
         }
 
         [Fact]

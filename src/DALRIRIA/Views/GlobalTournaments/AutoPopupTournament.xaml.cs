@@ -166,10 +166,10 @@ namespace DalriRia.Views.GlobalTournaments
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit", ex.Message, ex.StackTrace));
+                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit {0} {1}", ex.Message, ex.StackTrace));
             }
 
-            return true;
+            return false;
         }
 
         public void ClosePopup()

@@ -146,6 +146,8 @@ namespace DalriRia.Views.GlobalTournaments
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error TourneyGameLobby-GetProtectedCommand " + ex.Message.ToString());
+                IsTapped = false;
+                tvm.IsEnableButton = true;
             }
         }
 
@@ -171,10 +173,10 @@ namespace DalriRia.Views.GlobalTournaments
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit", ex.Message, ex.StackTrace));
+                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit {0} {1}", ex.Message, ex.StackTrace));
             }
 
-            return true;
+            return false;
         }
 
         protected override void OnDisappearing()

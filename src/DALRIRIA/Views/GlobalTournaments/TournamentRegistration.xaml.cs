@@ -530,8 +530,9 @@ namespace DalriRia.Views.GlobalTournaments
                             Navigation.PushModalAsync(new CashierHomePage("DEPOSIT"));
                         }                                                           
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ModCommon.TraceLog("Error TournamentRegistration OnDeposit " + ex.Message.ToString());
                     }
                    
                 });

@@ -83,6 +83,7 @@ public partial class TourneyInfo : PopupPage, IDisposable
         catch (Exception e)
         {
             ModCommon.TraceLog("Error TourneyInfo-GetTourneyInfoData " + e.Message);
+            ObjTourneyInfo = null;
         }
 		return ObjTourneyInfo;
     }
