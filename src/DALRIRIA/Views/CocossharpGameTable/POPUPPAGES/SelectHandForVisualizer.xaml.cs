@@ -163,7 +163,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
             }
             catch (Exception objException)
             {
-                Debug.WriteLine("Exception {0}", objException);
+                await App.DbSingletonStatic.GenLogFile("OnAppearing - " + objException.Message);
             }
             finally
             {
@@ -226,7 +226,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                     {
                         if (getRecords != null)
                         {
-                            LstHandDetail = new List<StatsGameTypeDetail>();
+                            var LstHandDetail = new List<StatsGameTypeDetail>();
                             var lstUsers = new List<User>();
                             List<UserGame> lstUserGames = new List<UserGame>();
                             var allUsers = new List<User>();
@@ -273,7 +273,9 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                                         });
                                     }
                                     catch (Exception e)
-                                    { }
+                                    {
+                                        await App.DbSingletonStatic.GenLogFile("Load Hand Detail " + e.Message);
+                                    }
 
                                     if ((records.IndexOf(objRecord) + 1) % 100 == 0 || records.IndexOf(objRecord) + 1 == records.Count)
                                     {
@@ -560,7 +562,7 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
             }
             catch (Exception objException)
             {
-                App.IsHandHistoryOpen = false;
+                App.IsHandVisualizeOpen = false;
                 HandsHistory.lstHandVisualizerDetail = new List<HandVisualizerDetail>();
 
                 await App.DbSingletonStatic.GenLogFile("Handle_ItemTapped - " + objException.Message);
