@@ -253,6 +253,8 @@ namespace DalriRia.Tests
             Push(table, "ACTIONPANEL\tIAMBACKPANEL", () => Device.Show().Contains("\"Stand Up\""));
 
             Device.Execute("tap Stand Up");
+            // the new connection waits a moment before it joins again
+            Assert.Single(Server.ReceivedLines, l => l.StartsWith("JOINTBL\tDalia\t1\t" + id + "\t"));
             Assert.True(Device.WaitFor(() => Panel(table) == GameActionPanel.SITBACKPANEL));
             Assert.True(Received("STANDUP\tDalia\t" + id));
             Assert.Equal(2, Server.ReceivedLines.Count(l => l.StartsWith("JOINTBL\tDalia\t1\t" + id + "\t")));

@@ -48,6 +48,8 @@ namespace DalriRia.UtilityClasses
             catch (Exception ex)
             {
                 Connected = false;
+                ObjSocket?.Close();
+                ObjSocket = null;
                 ModCommon.TraceLog("Error AsyncSocketClient-AsyncSocketClient " + ex.Message);
             }
             OnConnected?.Invoke(Connected);

@@ -47,7 +47,7 @@ namespace DalriRia.ViewModels.GameTables
 					objAsyncSocketClient.ObjSocket?.Close();
 					objAsyncSocketClient.ObjSocket = null;
 					objAsyncSocketClient.Connected = false;
-					objAsyncSocketClient.OnCommandReceived -= async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
+					objAsyncSocketClient.OnCommandReceived -= ObjAsyncSocketClient_CommandReceived;
 					objAsyncSocketClient.OnDisconnected -= ObjAsyncSocketClient_Disconnected;
 					objAsyncSocketClient.OnConnected -= ObjAsyncSocketClient_OnConnected;
 					objAsyncSocketClient = null;
@@ -66,9 +66,18 @@ namespace DalriRia.ViewModels.GameTables
 		/// <param name="connected"></param>
 		private void ObjAsyncSocketClient_OnConnected(bool connected)
 		{
-			objAsyncSocketClient.OnCommandReceived += async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
+			objAsyncSocketClient.OnCommandReceived += ObjAsyncSocketClient_CommandReceived;
 			objAsyncSocketClient.OnDisconnected += ObjAsyncSocketClient_Disconnected;
 			objAsyncSocketClient.OnConnected += ObjAsyncSocketClient_OnConnected;
+		}
+
+		/// <summary>
+		/// Object Async Socket Client Command Received: the handler that is added to and removed from the client
+		/// </summary>
+		/// <param name="command"></param>
+		private async void ObjAsyncSocketClient_CommandReceived(string command)
+		{
+			await ObjAsyncSocketClient_CommandReceivedAsync(command);
 		}
 
 		/// <summary>
@@ -103,7 +112,7 @@ namespace DalriRia.ViewModels.GameTables
 		/// Socket ReConnect For StandUp
 		/// </summary>
 		/// <returns></returns>
-		private Task SocketReconnectForStandUp()
+		private async Task SocketReconnectForStandUp()
 		{
 			try
 			{
@@ -116,7 +125,7 @@ namespace DalriRia.ViewModels.GameTables
 						objAsyncSocketClient.ObjSocket = null;
 					}
 					objAsyncSocketClient.Connected = false;
-					objAsyncSocketClient.OnCommandReceived -= async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
+					objAsyncSocketClient.OnCommandReceived -= ObjAsyncSocketClient_CommandReceived;
 					objAsyncSocketClient.OnDisconnected -= ObjAsyncSocketClient_Disconnected;
 					objAsyncSocketClient.OnConnected -= ObjAsyncSocketClient_OnConnected;
 				}
@@ -135,10 +144,10 @@ namespace DalriRia.ViewModels.GameTables
 				objAsyncSocketClient = new AsyncSocketClient(IPAddress.Parse(server[0]), Convert.ToInt32(server[1]), true);
 				if (objAsyncSocketClient.Connected)
 				{
-					objAsyncSocketClient.OnCommandReceived += async (command) => await ObjAsyncSocketClient_CommandReceivedAsync(command);
+					objAsyncSocketClient.OnCommandReceived += ObjAsyncSocketClient_CommandReceived;
 					objAsyncSocketClient.OnDisconnected += ObjAsyncSocketClient_Disconnected;
 					objAsyncSocketClient.OnConnected += ObjAsyncSocketClient_OnConnected;
-					Task.Delay(3000);
+					await Task.Delay(isStandup ? 3000 : 0);
 					if (GameID == "1" || GameID == "13" || GameID == "2" || GameID == "14" || GameID == "3" || GameID == "6" || GameID == "18" || GameID == "19" || GameID == "20" || GameID == "21" || GameID == "23" || GameID == "24" || GameID == "25" || GameID == "26")
 					{
 						objAsyncSocketClient.SendCommand.Execute(string.Format("JOINTBL\t{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}\n", App.objMainUserViewModel.UserEmail, GameID, tableid, MoneyType, StakeType, Maxplayers, ModCommon.MyIPAddress, App.objMainUserViewModel.UserId));
@@ -150,11 +159,12 @@ namespace DalriRia.ViewModels.GameTables
 
 					isStandup = false;
 				}
-				return Task.CompletedTask;
+				return;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-				return Task.CompletedTask;
+				ModCommon.TraceLog("Error GameTables-SocketReconnectForStandUp " + ex.Message);
+				return;
 			}
 		}
 
@@ -179,8 +189,9 @@ namespace DalriRia.ViewModels.GameTables
 					}
 					await ProcessAllCommands();
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					ModCommon.TraceLog("Error GameTables-ObjAsyncSocketClient_CommandReceivedAsync " + ex.Message);
 				}
 			}
 		}

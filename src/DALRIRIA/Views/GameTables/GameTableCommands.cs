@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace DalriRia.Views.GameTables
@@ -33,7 +34,7 @@ namespace DalriRia.Views.GameTables
         {
             if (UpdatePlayerControl != null)
             {
-                await UpdatePlayerControl(e);
+                await Task.WhenAll(UpdatePlayerControl.GetInvocationList().Cast<Func<CmdEventArgs, Task>>().Select(handler => handler(e)));
             }
         }
     }
