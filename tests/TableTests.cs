@@ -162,10 +162,13 @@ namespace DalriRia.Tests
         public void TimedPanelsHideAfterTenSecondsAndANewerPanelKeepsItsOwnTime()
         {
             var table = Open(Row());
+            var other = Open(Row());
             Push(table, "ACTIONPANEL\tIAMBACKPANEL", () => Panel(table) == GameActionPanel.IAMBACKPANEL);
             Push(table, "ACTIONPANEL\tSHOWMUCKPANEL", () => Panel(table) == GameActionPanel.SHOWMUCKPANEL);
             Device.Wait(6);
             Push(table, "ACTIONPANEL\tRITPANEL", () => Panel(table) == GameActionPanel.RITPANEL);
+            // another table's timed panel keeps its own time
+            Push(other, "ACTIONPANEL\tSHOWMUCKPANEL", () => Panel(other) == GameActionPanel.SHOWMUCKPANEL);
             Device.Wait(6);
             Assert.Equal(GameActionPanel.RITPANEL, Panel(table));
             Assert.True(Device.WaitFor(() => Panel(table) == GameActionPanel.HIDEPANEL, 6));
@@ -250,6 +253,8 @@ namespace DalriRia.Tests
             Push(table, "ACTIONPANEL\tIAMBACKPANEL", () => Device.Show().Contains("\"Stand Up\""));
 
             Device.Execute("tap Stand Up");
+            // the new connection waits a moment before it joins again
+            Assert.Single(Server.ReceivedLines, l => l.StartsWith("JOINTBL\tDalia\t1\t" + id + "\t"));
             Assert.True(Device.WaitFor(() => Panel(table) == GameActionPanel.SITBACKPANEL));
             Assert.True(Received("STANDUP\tDalia\t" + id));
             Assert.Equal(2, Server.ReceivedLines.Count(l => l.StartsWith("JOINTBL\tDalia\t1\t" + id + "\t")));
@@ -297,8 +302,9 @@ namespace DalriRia.Tests
             var view = table.FindByName<TourneyDealDetailsView>("DealDetailsView");
             string tail = "\tDalia\t" + table.vm.tableid;
 
-            Push(table, "ICMDEAL\t1]Dalia-500|2]Bob-300\t30\t5", () => Device.Show().Contains("\"Bob\""));
+            Push(table, "ICMDEAL\t1]Dalia-500|2]Mary-Jane-300\t30\t5", () => Device.Show().Contains("\"Mary-Jane\""));
             Assert.Contains("\"25 sec\"", Device.Show());
+            Assert.Contains("\"300\"", Device.Show());
             Assert.Equal(new[] { "#FFFF00", "#FFFFFF" }, view.FindByName<ListView>("TourneyDealPlayerList").ItemsSource.Cast<DealDataClass>().Select(d => d.PlayerColor));
             Device.Execute("tap Accept");
             Assert.True(Device.WaitFor(() => Received("ICMACCEPT" + tail) && !view.IsVisible));
@@ -322,6 +328,9 @@ namespace DalriRia.Tests
             Push(table, "WINNER\tSunday Cup\t0\t4", () => Device.Show().Contains("better luck next time"));
             Assert.Equal("TourneyWinnerDefault.png", panel.WinnerImageSource);
             Assert.True(Device.WaitFor(() => !panel.IsVisible, 12));
+
+            SettingsImplementationChanges.Lang = "he";
+            Push(table, "WINNER\tSunday Cup\t1500\t2", () => Device.Show().Contains("יקירי Dalia"));
         }
 
         [Fact]
