@@ -159,12 +159,10 @@ namespace DalriRia.ViewModels.GameTables
 
 					isStandup = false;
 				}
-				return;
 			}
 			catch (Exception ex)
 			{
 				ModCommon.TraceLog("Error GameTables-SocketReconnectForStandUp " + ex.Message);
-				return;
 			}
 		}
 

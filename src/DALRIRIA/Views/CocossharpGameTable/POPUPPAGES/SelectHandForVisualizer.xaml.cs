@@ -37,7 +37,6 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
     {
         #region "Private Variables"
         private List<GameTypeMasterRestResponse> AllGameTypeMasterDetail { get; set; } = new List<GameTypeMasterRestResponse>();
-        private List<StatsGameTypeDetail> LstHandDetail { get; set; } = new List<StatsGameTypeDetail>();
         private int TotalHandCount { get; set; } = default(int);
         private Enums.UserType UserTypeId { get; set; } = default(Enums.UserType);
         #endregion
@@ -391,8 +390,6 @@ namespace DalriRia.Views.CocossharpGameTable.POPUPPAGES
                             }
 
                         }
-
-                        LstHandDetail = null;
                     }
                     catch (Exception ex)
                     {
